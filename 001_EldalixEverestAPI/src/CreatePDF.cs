@@ -1,0 +1,16 @@
+using System.Drawing.Imaging;
+using InterfaceDN;
+
+namespace Eldalix.EverestAPI
+{
+	/// <summary>
+	/// Holds no state; the constructor performs no setup or work.
+	/// </summary>
+	public class CreatePDF
+	{
+		public CreatePDF()
+		{
+            
+        }
+	}
+}
