@@ -12,8 +12,6 @@ using System.Threading;
 
 using System.Security.Cryptography.X509Certificates;
 
-using Eldalix.OS;
-using Eldalix.OS.DeviceManagement;
 using System.Resources;
 
 namespace Eldalix.VisionAPI
