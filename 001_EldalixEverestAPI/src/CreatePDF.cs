@@ -1,5 +1,4 @@
 using System.Drawing.Imaging;
-using InterfaceDN;
 
 namespace Eldalix.EverestAPI
 {

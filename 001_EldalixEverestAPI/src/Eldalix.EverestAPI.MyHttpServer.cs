@@ -17,7 +17,7 @@ namespace Eldalix.EverestAPI
 	/// <summary>
 	/// Summary description for MyHttpServer.
 	/// </summary>
-	public class MyHttpServer : HttpServer
+	public partial class MyHttpServer : HttpServer
 	{
 		/// <summary>
 		/// Applies only the settings that the configuration XML marks with Override="true". The

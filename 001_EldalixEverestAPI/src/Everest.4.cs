@@ -6,8 +6,6 @@ using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Threading;
-using Eldalix.MCR;
-using Eldalix.PiCRModReceiver;
 using Eldalix.VisionAPI;
 using static System.Collections.Specialized.BitVector32;
 using System.Runtime.ExceptionServices;

@@ -1,6 +1,5 @@
 using Microsoft.Win32;
-using Eldalix.UtilitySpace;
-using Eldalix.UtilitySpace.Settings;
+using Eldalix.Utilities.Settings;
 using Eldalix.VisionAPI;
 using System;
 using System.Diagnostics;

@@ -38,7 +38,7 @@ namespace Eldalix.EverestAPI
 					printarea1sequencenumber = printarea1sequencenumber + printarea1sequenceincrement;
 				// Every area is given the same printdatetime, so all four areas print the same
 				// timestamp.
-				toptext = Eldalix.Utilities.DynamicPrinting.UpdateDynamicVariables(toptext, 0, PrintArea1SequenceBase, PrintArea1SequenceIncrement, PrintArea1SequenceNumber, printdatetime);
+				toptext = DynamicPrinting.UpdateDynamicVariables(toptext, 0, PrintArea1SequenceBase, PrintArea1SequenceIncrement, PrintArea1SequenceNumber, printdatetime);
 
 				// The printon flag is sent for every area whether or not it is enabled. The area's
 				// other parameters are always sent as well, so a disabled area still has its
@@ -62,7 +62,7 @@ namespace Eldalix.EverestAPI
 			{
 				if (PrintArea2SequenceBase > -1 && updatesequencenumber == true)
 					printarea2sequencenumber = printarea2sequencenumber + printarea2sequenceincrement;
-				middletext = Eldalix.Utilities.DynamicPrinting.UpdateDynamicVariables(middletext, 0, PrintArea2SequenceBase, PrintArea2SequenceIncrement, PrintArea2SequenceNumber, printdatetime);
+				middletext = DynamicPrinting.UpdateDynamicVariables(middletext, 0, PrintArea2SequenceBase, PrintArea2SequenceIncrement, PrintArea2SequenceNumber, printdatetime);
 
 				iprintresult = iprintresult + visionAPIDotNetControl1.VxApiSetPrinterParam(1, MultiLinePrintingGroup.MultiLinePrintingGroup2, MultiLinePrintingParameter.mlpp1_printon, true);
 			}
@@ -83,7 +83,7 @@ namespace Eldalix.EverestAPI
 			{
 				if (PrintArea3SequenceBase > -1 && updatesequencenumber == true)
 					printarea3sequencenumber = printarea3sequencenumber + printarea3sequenceincrement;
-				bottomtext = Eldalix.Utilities.DynamicPrinting.UpdateDynamicVariables(bottomtext, 0, PrintArea3SequenceBase, PrintArea3SequenceIncrement, PrintArea3SequenceNumber, printdatetime);
+				bottomtext = DynamicPrinting.UpdateDynamicVariables(bottomtext, 0, PrintArea3SequenceBase, PrintArea3SequenceIncrement, PrintArea3SequenceNumber, printdatetime);
 
 				iprintresult = iprintresult + visionAPIDotNetControl1.VxApiSetPrinterParam(1, MultiLinePrintingGroup.MultiLinePrintingGroup3, MultiLinePrintingParameter.mlpp1_printon, true);
 			}
@@ -102,7 +102,7 @@ namespace Eldalix.EverestAPI
 			{
 				if (PrintArea4SequenceBase > -1 && updatesequencenumber == true)
 					printarea4sequencenumber = printarea4sequencenumber + printarea4sequenceincrement;
-				footertext = Eldalix.Utilities.DynamicPrinting.UpdateDynamicVariables(footertext, 0, PrintArea4SequenceBase, PrintArea4SequenceIncrement, PrintArea4SequenceNumber, printdatetime);
+				footertext = DynamicPrinting.UpdateDynamicVariables(footertext, 0, PrintArea4SequenceBase, PrintArea4SequenceIncrement, PrintArea4SequenceNumber, printdatetime);
 
 				iprintresult = iprintresult + visionAPIDotNetControl1.VxApiSetPrinterParam(1, MultiLinePrintingGroup.MultiLinePrintingGroup4, MultiLinePrintingParameter.mlpp1_printon, true);
 			}
@@ -212,7 +212,7 @@ namespace Eldalix.EverestAPI
 					// document before substitution, in the same way as the AGP path.
 					if (this.PrintArea1SequenceBase > -1)
 						this.printarea1sequencenumber = this.printarea1sequencenumber + this.printarea1sequenceincrement;
-					string sPrintString = Eldalix.Utilities.DynamicPrinting.UpdateDynamicVariables(this.PrintString, 0, this.printarea1sequencebase, this.PrintArea1SequenceIncrement, this.PrintArea1SequenceNumber, System.DateTime.Now);
+					string sPrintString = DynamicPrinting.UpdateDynamicVariables(this.PrintString, 0, this.printarea1sequencebase, this.PrintArea1SequenceIncrement, this.PrintArea1SequenceNumber, System.DateTime.Now);
 					visionAPIDotNetControl1.VxApiSendPrinterData(
 						1,
 						0,

@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Collections;
 using System.Reflection;
 using System.Text;
-using Eldalix.EverestAPI.Web;
 using System.Diagnostics;
 using System.Net.Security;
 using System.Threading;

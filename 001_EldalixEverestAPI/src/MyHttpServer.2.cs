@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Threading;
 using System.Diagnostics;
 using Eldalix.VisionAPI;
-using Eldalix.Capture;
 
 namespace Eldalix.EverestAPI
 {

@@ -14,7 +14,6 @@ using Microsoft.Win32;
 using System.Threading;
 using System.Management;
 using System.Runtime.InteropServices;
-using m4n500360.http;
 using Eldalix.Utilities.Settings;
 using Eldalix.Utilities.MICR;
 using System.Security.Cryptography;

@@ -7,8 +7,6 @@ using System.Collections;
 using System.Runtime.Remoting;
 using Eldalix;
 using Eldalix.VisionAPI;
-using Eldalix.MICRInfo;
-using Eldalix.UDPLogging;
 using System.Diagnostics;
 using Eldalix.Utilities.MICR;
 using System.Management;

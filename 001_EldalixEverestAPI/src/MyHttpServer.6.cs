@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml;
 using System.Drawing;
 using System.Collections;
-using InterfaceLib;
 using Eldalix.Utilities;
 using Eldalix.VisionAPI;
 using System.Diagnostics;

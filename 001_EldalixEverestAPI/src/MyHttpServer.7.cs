@@ -1,33 +1,13 @@
 using System;
 using System.IO;
 using System.Net.Sockets;
-using InterfaceDN.Helpers;
-using Eldalix.utilities.logging;
-using InterfaceDN.Helpers.File;
-using Eldalix.Utilities.Xml;
-using InterfaceDN;
-using Vx.DataDictionaries.Customer;
-using Vx.DataDictionaries.Constants;
-using Vx.DataDictionaries.Messaging;
-using Vx.RuntimeConfiguration;
-using Vx.DataDictionaries.Alerts;
-using Vx.CarrierPunches.PrintDensity;
-using Vx.Extensions.CarrierPunches.PrintDensity;
 using System.Diagnostics;
 using System.Drawing;
 using Eldalix.VisionAPI;
-using Vx.DataDictionaries.Giu;
 using System.Reflection;
-using Vx.Services.CarrierPunches.PrintDensity;
-using Vx;
-using Eldalix.StorageManagement;
-using Eldalix.HardwareSystemCommunicationLayer;
 using Eldalix.Utilities.Settings;
 using System.Security.Cryptography;
 
-using HSCLToEldalix;
-using PocketController;
-using StackerController;
 
 namespace Eldalix.EverestAPI 
 {

@@ -89,6 +89,14 @@ namespace Eldalix.EverestAPI
             webinterfaceassem = Assembly.LoadFrom("/usr/local/bin/everestengine" + dirslash + "Eldalix.Everest.Web.dll");
         }
 
+        /// <summary>
+        /// No route is POST-only: a POST is answered by the same routes as a GET.
+        /// </summary>
+        public override void handlePOSTRequest(HttpProcessor p, System.IO.StreamReader inputData)
+        {
+            handleGETRequest(p);
+        }
+
         private string GetEverestPath()
         {
             // Gives the same folder the constructors load the web library from.

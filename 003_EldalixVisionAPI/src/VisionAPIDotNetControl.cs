@@ -3177,6 +3177,12 @@ namespace Eldalix.VisionAPI
         /// <param name="Parameter">Parameter type enum value.</param>
         /// <param name="ParameterValue">Value for the parameter enum.</param>
         /// <returns>Zero on success, nonzero on error.</returns>
+        public int VxApiSetDocProcessingParam(int DeviceID, DocumentType DocType, DocumentProcessingParameter Parameter, Enum ParameterValue)
+        {
+            // Image format, resolution and paging values are passed by their number.
+            return VxApiSetDocProcessingParam(DeviceID, DocType, Parameter, (DocumentProcessingParameterValue)Convert.ToInt32(ParameterValue));
+        }
+
         public int VxApiSetDocProcessingParam(int DeviceID, DocumentType DocType, DocumentProcessingParameter Parameter, DocumentProcessingParameterValue ParameterValue)
         {
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Entered method.");

@@ -196,10 +196,23 @@ namespace Eldalix.VisionAPI
     {
         public int cartridgeid;
         public bool inserted;
+
+        public int CartridgeID
+        {
+            get { return cartridgeid; }
+        }
+
+        public bool Inserted
+        {
+            get { return inserted; }
+        }
     }
 
     public class Devices
     {
+        /// <summary>No printer: the value DeviceInformation.PrinterType holds then.</summary>
+        public const int VN_NONE = 0;
+
         public string Description { get; set; }
         public FeederLimit FeederLimit { get; set; }
         public bool ImageFront { get; set; }
@@ -293,6 +306,7 @@ namespace Eldalix.VisionAPI
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
         public string DeviceSerialNumber;
         public int DeviceType;
+        public int DeviceID;
         [MarshalAs(UnmanagedType.Bool)]
         public bool Connected;
     }
@@ -431,6 +445,7 @@ namespace Eldalix.VisionAPI
         public string lfFaceName;
     }
 
+    [Flags]
     public enum ImageFormat
     {
         None,
@@ -484,6 +499,7 @@ namespace Eldalix.VisionAPI
         IF_NONE,
         IF_PNG,
         IF_PNG_COLOR,
+        IF_PNG_TRUE_COLOR,
         IV_GIV_UV,
         IV_GIV_UV_NEGATIVE,
         IV_JPEG_UV,
@@ -528,7 +544,6 @@ namespace Eldalix.VisionAPI
         bitmapColor,
         bitmapP1,
         bitmapP2,
-        header,
         headerBM,
         headerBMLE,
         headerDS,
@@ -554,7 +569,9 @@ namespace Eldalix.VisionAPI
         tiffP1,
         tiffP2,
         tiffSFGG4,
-        tiffSFGG4Color
+        tiffSFGG4Color,
+        // Combined with a format: the image carries its header (franking).
+        header = 0x10000
     }
 
     public enum ImageResolution
