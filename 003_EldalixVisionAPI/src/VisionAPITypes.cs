@@ -462,11 +462,8 @@ namespace Eldalix.VisionAPI
         BmpColor,
         BmpNative,
         BmpTrueColor,
-        ColorBitmap,
-        ColorJpeg,
         ColorJpegEx,
         ColorLetterBitmap,
-        ColorPng,
         Giv,
         GivDropOutBlue,
         GivDropOutBlueTrueColor,
@@ -482,7 +479,6 @@ namespace Eldalix.VisionAPI
         GrayPng,
         GrayScale,
         IF_BMP,
-        IF_BMP_COLOR,
         IF_BMP_TRUE_COLOR,
         IF_GIV,
         IF_GIV_DROPOUT_BLUE,
@@ -492,13 +488,11 @@ namespace Eldalix.VisionAPI
         IF_GIV_DROPOUT_IR,
         IF_GIV_DROPOUT_RED,
         IF_GIV_DROPOUT_RED_TRUE_COLOR,
-        IF_JPEG,
         IF_JPEG_COLOR,
         IF_JPEG_TRUE_COLOR,
         IF_NATIVE_BMP,
         IF_NONE,
         IF_PNG,
-        IF_PNG_COLOR,
         IF_PNG_TRUE_COLOR,
         IV_GIV_UV,
         IV_GIV_UV_NEGATIVE,
@@ -506,7 +500,6 @@ namespace Eldalix.VisionAPI
         IV_JPEG_UV_NEGATIVE,
         ImageFormat_Blob,
         ImageFormat_DibBinary,
-        ImageFormat_DibColor,
         ImageFormat_DibEncodedBinary,
         ImageFormat_DibEncodedGray,
         ImageFormat_DibGray,
@@ -514,10 +507,8 @@ namespace Eldalix.VisionAPI
         ImageFormat_IomBlob,
         ImageFormat_JBig2Encoded,
         ImageFormat_JpegBinary,
-        ImageFormat_JpegColor,
         ImageFormat_JpegGray,
         ImageFormat_PngBinary,
-        ImageFormat_PngColor,
         ImageFormat_PngGray,
         JPGUncompressed,
         JPGUncompressedColor,
@@ -539,7 +530,6 @@ namespace Eldalix.VisionAPI
         Png,
         PngColor,
         PngTrueColor,
-        TIF,
         bitmap,
         bitmapColor,
         bitmapP1,
@@ -570,6 +560,17 @@ namespace Eldalix.VisionAPI
         tiffP2,
         tiffSFGG4,
         tiffSFGG4Color,
+        // The same formats under the names that other pieces use.
+        TIF = tiff,
+        IF_JPEG = jpeg,
+        ColorJpeg = jpeg,
+        ImageFormat_JpegColor = jpeg,
+        IF_PNG_COLOR = pngColor,
+        ColorPng = pngColor,
+        ImageFormat_PngColor = pngColor,
+        IF_BMP_COLOR = bitmapColor,
+        ColorBitmap = bitmapColor,
+        ImageFormat_DibColor = bitmapColor,
         // Combined with a format: the image carries its header (franking).
         header = 0x10000
     }
@@ -656,13 +657,13 @@ namespace Eldalix.VisionAPI
         Disabled,
         Enabled,
         EnabledForDecision,
-        Disable,
-        ENABLE,
-        Enable,
+        Disable = Disabled,
+        ENABLE = Enabled,
+        Enable = Enabled,
+        No = Disabled,
+        Yes = Enabled,
         FalseTrue,
-        No,
-        TrueTrue,
-        Yes
+        TrueTrue
     }
 
     public enum SnippetColor
@@ -718,7 +719,7 @@ namespace Eldalix.VisionAPI
     {
         OFFLINE,
         ONLINE,
-        deviceOnline
+        deviceOnline = ONLINE
     }
 
     public enum DeviceErrorCode
@@ -924,14 +925,12 @@ namespace Eldalix.VisionAPI
         IQA,
         IdCardSerialNumber,
         ImageFront,
-        ImageFrontDpi,
         ImageFrontFastColor,
         ImageFrontFastDropout,
         ImageFrontFastDropoutIr,
         ImageFrontTrueColor,
         ImageFrontUV,
         ImageRear,
-        ImageRearDpi,
         ImageRearFastColor,
         ImageRearFastDropout,
         ImageRearFastDropoutIr,
@@ -959,15 +958,18 @@ namespace Eldalix.VisionAPI
         PrinterBitmapHeight,
         PrinterLines,
         PrinterService,
-        PrinterServiceAvailable,
         PrinterType,
         RearImageDpi,
         Reserved1,
         RoHs,
         SerialNumber,
-        SerialNumberIdCard,
         SmartJet,
-        UltraSonicDfd
+        UltraSonicDfd,
+        // Other names of the same features.
+        ImageFrontDpi = FrontImageDpi,
+        ImageRearDpi = RearImageDpi,
+        PrinterServiceAvailable = PrinterService,
+        SerialNumberIdCard = IdCardSerialNumber
     }
 
     public enum DeviceEngine

@@ -1,0 +1,24 @@
+#!/usr/bin/env bash
+# Builds everything and installs the engine into /usr/local/bin/everestengine, the folder its
+# code reads and writes: the programs and libraries with their .config files, Settings.xml and
+# DefaultParameters.xml (kept when already there), the web library, the scanner stand-in and,
+# when none is there, a self-signed HTTPS certificate.
+set -euo pipefail
+cd "$(dirname "$0")"
+dest=/usr/local/bin/everestengine
+dotnet build -c Release -v quiet -nologo Everest.slnx >/dev/null
+make -s -C stubs
+mkdir -p "$dest/Certificates"
+for out in 001_EldalixEverestAPI/bin/Release/net48 002_EldalixEverestGuardian/bin/Release/net48 web/bin/Release/net48; do
+  cp "$out"/*.exe "$out"/*.dll "$out"/*.config "$dest"/ 2>/dev/null || true
+done
+cp stubs/build/Interface.dylib "$dest"/
+for f in Settings.xml DefaultParameters.xml; do
+  [ -e "$dest/$f" ] || cp 001_EldalixEverestAPI/config/$f "$dest"/
+done
+if [ ! -e "$dest/Certificates/everestengine2.pfx" ]; then
+  tmp=$(mktemp -d)
+  openssl req -x509 -newkey rsa:2048 -nodes -days 825 -subj "/CN=localhost" -keyout "$tmp/key.pem" -out "$tmp/cert.pem" 2>/dev/null
+  openssl pkcs12 -export -inkey "$tmp/key.pem" -in "$tmp/cert.pem" -out "$dest/Certificates/everestengine2.pfx" -passout pass:CERTIFICATE_PASSWORD_PLACEHOLDER
+  rm -rf "$tmp"
+fi
