@@ -19,6 +19,7 @@ done
 if [ ! -e "$dest/Certificates/everestengine2.pfx" ]; then
   tmp=$(mktemp -d)
   openssl req -x509 -newkey rsa:2048 -nodes -days 825 -subj "/CN=localhost" -keyout "$tmp/key.pem" -out "$tmp/cert.pem" 2>/dev/null
-  openssl pkcs12 -export -inkey "$tmp/key.pem" -in "$tmp/cert.pem" -out "$dest/Certificates/everestengine2.pfx" -passout pass:CERTIFICATE_PASSWORD_PLACEHOLDER
+  openssl pkcs12 -export -inkey "$tmp/key.pem" -in "$tmp/cert.pem" -out "$dest/Certificates/everestengine2.pfx" -passout pass:CERTIFICATE_PASSWORD_PLACEHOLDER \
+    -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1
   rm -rf "$tmp"
 fi

@@ -363,6 +363,9 @@ namespace Eldalix.EverestAPI
             //Register Set Downstreaming Events
             visionAPIDotNetControl1.DeviceSetDownstreamOptionsEvent += new Eldalix.VisionAPI.VisionAPIDotNetControl.DeviceSetDownstreamOptionsEventHandler(VisionAPIDotNetControl1_DeviceSetDownstreamOptionsEvent);
 
+            // Settings.xml decides the EverNeXt bridge and the broadcast below.
+            LoadSettings();
+
             //Initialize something to serve ad bridge from everest sockets to NEX databinding
             if (isevernext)
             {
