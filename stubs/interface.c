@@ -263,7 +263,6 @@ int StartUp(const char *serialnumber, SorterMessages messages, int32_t *deviceid
 int StartUp(const char *serialnumber, SorterMessages messages, int32_t *deviceid)
 {
     pthread_t thread;
-    (void)deviceid;
     pthread_mutex_lock(&lock);
     snprintf(serial, sizeof(serial), "%s", serialnumber);
     callback = messages;
@@ -273,7 +272,9 @@ int StartUp(const char *serialnumber, SorterMessages messages, int32_t *deviceid
     pthread_mutex_unlock(&lock);
     pthread_create(&thread, NULL, connectthread, NULL);
     pthread_detach(thread);
-    return 0;
+    /* The handle of the started device: device 1, the only one. */
+    *deviceid = 1;
+    return 1;
 }
 
 int ShutDown(uint32_t id) EXPORT("?ShutDown##YAHK#Z");

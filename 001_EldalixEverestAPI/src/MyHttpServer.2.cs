@@ -124,7 +124,7 @@ namespace Eldalix.EverestAPI
 								int iSetupDeviceResult = VisionAPIClass.VxApiStartup(lastDetectedDevice.DeviceSerialNumber, lastDetectedDevice.DeviceID);
 
 								// Check if the setup was successful.
-								if (iSetupDeviceResult == functionsuccess) 
+								if (iSetupDeviceResult != 0) 
 								{
 									// Set the current device id.
 									EverNextRef.CurrentDeviceId = iSetupDeviceResult;
@@ -322,7 +322,7 @@ namespace Eldalix.EverestAPI
 						int iSetupDeviceResult = VisionAPIClass.VxApiStartup(lastDetectedDevice.DeviceSerialNumber, lastDetectedDevice.DeviceID);
 
 						// Check if the setup was successful.
-						if (iSetupDeviceResult == functionsuccess) 
+						if (iSetupDeviceResult != 0) 
 						{
 							// Set the current device id.
 							EverNextRef.CurrentDeviceId = iSetupDeviceResult;

@@ -273,6 +273,8 @@ namespace Eldalix.EverestAPI
             tmpRetVal = tmpRetVal.Replace(">", "\": \"");
             // Removes the comma left after the final field of each object.
             tmpRetVal = tmpRetVal.Replace(",}", "}");
+            // Objects of a list are separated by commas.
+            tmpRetVal = tmpRetVal.Replace("}{", "},{");
             tmpRetVal = tmpRetVal.Replace("<", "\"");
             // Entity decoding runs last, so a decoded "<" is not turned into a quote by the step
             // above. Other entities, and quotes inside values, pass through as they are.
