@@ -17,7 +17,7 @@ namespace Eldalix.Everest.Tests
     {
         private readonly List<string> received = new List<string>();
 
-        public void NotifyServer(string clientcommand)
+        void IObserver.NotifyServer(string clientcommand)
         {
             lock (received)
             {
