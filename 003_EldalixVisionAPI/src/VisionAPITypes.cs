@@ -980,13 +980,14 @@ namespace Eldalix.VisionAPI
     public enum DocumentType
     {
         CHECK,
-        Check,
         DEPOSIT,
         FullPage,
         FullPage1bit,
         RIGID,
-        Rigid,
-        VXDT_GRAY200_IR500
+        VXDT_GRAY200_IR500,
+        // The same types under the names that other pieces use.
+        Check = CHECK,
+        Rigid = RIGID
     }
 
     public enum DocumentProcessingParameter
