@@ -11,8 +11,9 @@ dest=/usr/local/bin/everestengine
 dotnet build -c Release -v quiet -nologo Everest.slnx >/dev/null
 make -s -C stubs
 mkdir -p "$dest/Certificates"
+shopt -s nullglob
 for out in 001_EldalixEverestAPI/bin/Release/net48 002_EldalixEverestGuardian/bin/Release/net48 web/bin/Release/net48; do
-  cp "$out"/*.exe "$out"/*.dll "$out"/*.config "$dest"/ 2>/dev/null || true
+  cp "$out"/*.exe "$out"/*.dll "$out"/*.config "$dest"/
 done
 cp stubs/build/Interface.dylib "$dest"/
 for f in Settings.xml DefaultParameters.xml; do

@@ -215,6 +215,13 @@ static void *feedthread(void *unused)
     return NULL;
 }
 
+static void startthread(void *(*run)(void *))
+{
+    pthread_t thread;
+    pthread_create(&thread, NULL, run, NULL);
+    pthread_detach(thread);
+}
+
 static void *connectthread(void *unused)
 {
     (void)unused;
@@ -262,7 +269,6 @@ int VApiSelectDevice(const char *serialnumber, uint32_t type)
 int StartUp(const char *serialnumber, SorterMessages messages, int32_t *deviceid) EXPORT("?StartUp##YAKPEAUHWND__##I#Z");
 int StartUp(const char *serialnumber, SorterMessages messages, int32_t *deviceid)
 {
-    pthread_t thread;
     pthread_mutex_lock(&lock);
     snprintf(serial, sizeof(serial), "%s", serialnumber);
     callback = messages;
@@ -270,8 +276,7 @@ int StartUp(const char *serialnumber, SorterMessages messages, int32_t *deviceid
     stoprequested = 0;
     loadfeeder();
     pthread_mutex_unlock(&lock);
-    pthread_create(&thread, NULL, connectthread, NULL);
-    pthread_detach(thread);
+    startthread(connectthread);
     /* The handle of the started device: device 1, the only one. */
     *deviceid = 1;
     return 1;
@@ -337,7 +342,6 @@ int OnLine(uint32_t id)
 int StartFeeding(uint32_t id) EXPORT("?StartFeeding##YAHK#Z");
 int StartFeeding(uint32_t id)
 {
-    pthread_t thread;
     (void)id;
     pthread_mutex_lock(&lock);
     if (state != STATE_ONLINE || feeding) {
@@ -347,8 +351,7 @@ int StartFeeding(uint32_t id)
     feeding = 1;
     stoprequested = 0;
     pthread_mutex_unlock(&lock);
-    pthread_create(&thread, NULL, feedthread, NULL);
-    pthread_detach(thread);
+    startthread(feedthread);
     return 0;
 }
 
@@ -457,9 +460,14 @@ static int errorcode(uint32_t *value)
     return 0;
 }
 
+static int describe(int64_t code, char *buffer, int maxlength)
+{
+    return copystring(code == FEEDING_ENDED ? "Feeding ended: the feeder is empty or feeding was stopped." : "No error.", buffer, maxlength);
+}
+
 static int errorstring(char *buffer, int maxlength)
 {
-    return copystring(lasterror == FEEDING_ENDED ? "Feeding ended: the feeder is empty or feeding was stopped." : "No error.", buffer, maxlength);
+    return describe(lasterror, buffer, maxlength);
 }
 
 int GetDeviceError(uint32_t id, uint32_t *value) EXPORT("?GetDeviceError##YAHKPEAK#Z");
@@ -478,7 +486,7 @@ int GetUsbErrorString(uint32_t id, char *buffer, int maxlength) { (void)id; retu
 int VApiGetErrorStringFromCode(int code, char *buffer, int maxlength) EXPORT("VApiGetErrorStringFromCode");
 int VApiGetErrorStringFromCode(int code, char *buffer, int maxlength)
 {
-    return copystring(code == FEEDING_ENDED ? "Feeding ended: the feeder is empty or feeding was stopped." : "No error.", buffer, maxlength);
+    return describe(code, buffer, maxlength);
 }
 
 /* What the stand-in scanner has, by DeviceFeature number: front and rear images at 200 dpi,
