@@ -5,9 +5,13 @@
  * scanner so that the engine's own code (NativeMethods, VisionAPIDotNetControl, Everest) runs:
  * its feeder holds the documents of the folder named by EVEREST_SCANNER_FEEDER. Each document is
  * a text file NAME.txt holding its MICR line, with image files NAME_F1.*, NAME_F2.*, NAME_R1.*
- * and NAME_R2.* beside it (any that are missing are sent empty). StartFeeding feeds them in name
- * order on a thread of its own and reports each through the SorterMessages callback; then the
- * feeder reads empty and the sorter reports code 316 (feeding ended).
+ * and NAME_R2.* and snippet files NAME_S1.* to NAME_S10.* beside it (any that are missing are sent
+ * empty). StartFeeding feeds them in name order, at the scanner's speed, on a thread of its own
+ * and reports each through the SorterMessages callback; then the feeder reads empty and the sorter
+ * reports code 316 (feeding ended). OCR reads the codeline of the document whose snippets came
+ * last. With printing on, the text last sent to the printer is printed on each document: it is
+ * written to NAME.printed. A firmware or FPGA image sets the firmware version to its first line;
+ * a reboot takes the scanner offline, and it reports itself connected again.
  *
  * Entry points carry the 64-bit decorated names that NativeFunctionStrings yields.
  */
@@ -29,6 +33,7 @@ enum { STATE_OFFLINE = 0, STATE_ONLINE = 1 };
 enum { FEEDING_ENDED = 316 };
 /* The device type this stand-in reports in the device list (DeviceType.RDM_CX5). */
 enum { STANDIN_DEVICE_TYPE = 5 };
+enum { DOCUMENTS_PER_MINUTE = 300 };
 
 typedef void (*SorterMessages)(int32_t deviceType, const char *serialNumber, int64_t msgCode, int64_t data);
 
@@ -63,6 +68,9 @@ static int documentcount;
 static int nextdocument;
 static int64_t documentnumber;
 static char micrline[256];
+static char ocrline[256];
+static char printtext[256];
+static char firmwareversion[64] = "stand-in";
 static int64_t lasterror;
 
 static const char *feeder(void)
@@ -146,6 +154,22 @@ static int snippetsenabled(void)
     return 0;
 }
 
+/* Prints the text last sent to the printer on the document: NAME.printed. */
+static void printdocument(const char *document)
+{
+    char path[4200];
+    FILE *file;
+    if (!parameters.bPrintEnable)
+        return;
+    snprintf(path, sizeof(path), "%s.printed", document);
+    if ((file = fopen(path, "w")) != NULL) {
+        pthread_mutex_lock(&lock);
+        fputs(printtext, file);
+        pthread_mutex_unlock(&lock);
+        fclose(file);
+    }
+}
+
 static void feeddocument(const char *document)
 {
     char path[4200];
@@ -165,6 +189,7 @@ static void feeddocument(const char *document)
     free(text);
 
     callback(STANDIN_DEVICE_TYPE, serial, MSG_NEW_DOCUMENT, (int64_t)(intptr_t)&docnumber);
+    printdocument(document);
     if (parameters.bMICREnable)
         callback(STANDIN_DEVICE_TYPE, serial, MSG_MICR, (int64_t)(intptr_t)&docnumber);
     callback(STANDIN_DEVICE_TYPE, serial, MSG_SET_OUTPUT, (int64_t)(intptr_t)&docnumber);
@@ -180,11 +205,19 @@ static void feeddocument(const char *document)
     callback(STANDIN_DEVICE_TYPE, serial, MSG_IMAGES, (int64_t)(intptr_t)images);
 
     if (snippetsenabled()) {
-        /* The stand-in cuts no snippets: each enabled snippet arrives empty. */
         images = calloc(1, sizeof(NativeImagesStruct));
         images->DocNumber = docnumber;
-        images->Images = calloc(10, sizeof(NativeCompressedImage));
+        images->Images = slots = calloc(10, sizeof(NativeCompressedImage));
         images->SnippetFront = 1;
+        for (int i = 0; i < 10; i++) {
+            char side[4];
+            snprintf(side, sizeof(side), "S%d", i + 1);
+            if (parameters.Snippets[i].Enable != 0)
+                readimage(document, side, &slots[i]);
+        }
+        pthread_mutex_lock(&lock);
+        snprintf(ocrline, sizeof(ocrline), "%s", micrline);
+        pthread_mutex_unlock(&lock);
         callback(STANDIN_DEVICE_TYPE, serial, MSG_SNIPPETS, (int64_t)(intptr_t)images);
     }
     callback(STANDIN_DEVICE_TYPE, serial, MSG_IN_POCKET, (int64_t)(intptr_t)&docnumber);
@@ -194,6 +227,7 @@ static void feeddocument(const char *document)
 static void *feedthread(void *unused)
 {
     int64_t code = FEEDING_ENDED;
+    int fed = 0;
     (void)unused;
     for (;;) {
         const char *document = NULL;
@@ -203,6 +237,9 @@ static void *feedthread(void *unused)
         pthread_mutex_unlock(&lock);
         if (!document)
             break;
+        /* The scanner's speed leaves a gap between two documents. */
+        if (fed++ > 0)
+            usleep(60000000 / DOCUMENTS_PER_MINUTE);
         feeddocument(document);
         if (parameters.bOneDoc)
             break;
@@ -490,12 +527,13 @@ int VApiGetErrorStringFromCode(int code, char *buffer, int maxlength)
 }
 
 /* What the stand-in scanner has, by DeviceFeature number: front and rear images at 200 dpi,
- * E-13B and CMC-7 MICR, two pockets, 100 documents a minute. Features not listed are absent (0). */
+ * E-13B and CMC-7 MICR, two pockets, a one-line printer (type 1), 300 documents a minute.
+ * Features not listed are absent (0). */
 static const int32_t features[][2] = {
     {3, 200}, /* CardsImageFrontDpi */
     {4, 200}, /* CardsImageRearDpi */
     {5, 1}, /* Cmc7 */
-    {8, 100}, /* Dpm */
+    {8, DOCUMENTS_PER_MINUTE}, /* Dpm */
     {9, 1}, /* E13bN */
     {15, 1}, /* FrankingLength */
     {16, 200}, /* FrontImageDpi */
@@ -506,6 +544,8 @@ static const int32_t features[][2] = {
     {47, 200}, /* PagesImageRearDpi */
     {48, 1}, /* PhysicalPockets */
     {49, 2}, /* Pockets */
+    {52, 1}, /* PrinterLines */
+    {54, 1}, /* PrinterType */
     {55, 200}, /* RearImageDpi */
 };
 
@@ -527,7 +567,7 @@ int GetSerialNumber(uint32_t id, char *buffer, unsigned char maxlength) EXPORT("
 int GetSerialNumber(uint32_t id, char *buffer, unsigned char maxlength) { (void)id; return copystring(serial, buffer, maxlength); }
 
 int GetFwVersion(uint32_t id, char *buffer, unsigned char maxlength) EXPORT("?GetFwVersion##YAHKPEADE#Z");
-int GetFwVersion(uint32_t id, char *buffer, unsigned char maxlength) { (void)id; return copystring("stand-in", buffer, maxlength); }
+int GetFwVersion(uint32_t id, char *buffer, unsigned char maxlength) { (void)id; return copystring(firmwareversion, buffer, maxlength); }
 
 int GetDriverRelease(char *buffer, unsigned char maxlength) EXPORT("?GetDriverRelease##YAHPEADE#Z");
 int GetDriverRelease(char *buffer, unsigned char maxlength) { return copystring("stand-in", buffer, maxlength); }
@@ -552,8 +592,60 @@ int GetPrinterCartridgeInfo(uint32_t id, int32_t *inserted, int32_t *cartridgeid
 int GetPrinterCartridgeInfo(uint32_t id, int32_t *inserted, int32_t *cartridgeid)
 {
     (void)id;
-    /* The stand-in has no printer. */
+    /* The printer has no cartridge to tell of. */
     *inserted = 0;
     *cartridgeid = 0;
     return 0;
+}
+
+/* The text is printed on each document from now on; the font and any image are not kept. */
+int SendPrinterData(uint32_t id, uint32_t head, const void *font, const char *text, uint32_t position, const char *image, uint32_t imageposition, uint32_t source) EXPORT("?SendPrinterData##YAHKKUtagLOGFONTA##PEADK1KK#Z");
+int SendPrinterData(uint32_t id, uint32_t head, const void *font, const char *text, uint32_t position, const char *image, uint32_t imageposition, uint32_t source)
+{
+    (void)id; (void)head; (void)font; (void)position; (void)image; (void)imageposition; (void)source;
+    pthread_mutex_lock(&lock);
+    snprintf(printtext, sizeof(printtext), "%s", text ? text : "");
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
+/* OCR of a snippet: the codeline of the document whose snippets came last. The image is not read. */
+int GetOCRCodeline(uint32_t id, const void *bitmap, char *buffer, uint32_t maxlength, int font, int threshold) EXPORT("?GetOCRCodeline##YAHKPEAEPEADKHH#Z");
+int GetOCRCodeline(uint32_t id, const void *bitmap, char *buffer, uint32_t maxlength, int font, int threshold)
+{
+    int result;
+    (void)id; (void)bitmap; (void)font; (void)threshold;
+    pthread_mutex_lock(&lock);
+    result = copystring(ocrline, buffer, (int)maxlength);
+    pthread_mutex_unlock(&lock);
+    return result;
+}
+
+/* A firmware or FPGA image: the scanner runs the version named on its first line from now on. */
+static int writeimage(const char *image, uint32_t size)
+{
+    uint32_t length = 0;
+    if (!image || size == 0)
+        return 0;
+    while (length < size && length < sizeof(firmwareversion) - 1 && image[length] != '\r' && image[length] != '\n')
+        length++;
+    pthread_mutex_lock(&lock);
+    memcpy(firmwareversion, image, length);
+    firmwareversion[length] = 0;
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
+int WriteFirmware(uint32_t id, const char *image, uint32_t size) EXPORT("?f8001##YAHKPEAEK#Z");
+int WriteFirmware(uint32_t id, const char *image, uint32_t size) { (void)id; return writeimage(image, size); }
+int WriteFpga(uint32_t id, const char *image, uint32_t size) EXPORT("?f8002##YAHKPEAEK#Z");
+int WriteFpga(uint32_t id, const char *image, uint32_t size) { (void)id; return writeimage(image, size); }
+
+/* Reboot: the scanner goes offline and reports itself connected again, as after StartUp. */
+int Reboot(uint32_t id) EXPORT("?f104##YAHK#Z");
+int Reboot(uint32_t id)
+{
+    ShutDown(id);
+    startthread(connectthread);
+    return 1;
 }

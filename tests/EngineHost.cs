@@ -15,18 +15,19 @@ namespace Eldalix.Everest.Tests
 {
     /// <summary>
     /// Starts the installed engine as start-engine.sh does (mono EverestEngine.exe in
-    /// /usr/local/bin/everestengine), with Settings.xml changed as a test asks and a feeder folder
-    /// of documents for the scanner stand-in.
+    /// /usr/local/bin/everestengine), with Settings.xml changed and DefaultParameters.xml's Checks
+    /// added to as a test asks, and a feeder folder of documents for the scanner stand-in.
     /// </summary>
     public sealed class EngineHost : IDisposable
     {
         public const string InstallFolder = "/usr/local/bin/everestengine";
         private readonly Process process;
         private readonly string savedSettings;
+        private readonly string savedParameters;
         public readonly string Feeder;
         public readonly List<string> MicrLines = new List<string>();
 
-        public EngineHost(int documents = 3, Dictionary<string, string> settings = null, string netns = null, int imagesize = 16)
+        public EngineHost(int documents = 3, Dictionary<string, string> settings = null, string netns = null, int imagesize = 16, string checks = "")
         {
             Feeder = Path.Combine(Path.GetTempPath(), "f" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(Feeder);
@@ -37,6 +38,7 @@ namespace Eldalix.Everest.Tests
                 File.WriteAllText(Path.Combine(Feeder, "doc" + i.ToString("D3") + ".txt"), micr + "\n");
                 File.WriteAllBytes(Path.Combine(Feeder, "doc" + i.ToString("D3") + "_F1.jpg"), Image(i, imagesize));
                 File.WriteAllBytes(Path.Combine(Feeder, "doc" + i.ToString("D3") + "_R1.jpg"), Image(i + 100, imagesize));
+                File.WriteAllBytes(Path.Combine(Feeder, "doc" + i.ToString("D3") + "_S1.bmp"), Image(i + 200, imagesize));
             }
 
             string settingsPath = Path.Combine(InstallFolder, "Settings.xml");
@@ -48,6 +50,9 @@ namespace Eldalix.Everest.Tests
                 xml.DocumentElement.SelectSingleNode(setting.Key).InnerText = setting.Value;
             }
             xml.Save(settingsPath);
+            string parametersPath = Path.Combine(InstallFolder, "DefaultParameters.xml");
+            savedParameters = File.ReadAllText(parametersPath);
+            File.WriteAllText(parametersPath, savedParameters.Replace("</Checks>", checks + "</Checks>"));
             if (Directory.Exists(Path.Combine(InstallFolder, "Output")))
             {
                 Directory.Delete(Path.Combine(InstallFolder, "Output"), true);
@@ -134,6 +139,7 @@ namespace Eldalix.Everest.Tests
             }
             process.WaitForExit(10000);
             File.WriteAllText(Path.Combine(InstallFolder, "Settings.xml"), savedSettings);
+            File.WriteAllText(Path.Combine(InstallFolder, "DefaultParameters.xml"), savedParameters);
             Directory.Delete(Feeder, true);
         }
     }

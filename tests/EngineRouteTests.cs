@@ -65,6 +65,41 @@ namespace Eldalix.Everest.Tests
         }
 
         [Fact]
+        public void SnippetsAndTheirOcrComeBackThroughTheirUrls()
+        {
+            string snippet = "<Snippet1><Enabled>1</Enabled><IsFront>1</IsFront><Width>40</Width><Height>20</Height><Color>GRAY</Color><OCRReadEngine>E13BO</OCRReadEngine></Snippet1>";
+            using (EngineHost engine = new EngineHost(checks: snippet))
+            {
+                engine.WaitUntilListening();
+                foreach (Match item in ScanAll(engine, 3))
+                {
+                    int id = int.Parse(Regex.Match(item.Value, "<ID>(\\d+)</ID>").Groups[1].Value);
+                    Response image = engine.Get(Regex.Match(item.Value, "<Snippet1>(.*?)</Snippet1>").Groups[1].Value);
+                    Assert.Equal(EngineHost.Image(id + 200, 16), image.Body);
+                    string ocr = Regex.Match(item.Value, "<Snippet1OCRRead>.*<OCRResultPath>(.*?)</OCRResultPath>").Groups[1].Value;
+                    Assert.Equal("/OCR/app1/" + id + "/OCR_S1_R1.TXT", ocr);
+                    Assert.Equal(engine.MicrLines[id - 1], engine.Get(ocr).Text);
+                }
+                Assert.Equal("ONLINE", engine.Get("/currentdevicestate").Text);
+            }
+        }
+
+        [Fact]
+        public void EachDocumentIsPrintedWithItsSequenceNumber()
+        {
+            string print = "<PrintArea1><PrintingEnabled>true</PrintingEnabled><PrintText>No. ${SEQUENCENUMBER}</PrintText><SequenceBase>100</SequenceBase><SequenceIncrement>5</SequenceIncrement></PrintArea1>";
+            using (EngineHost engine = new EngineHost(checks: print))
+            {
+                engine.WaitUntilListening();
+                ScanAll(engine, 3);
+                for (int i = 1; i <= 3; i++)
+                {
+                    Assert.Equal("No. " + (100 + 5 * i), File.ReadAllText(Path.Combine(engine.Feeder, "doc" + i.ToString("D3") + ".printed")));
+                }
+            }
+        }
+
+        [Fact]
         public void DeviceStateInformationAndException()
         {
             using (EngineHost engine = new EngineHost())

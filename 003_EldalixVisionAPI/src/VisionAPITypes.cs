@@ -669,17 +669,18 @@ namespace Eldalix.VisionAPI
     public enum SnippetColor
     {
         Bilevel,
-        BlackWhite,
-        COLOR,
-        Color,
         Gray,
-        GrayScale,
-        MONOCHROME,
-        PVECFormatColor,
-        PVECFormatGray,
-        mrBitmap,
-        mrJpegBlacknWhite,
-        mrJpegColor
+        Color,
+        // Other names of the same colours.
+        BlackWhite = Bilevel,
+        MONOCHROME = Bilevel,
+        mrBitmap = Bilevel,
+        GrayScale = Gray,
+        PVECFormatGray = Gray,
+        mrJpegBlacknWhite = Gray,
+        COLOR = Color,
+        PVECFormatColor = Color,
+        mrJpegColor = Color
     }
 
     public enum SnippetOrientation
