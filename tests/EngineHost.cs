@@ -5,6 +5,7 @@ using System.IO;
 using System.Net.Security;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml;
 using Xunit;
@@ -94,6 +95,21 @@ namespace Eldalix.Everest.Tests
                 Thread.Sleep(200);
             }
             throw new TimeoutException("The engine did not start listening.");
+        }
+
+        /// <summary>The scanned items of /getitemlist.xml, once there are as many as expected.</summary>
+        public MatchCollection WaitForItems(int documents)
+        {
+            for (int i = 0; i < 150; i++)
+            {
+                MatchCollection items = Regex.Matches(Get("/getitemlist.xml").Text, "<Document>.*?</Document>");
+                if (items.Count == documents)
+                {
+                    return items;
+                }
+                Thread.Sleep(200);
+            }
+            throw new TimeoutException("The scanned items did not all arrive.");
         }
 
         public Response Get(string path, string appinstid = "app1", int port = 8080)

@@ -13,16 +13,7 @@ namespace Eldalix.Everest.Tests
         {
             Assert.Equal(200, engine.Get("/connect").Status);
             Assert.Equal("Feeding", engine.Get("/scan").Text);
-            for (int i = 0; i < 150; i++)
-            {
-                MatchCollection items = Regex.Matches(engine.Get("/getitemlist.xml").Text, "<Document>.*?</Document>");
-                if (items.Count == documents)
-                {
-                    return items;
-                }
-                Thread.Sleep(200);
-            }
-            throw new System.TimeoutException("The scanned items did not all arrive.");
+            return engine.WaitForItems(documents);
         }
 
         [Fact]

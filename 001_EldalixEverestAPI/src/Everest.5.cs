@@ -627,6 +627,10 @@ namespace Eldalix.EverestAPI
             lock (XMLDocumentList)
             {
                 Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Updating XML document list.");
+                // The handlers that deliver a document's parts each queue it once they find it
+                // complete, and two that finish together both do: the document is listed once.
+                if (XMLDocumentList.Contains("<Document><ID>" + docnumber.ToString() + "</ID>"))
+                    return;
                 // Each record ends in "</Document></Documents>", so replacing the list's closing
                 // tag splices the record in just before it. This relies on "</Documents>"
                 // occurring only once, at the end of the list. Any other copy, for example inside

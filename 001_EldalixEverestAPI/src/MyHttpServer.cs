@@ -90,10 +90,49 @@ namespace Eldalix.EverestAPI
         }
 
         /// <summary>
-        /// No route is POST-only: a POST is answered by the same routes as a GET.
+        /// A POST's body, from the application that holds the connected scanner, is a request XML:
+        /// an export, a firmware update or a scan configuration (DefaultParameters.xml's
+        /// Override="true" elements are applied after it). Then the route answers as for a GET.
         /// </summary>
         public override void handlePOSTRequest(HttpProcessor p, System.IO.StreamReader inputData)
         {
+            string body = inputData.ReadToEnd();
+            string appinstid = p.http_url.Contains("?AppInstId=") ? p.http_url.Substring(p.http_url.IndexOf("?AppInstId=") + "?AppInstId=".Length) : (string)p.httpHeaders["APPINSTID"];
+            if (body.Trim() != "" && EverNextRef.CurrentDeviceId == 1 && EverNextRef.AppInstId == appinstid)
+            {
+                Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Request XML received with: " + p.http_url);
+                if (body.ToUpper().Contains("<EXPORTITEMLIST"))
+                {
+                    ParseXMLExportItemList(body);
+                }
+                else if (body.ToUpper().Contains("<FWFILENAME"))
+                {
+                    System.Collections.ArrayList fwparams = ParseXMLDataUpdateFirmware(body);
+                    if (fwparams != null)
+                    {
+                        new System.Threading.Thread(EverNextRef.UpdateFirmwareThread).Start(fwparams);
+                    }
+                }
+                else
+                {
+                    ParseXMLConfigurationInputChecks(body);
+                    ParseXMLConfigurationRigid(body);
+                    ParseXMLConfigurationInputDriverCropping(body);
+                    string defaults = System.IO.File.ReadAllText(GetEverestPath() + dirslash + "DefaultParameters.xml");
+                    ParseXMLConfigurationInputChecksOverride(defaults);
+                    ParseXMLConfigurationRigidOverride(defaults);
+                    if (EverNextRef.PrintEnabled || EverNextRef.PrintArea2Enabled || EverNextRef.PrintArea3Enabled || EverNextRef.PrintArea4Enabled)
+                    {
+                        EverNextRef.CurrentDeviceParameters.EnablePrint = PrintType.enable;
+                    }
+                    VisionAPIClass.VxApiSetDeviceParameters(1, EverNextRef.CurrentDeviceParameters);
+                    EverNextRef.SetDataNeededForDocs();
+                    if (appinstid == "EV_EN_INT")
+                    {
+                        SaveGuiState(body);
+                    }
+                }
+            }
             handleGETRequest(p);
         }
 
