@@ -98,11 +98,11 @@ namespace Eldalix.Everest.Tests
         }
 
         /// <summary>The scanned items of /getitemlist.xml, once there are as many as expected.</summary>
-        public MatchCollection WaitForItems(int documents)
+        public MatchCollection WaitForItems(int documents, string appinstid = "app1")
         {
             for (int i = 0; i < 150; i++)
             {
-                MatchCollection items = Regex.Matches(Get("/getitemlist.xml").Text, "<Document>.*?</Document>");
+                MatchCollection items = Regex.Matches(Get("/getitemlist.xml", appinstid).Text, "<Document>.*?</Document>");
                 if (items.Count == documents)
                 {
                     return items;
@@ -156,6 +156,7 @@ namespace Eldalix.Everest.Tests
             process.WaitForExit(10000);
             File.WriteAllText(Path.Combine(InstallFolder, "Settings.xml"), savedSettings);
             File.WriteAllText(Path.Combine(InstallFolder, "DefaultParameters.xml"), savedParameters);
+            File.Delete(Path.Combine(InstallFolder, "savedguistate.xml"));
             Directory.Delete(Feeder, true);
         }
     }

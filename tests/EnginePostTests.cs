@@ -65,6 +65,7 @@ namespace Eldalix.Everest.Tests
                 using (EngineHost engine = new EngineHost())
                 {
                     engine.WaitUntilListening();
+                    Assert.Contains("<option value=\"test-firmware.bin\">", engine.Get("/diagnostics.html").Text);
                     Assert.Equal(200, engine.Get("/connect").Status);
                     string request = "<FirmwareUpdate><UpdateFW>true</UpdateFW><UpdateFPGA>true</UpdateFPGA><FWFileName>{0}</FWFileName></FirmwareUpdate>";
                     Assert.Equal("ONLINE", Post("/currentdevicestate", "app1", string.Format(request, "../Settings.xml")).Text);

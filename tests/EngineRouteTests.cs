@@ -151,7 +151,7 @@ namespace Eldalix.Everest.Tests
             using (EngineHost engine = new EngineHost())
             {
                 engine.WaitUntilListening();
-                foreach (string page in new[] { "/default.html", "/diagnostics.html" })
+                foreach (string page in new[] { "/", "/diagnostics.html" })
                 {
                     Response answer = engine.Get(page);
                     Assert.Equal(200, answer.Status);
@@ -159,6 +159,22 @@ namespace Eldalix.Everest.Tests
                     Assert.Contains("Available for connection.", answer.Text);
                 }
                 Assert.Contains("id=\"scanStop\"", engine.Get("/default.html").Text);
+
+                // The web GUI's Connect & Scan with JPEG at 300 dpi for the front image, as its script sends it.
+                Assert.Equal(200, engine.Get("/connect", "EV_EN_INT").Status);
+                string configuration = "<Configuration><Checks><FrontImage1><Enabled>1</Enabled><Format>JPEG</Format><Resolution>300</Resolution></FrontImage1>" +
+                    "<RearImage1><Enabled>1</Enabled><Format>GIV</Format><Resolution>200</Resolution></RearImage1><DefaultPocket>2</DefaultPocket></Checks>" +
+                    "<CredentialUserName></CredentialUserName><CredentialPassword></CredentialPassword></Configuration>";
+                Assert.Equal("Feeding", EngineHost.Send("POST", "/scan", "APPINSTID: EV_EN_INT\r\n", body: configuration).Text);
+                foreach (Match item in engine.WaitForItems(3, "EV_EN_INT"))
+                {
+                    int id = int.Parse(Regex.Match(item.Value, "<ID>(\\d+)</ID>").Groups[1].Value);
+                    Assert.Equal(EngineHost.Image(id, 16), engine.Get("/Images/EV_EN_INT/" + id + "/F1.JPG", "EV_EN_INT").Body);
+                }
+                string reloaded = engine.Get("/default.html", null).Text;
+                Assert.Contains("<option value=\"Jpeg\" selected=\"selected\" >", reloaded);
+                Assert.Contains("<option value=\"300\" selected=\"selected\">", reloaded);
+                Assert.Contains("Available for connection.", reloaded);
                 Assert.Equal(200, engine.Get("/connect").Status);
                 string busy = engine.Get("/default.html", "app2").Text;
                 Assert.DoesNotContain("id=\"scanStop\"", busy);

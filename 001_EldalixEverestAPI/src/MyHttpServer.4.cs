@@ -916,8 +916,8 @@ namespace Eldalix.EverestAPI
 
         /// <summary>
         /// Parsing ignores case and accepts names with or without underscores for most formats; UV
-        /// and PNG formats accept only the underscore form. Unknown text maps to IF_NONE, and null
-        /// throws.
+        /// and PNG formats accept only the underscore form. BITMAP is BMP, as the web GUI's saved
+        /// state names it. Unknown text maps to IF_NONE, and null throws.
         /// </summary>
         public Eldalix.VisionAPI.ImageFormat StringToImageFormat(String formatIn)
         {
@@ -957,11 +957,13 @@ namespace Eldalix.EverestAPI
                 case "JPEG_TRUE_COLOR":
                     return Eldalix.VisionAPI.ImageFormat.IF_JPEG_TRUE_COLOR;
                 case "BMP":
+                case "BITMAP":
                     return Eldalix.VisionAPI.ImageFormat.IF_BMP;
                 case "BMPCOLOR":
                 case "BMP_COLOR":
                     return Eldalix.VisionAPI.ImageFormat.IF_BMP_COLOR;
                 case "BMPTRUECOLOR":
+                case "BITMAPTRUECOLOR":
                 case "BMP_TRUE_COLOR":
                     return Eldalix.VisionAPI.ImageFormat.IF_BMP_TRUE_COLOR;
                 case "BMPNATIVE":

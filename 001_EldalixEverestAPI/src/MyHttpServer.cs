@@ -110,7 +110,18 @@ namespace Eldalix.EverestAPI
                     System.Collections.ArrayList fwparams = ParseXMLDataUpdateFirmware(body);
                     if (fwparams != null)
                     {
-                        new System.Threading.Thread(EverNextRef.UpdateFirmwareThread).Start(fwparams);
+                        // A file that cannot be read ends the update's thread, not the engine.
+                        new System.Threading.Thread(() =>
+                        {
+                            try
+                            {
+                                EverNextRef.UpdateFirmwareThread(fwparams);
+                            }
+                            catch (Exception e)
+                            {
+                                Trace.WriteLine(BuildLogLineEntry(20, "UpdateFirmwareThread") + "Firmware update failed.  Exception: " + e.Message);
+                            }
+                        }).Start();
                     }
                 }
                 else
