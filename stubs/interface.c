@@ -267,11 +267,14 @@ static void *connectthread(void *unused)
     return NULL;
 }
 
+/* Copies a value under the lock, since the feeder's thread, StartUp and the firmware writes change them. */
 static int copystring(const char *value, char *buffer, int maxlength)
 {
     if (!buffer || maxlength <= 0)
         return 1;
+    pthread_mutex_lock(&lock);
     snprintf(buffer, maxlength, "%s", value);
+    pthread_mutex_unlock(&lock);
     return 0;
 }
 
@@ -421,12 +424,8 @@ int IsTrackFree(uint32_t id, int32_t *flag)
 int GetMicrCodeline(uint32_t id, char *buffer, uint32_t maxlength) EXPORT("?GetMicrCodeline##YAHKPEADK#Z");
 int GetMicrCodeline(uint32_t id, char *buffer, uint32_t maxlength)
 {
-    int result;
     (void)id;
-    pthread_mutex_lock(&lock);
-    result = copystring(micrline, buffer, (int)maxlength);
-    pthread_mutex_unlock(&lock);
-    return result;
+    return copystring(micrline, buffer, (int)maxlength);
 }
 
 int GetMicrCodelineEx(uint32_t id, char *buffer, uint32_t maxlength, int32_t *rejects, int32_t *fixed, int32_t *level) EXPORT("?GetMicrCodelineEx##YAHKPEADKPEAH11#Z");
@@ -613,12 +612,8 @@ int SendPrinterData(uint32_t id, uint32_t head, const void *font, const char *te
 int GetOCRCodeline(uint32_t id, const void *bitmap, char *buffer, uint32_t maxlength, int font, int threshold) EXPORT("?GetOCRCodeline##YAHKPEAEPEADKHH#Z");
 int GetOCRCodeline(uint32_t id, const void *bitmap, char *buffer, uint32_t maxlength, int font, int threshold)
 {
-    int result;
     (void)id; (void)bitmap; (void)font; (void)threshold;
-    pthread_mutex_lock(&lock);
-    result = copystring(ocrline, buffer, (int)maxlength);
-    pthread_mutex_unlock(&lock);
-    return result;
+    return copystring(ocrline, buffer, (int)maxlength);
 }
 
 /* A firmware or FPGA image: the scanner runs the version named on its first line from now on. */

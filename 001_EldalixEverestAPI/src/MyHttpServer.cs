@@ -101,11 +101,12 @@ namespace Eldalix.EverestAPI
             if (body.Trim() != "" && EverNextRef.CurrentDeviceId == 1 && EverNextRef.AppInstId == appinstid)
             {
                 Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Request XML received with: " + p.http_url);
-                if (body.ToUpper().Contains("<EXPORTITEMLIST"))
+                string upperbody = body.ToUpper();
+                if (upperbody.Contains("<EXPORTITEMLIST"))
                 {
                     ParseXMLExportItemList(body);
                 }
-                else if (body.ToUpper().Contains("<FWFILENAME"))
+                else if (upperbody.Contains("<FWFILENAME"))
                 {
                     System.Collections.ArrayList fwparams = ParseXMLDataUpdateFirmware(body);
                     if (fwparams != null)
