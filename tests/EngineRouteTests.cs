@@ -31,19 +31,37 @@ namespace Eldalix.Everest.Tests
         [Fact]
         public void ScannedItemsComeBackThroughTheirUrls()
         {
+            // The web GUI's default Group 4 front image, the designer's default second front image and two snippets.
+            string snippet = "<Snippet1><Enabled>1</Enabled><IsFront>1</IsFront><Width>40</Width><Height>20</Height><Color>GRAY</Color></Snippet1>";
+            string configuration = "<Configuration><Checks><FrontImage1><Enabled>1</Enabled><Format>GIV</Format></FrontImage1>" + snippet + snippet.Replace("Snippet1", "Snippet2") + "</Checks></Configuration>";
             using (EngineHost engine = new EngineHost())
             {
+                for (int i = 1; i <= 3; i++)
+                {
+                    File.WriteAllBytes(Path.Combine(engine.Feeder, "doc" + i.ToString("D3") + "_F2.png"), EngineHost.Image(i + 300, 16));
+                    File.WriteAllBytes(Path.Combine(engine.Feeder, "doc" + i.ToString("D3") + "_S2.png"), EngineHost.Image(i + 400, 16));
+                }
                 engine.WaitUntilListening();
-                MatchCollection items = ScanAll(engine, 3);
+                Assert.Equal(200, engine.Get("/connect").Status);
+                Assert.Equal("Feeding", EngineHost.Send("POST", "/scan", "APPINSTID: app1\r\n", body: configuration).Text);
+                MatchCollection items = engine.WaitForItems(3);
                 foreach (Match item in items)
                 {
                     int id = int.Parse(Regex.Match(item.Value, "<ID>(\\d+)</ID>").Groups[1].Value);
                     string micrurl = "/MICR/app1/" + id + "/MICR.TXT";
                     Assert.Equal(engine.MicrLines[id - 1], engine.Get(micrurl).Text);
                     string front = Regex.Match(item.Value, "<FrontImage1>(.*?)</FrontImage1>").Groups[1].Value;
+                    Assert.EndsWith("/F1.TIF", front);
                     Response image = engine.Get(front);
-                    Assert.Contains("Content-Type: image/jpeg", image.Head);
+                    Assert.Contains("Content-Type: image/tiff", image.Head);
                     Assert.Equal(EngineHost.Image(id, 16), image.Body);
+                    foreach (string[] part in new[] { new[] { "FrontImage2", "300" }, new[] { "Snippet2", "400" } })
+                    {
+                        image = engine.Get(Regex.Match(item.Value, "<" + part[0] + ">(.*?)</" + part[0] + ">").Groups[1].Value);
+                        Assert.Equal(200, image.Status);
+                        Assert.Contains("Content-Type: image/", image.Head);
+                        Assert.Equal(EngineHost.Image(id + int.Parse(part[1]), 16), image.Body);
+                    }
                     string rear = Regex.Match(item.Value, "<RearImage1>(.*?)</RearImage1>").Groups[1].Value;
                     Assert.Equal(EngineHost.Image(id + 100, 16), engine.Get(rear).Body);
                     Assert.Equal(510, engine.Get(micrurl, "app2").Status);

@@ -1856,22 +1856,22 @@ namespace Eldalix.EverestAPI
 								// Read the resource from the data file.
 								FileStream dataResourceStream = File.Open(GetOutputFilePath(newURL), FileMode.Open);
 
-								// SNIP-1 file, S1.  Need to determine if JPEG or not.
-								if (newURL.ToUpper().Contains("S1"))
-								{	    			
-									// Check the bitmap format.
-									switch(EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Color)
-									{
-										case SnippetColor.mrBitmap:
-											p.writeSuccessImage("image/tiff", dataResourceStream.Length.ToString());
-											break;
-										case SnippetColor.mrJpegColor:
-											p.writeSuccessImage("image/jpeg", dataResourceStream.Length.ToString());
-											break;
-										case SnippetColor.mrJpegBlacknWhite:
-											p.writeSuccessImage("image/bmp", dataResourceStream.Length.ToString());
-											break;
-									}
+								// SNIP-n file, S1 to S10, takes the properties of snippet n.  Need to determine if JPEG or not.
+								DeviceParameters parameters = EverNextRef.CurrentDeviceParameters;
+								SnippetProperties[] snippets = { parameters.SnippetProperties0, parameters.SnippetProperties1, parameters.SnippetProperties2, parameters.SnippetProperties3, parameters.SnippetProperties4,
+									parameters.SnippetProperties5, parameters.SnippetProperties6, parameters.SnippetProperties7, parameters.SnippetProperties8, parameters.SnippetProperties9 };
+								// Check the bitmap format.
+								switch(snippets[int.Parse(Path.GetFileNameWithoutExtension(newURL).Substring(1)) - 1].SnippetPropertySettings.Color)
+								{
+									case SnippetColor.mrBitmap:
+										p.writeSuccessImage("image/tiff", dataResourceStream.Length.ToString());
+										break;
+									case SnippetColor.mrJpegColor:
+										p.writeSuccessImage("image/jpeg", dataResourceStream.Length.ToString());
+										break;
+									case SnippetColor.mrJpegBlacknWhite:
+										p.writeSuccessImage("image/bmp", dataResourceStream.Length.ToString());
+										break;
 								}
 
 								// Send back the snippet image.
