@@ -85,6 +85,32 @@ namespace Eldalix.Everest.Tests
         }
 
         [Fact]
+        public void WriteToExternalCopiesEachDocumentsImagesIntoADayFolder()
+        {
+            string external = Path.Combine(Path.GetTempPath(), "x" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Dictionary<string, string> settings = new Dictionary<string, string> { { "AddOns/WriteToExternal", "true" }, { "AddOns/ExternalRootDirectory", external } };
+            using (EngineHost engine = new EngineHost(settings: settings))
+            {
+                engine.WaitUntilListening();
+                Assert.Equal(200, engine.Get("/connect").Status);
+                Assert.Equal("Feeding", engine.Get("/scan").Text);
+                engine.WaitForItems(3);
+                for (int i = 0; i < 50 && Directory.GetFiles(external, "*", SearchOption.AllDirectories).Length < 6; i++)
+                {
+                    Thread.Sleep(200);
+                }
+                string day = Assert.Single(Directory.GetDirectories(external));
+                Assert.Equal(6, Directory.GetFiles(day).Length);
+                for (int id = 1; id <= 3; id++)
+                {
+                    Assert.Equal(EngineHost.Image(id, 16), File.ReadAllBytes(Assert.Single(Directory.GetFiles(day, "*_DOCID000" + id + "_F1.JPG"))));
+                    Assert.Equal(EngineHost.Image(id + 100, 16), File.ReadAllBytes(Assert.Single(Directory.GetFiles(day, "*_DOCID000" + id + "_R1.JPG"))));
+                }
+            }
+            Directory.Delete(external, true);
+        }
+
+        [Fact]
         public void GuardianStartsTheEngineAgainWhenItDies()
         {
             string guardian = Path.Combine(EngineHost.InstallFolder, "guardian");

@@ -569,6 +569,14 @@ namespace Eldalix.EverestAPI
                 Array.Copy(_rear2, rear2, _rear2.Length);
             }
 
+            // The external copy is written on its own thread from the scanner's images, as the
+            // caller passed them: the doc ID, then front 1, front 2, rear 1 and rear 2.
+            if (writetoexternal)
+            {
+                Thread xt = new Thread(new ParameterizedThreadStart(SaveImagesToExternal));
+                xt.Start(imgargslist);
+            }
+
             // Each module gets its own copy of the buffers. Those threads can then run after this
             // method drops its references, and no module shares an array with another.
             if (extendedimagingavailable || PdfModuleAvailable || cloudmoduleavailable)
