@@ -9,7 +9,7 @@ namespace Eldalix.Everest.Tests
     /// <summary>The engine's HTTP routes, each through the started engine and the scanner stand-in.</summary>
     public class EngineRouteTests
     {
-        private static MatchCollection ScanAll(EngineHost engine, int documents)
+        internal static MatchCollection ScanAll(EngineHost engine, int documents)
         {
             Assert.Equal(200, engine.Get("/connect").Status);
             Assert.Equal("Feeding", engine.Get("/scan").Text);

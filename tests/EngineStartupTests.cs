@@ -92,9 +92,7 @@ namespace Eldalix.Everest.Tests
             using (EngineHost engine = new EngineHost(settings: settings))
             {
                 engine.WaitUntilListening();
-                Assert.Equal(200, engine.Get("/connect").Status);
-                Assert.Equal("Feeding", engine.Get("/scan").Text);
-                engine.WaitForItems(3);
+                EngineRouteTests.ScanAll(engine, 3);
                 for (int i = 0; i < 50 && Directory.GetFiles(external, "*", SearchOption.AllDirectories).Length < 6; i++)
                 {
                     Thread.Sleep(200);
