@@ -108,10 +108,12 @@ namespace Eldalix.EverestAPI
         {
             //search for the specified string in the print string
             int startindex = printstring.IndexOf(currentvar, 0);
+            if (startindex == -1) return printstring;
             do
             {
                 //search for the closing brace in the print string
                 int endindex = printstring.IndexOf("}", startindex);
+                if (endindex == -1) break;
 
                 //get the current variable length
                 string currentvarlength = printstring.Substring(startindex, (endindex - startindex) + 1);
