@@ -63,6 +63,10 @@ namespace Eldalix.EverestAPI
 			// later EXCEPTION in the same call is appended to that new list.
 			bool allowOverride = true;
 
+			// Set when an overridden PRINTFONT element opens under CHECKS, so that its end tag
+			// builds the print font.
+			bool printfontoverride = false;
+
 			while (xr.Read())
 			{
 				// Cleared for every node, so an element without an explicit Override="true" is
@@ -85,7 +89,7 @@ namespace Eldalix.EverestAPI
 					OverrideIDE = false;
 				}
 
-				if (OverrideIDE)
+				if (OverrideIDE || (printfontoverride && xr.NodeType == XmlNodeType.EndElement && xr.Name.ToString().ToUpper() == EverestXMLProperties.PRINTFONT))
 				{
 					// End tags are not handled by the main switch. Each case reads its own text
 					// with ReadString, which moves the reader forward to the element's end tag.
@@ -240,7 +244,7 @@ namespace Eldalix.EverestAPI
 							System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Retrieved MICR reject symol.  Value: " + strRejectSymbol);
 							// Only the first character left after trimming is used. For example, "
 							// ?x" gives '?'.
-							if (strRejectSymbol.Length > 0)
+							if (strRejectSymbol.Trim().Length > 0)
 							{
 								char[] c = strRejectSymbol.Trim().Substring(0, 1).ToCharArray();
 								EverNextRef.CurrentDeviceParameters.RejectSymol = c[0];
@@ -2642,6 +2646,10 @@ namespace Eldalix.EverestAPI
 							}
 							break;//end ocrreadthreshold
 
+							case EverestXMLProperties.PRINTFONT:
+							printfontoverride = (parentindex == 0);
+							break;
+
 							// Stores only the font name. The font itself is built from name, size
 							// and style together when the enclosing PRINTFONT element closes.
 							case EverestXMLProperties.FONTFAMILY:
@@ -3510,6 +3518,7 @@ namespace Eldalix.EverestAPI
 					}// end if xr.nodetype != xmlnodetype.endelement
 					else if (xr.Name.ToString().ToUpper() == EverestXMLProperties.PRINTFONT && parentindex == 0)
 					{
+						printfontoverride = false;
 						switch (parent)
 						{
 							case EverestXMLProperties.PRINTAREA1:

@@ -187,7 +187,7 @@ namespace Eldalix.EverestAPI
 
                             string _morph_rejectSymbol = myXMLTextReader.ReadString();
                             System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved MICR reject symol.  Value: " + _morph_rejectSymbol);
-                            if (_morph_rejectSymbol.Length > 0)
+                            if (_morph_rejectSymbol.Trim().Length > 0)
                             {
                                 char[] rejectSymbol = _morph_rejectSymbol.Trim().Substring(0, 1).ToCharArray();
                                 EverNextRef.CurrentDeviceParameters.RejectSymol = rejectSymbol[0];
