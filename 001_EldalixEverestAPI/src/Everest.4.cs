@@ -197,7 +197,7 @@ namespace Eldalix.EverestAPI
 
                 // Snippet index 0 maps to the file name S1. Every later snippet is offset by one
                 // in the same way, up to Snippet9 in S10.
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S1" + sp1Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S1" + sp1Ext, FileMode.Create))
                 {
                     // When encryption is on, the file holds only encrypted blocks and has to be
                     // decrypted block by block before the image extension means anything.
@@ -268,7 +268,7 @@ namespace Eldalix.EverestAPI
 
                 // Same chunked encryption scheme as S1: blocks built from at most 50 plain bytes,
                 // each appended at the end of the stream.
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S2" + sp2Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S2" + sp2Ext, FileMode.Create))
                 {
                     if (UsePublicPrivateEncryption == true)
                     {
@@ -320,7 +320,7 @@ namespace Eldalix.EverestAPI
                 if (this.deviceParameters1.SnippetProperties2.SnippetPropertySettings.Compression == 0U)
                     sp3Ext = ".BMP";
 
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S3" + sp3Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S3" + sp3Ext, FileMode.Create))
                 {
                     if (UsePublicPrivateEncryption == true)
                     {
@@ -371,7 +371,7 @@ namespace Eldalix.EverestAPI
                 if (this.deviceParameters1.SnippetProperties3.SnippetPropertySettings.Compression == 0U)
                     sp4Ext = ".BMP";
 
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S4" + sp4Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S4" + sp4Ext, FileMode.Create))
                 {
                     if (UsePublicPrivateEncryption == true)
                     {
@@ -422,7 +422,7 @@ namespace Eldalix.EverestAPI
                 if (this.deviceParameters1.SnippetProperties4.SnippetPropertySettings.Compression == 0U)
                     sp5Ext = ".BMP";
 
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S5" + sp5Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S5" + sp5Ext, FileMode.Create))
                 {
                     if (UsePublicPrivateEncryption == true)
                     {
@@ -473,7 +473,7 @@ namespace Eldalix.EverestAPI
                 if (this.deviceParameters1.SnippetProperties5.SnippetPropertySettings.Compression == 0U)
                     sp6Ext = ".BMP";
 
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S6" + sp6Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S6" + sp6Ext, FileMode.Create))
                 {
                     if (UsePublicPrivateEncryption == true)
                     {
@@ -524,7 +524,7 @@ namespace Eldalix.EverestAPI
                 if (this.deviceParameters1.SnippetProperties6.SnippetPropertySettings.Compression == 0U)
                     sp7Ext = ".BMP";
 
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S7" + sp7Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S7" + sp7Ext, FileMode.Create))
                 {
                     if (UsePublicPrivateEncryption == true)
                     {
@@ -576,7 +576,7 @@ namespace Eldalix.EverestAPI
                 if (this.deviceParameters1.SnippetProperties7.SnippetPropertySettings.Compression == 0U)
                     sp8Ext = ".BMP";
 
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S8" + sp8Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S8" + sp8Ext, FileMode.Create))
                 {
                     if (UsePublicPrivateEncryption == true)
                     {
@@ -628,7 +628,7 @@ namespace Eldalix.EverestAPI
                 if (this.deviceParameters1.SnippetProperties8.SnippetPropertySettings.Compression == 0U)
                     sp9Ext = ".BMP";
 
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S9" + sp9Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S9" + sp9Ext, FileMode.Create))
                 {
                     if (UsePublicPrivateEncryption == true)
                     {
@@ -680,7 +680,7 @@ namespace Eldalix.EverestAPI
                 if (this.deviceParameters1.SnippetProperties9.SnippetPropertySettings.Compression == 0U)
                     sp10Ext = ".BMP";
 
-                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S10" + sp10Ext, FileMode.OpenOrCreate))
+                using (FileStream fileStream = new FileStream(GetEverestPath() + dirslash + @"Output" + dirslash + @"Snippets" + dirslash + appinstid + dirslash + currdocnum + dirslash + "S10" + sp10Ext, FileMode.Create))
                 {
                     if (UsePublicPrivateEncryption == true)
                     {

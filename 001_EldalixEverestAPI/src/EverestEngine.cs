@@ -117,7 +117,7 @@ namespace Eldalix.EverestAPI
                 }
 
                 // Write the image to the external directory
-                using (FileStream fs = new FileStream(externalrootlocation + dirslash + externalpath + dirslash + extrafileprepend + "_DOCID" + docid.ToString().PadLeft(4, '0') + "_F1." + extension, FileMode.OpenOrCreate))
+                using (FileStream fs = new FileStream(externalrootlocation + dirslash + externalpath + dirslash + extrafileprepend + "_DOCID" + docid.ToString().PadLeft(4, '0') + "_F1." + extension, FileMode.Create))
                 {
                     // In encrypted mode the image is cut into 50-byte pieces and each piece is
                     // encrypted on its own. Only the last piece can be shorter. For example, 120
@@ -435,7 +435,7 @@ namespace Eldalix.EverestAPI
             {
 
                 // Write the image to the temp PDF directory
-                using (FileStream fs = new FileStream(exepath + dirslash + extrafileprepend + "_DOCID" + docid.ToString() + "_F1", FileMode.OpenOrCreate))
+                using (FileStream fs = new FileStream(exepath + dirslash + extrafileprepend + "_DOCID" + docid.ToString() + "_F1", FileMode.Create))
                 {
                     fs.Write(f1, 0, f1.Length);
                     Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Front image 1 successfully written externally for Doc ID: " + docid.ToString() + ".");
