@@ -151,12 +151,12 @@ namespace Eldalix.EverestAPI
                     Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Retriveing value.");
                     object val1 = pi1.GetValue(retval, null);
                     object val2 = pi2.GetValue(retval, null);
-                    // val3 to val6 are read through pi1 and pi2, so the Car and Lar nodes repeat
-                    // the combined amount and confidence. pi3 to pi6 are fetched but not read.
-                    object val3 = pi1.GetValue(retval, null);
-                    object val4 = pi2.GetValue(retval, null);
-                    object val5 = pi1.GetValue(retval, null);
-                    object val6 = pi2.GetValue(retval, null); 
+                    // val3 to val6 are read through pi3 to pi6, so the Car and Lar nodes carry
+                    // their own amount and confidence.
+                    object val3 = pi3.GetValue(retval, null);
+                    object val4 = pi4.GetValue(retval, null);
+                    object val5 = pi5.GetValue(retval, null);
+                    object val6 = pi6.GetValue(retval, null); 
 
                     string amount = (string)val1;
 
@@ -609,10 +609,8 @@ namespace Eldalix.EverestAPI
                 }
                 docxml += @"<Snippet10>/Snippets/" + appinstid + @"/" + docnumber.ToString() + @"/S10." + snippetext10 + @"</Snippet10>";
                 
-                // The ID here is 1001, but the path names OCR_S1_R1.TXT, the same file as snippet
-                // 1, not S10.
                 if (CheckSnippet10Engine != OcrEnumEngine1Font.None)
-                    docxml += @"<Snippet10OCRRead><OCRReadResult><OCRResultID>1001</OCRResultID><OCRReadFont>" + CheckSnippet10Engine.ToString() + @"</OCRReadFont><OCRResultPath>/OCR/" + appinstid + @"/" + docnumber.ToString() + @"/OCR_S1_R1.TXT</OCRResultPath></OCRReadResult></Snippet10OCRRead>";
+                    docxml += @"<Snippet10OCRRead><OCRReadResult><OCRResultID>1001</OCRResultID><OCRReadFont>" + CheckSnippet10Engine.ToString() + @"</OCRReadFont><OCRResultPath>/OCR/" + appinstid + @"/" + docnumber.ToString() + @"/OCR_S10_R1.TXT</OCRResultPath></OCRReadResult></Snippet10OCRRead>";
             }
 
             #endregion
