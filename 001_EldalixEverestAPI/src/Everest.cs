@@ -512,8 +512,8 @@ namespace Eldalix.EverestAPI
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "HTTP/HTTPS interfaces initialized.");
 
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Begin listening for HTTP connections.");
-            // This call only returns once the HTTP listen succeeds, so HTTPS listening below does
-            // not begin until HTTP is up.
+            // This call only returns once the HTTP listen succeeds (or when no HTTP server was
+            // created), so HTTPS listening below does not begin until HTTP is up.
             attemptSocketListen();
 
             if (httpsenabled)
@@ -532,12 +532,15 @@ namespace Eldalix.EverestAPI
         {
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Begin HTTP server teardown.");
-            // httpServer performs both teardowns here, including the HTTPS one. The
-            // httpServerHttps instance is not used.
+            // httpServer performs the HTTP teardown and httpServerHttps, when it was created,
+            // performs the HTTPS one.
             httpServer.TearDownHttpServerProc();
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "HTTP server teardown complete.");
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Begin HTTPS server teardown.");
-            httpServer.TearDownHttpsServerProc();
+            if (httpServerHttps != null)
+            {
+                httpServerHttps.TearDownHttpsServerProc();
+            }
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "HTTPS server teardown complete.");
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Exiting method.");
         }
@@ -571,12 +574,18 @@ namespace Eldalix.EverestAPI
                 Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Loading settings.");
 
                 //Load settings file
-                LoadSettings();
+                try
+                {
+                    LoadSettings();
+                }
+                catch (Exception loadExcep)
+                {
+                    Trace.WriteLine(BuildLogLineEntry(20, MethodBase.GetCurrentMethod().Name) + "An exception occured while loading settings.  Exception: " + loadExcep.Message);
+                }
 
                 Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Creating HTTP server.");
-                // If LoadSettings throws, this line is skipped and httpServer stays unassigned.
-                // The exception is only logged, and attemptSocketListen later calls listen on
-                // httpServer anyway.
+                // If LoadSettings throws, the exception is logged and the server is still
+                // created with the current port value.
                 httpServer = new MyHttpServer(httpPort);
 
                 Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Assigning device controller in server.");
@@ -601,24 +610,30 @@ namespace Eldalix.EverestAPI
         }
 
         /// <summary>
-        /// This function handles recursively attempting to listen on a socket when listening fails
+        /// This function handles repeatedly attempting to listen on a socket when listening fails
         /// </summary>
         private void attemptSocketListen()
         {
+            while (true)
+            {
             try
             {
+                if (httpServer == null)
+                {
+                    Trace.WriteLine(BuildLogLineEntry(20, MethodBase.GetCurrentMethod().Name) + "HTTP server was not created.  Cannot listen.");
+                    return;
+                }
                 Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Beginning to listen on HTTP server.");
                 httpServer.listen();
+                return;
             }
             catch (SocketException sockExcep)
             {
                 Trace.WriteLine(BuildLogLineEntry(20, MethodBase.GetCurrentMethod().Name) + "A socket exception occured.  Exception: " + sockExcep.Message +
                     ", Socket Error Code: " + sockExcep.SocketErrorCode.ToString());
                 Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Attempting to listen on socket.");
-                // Retries with no delay and no attempt limit, and each retry adds a stack frame.
-                // While the port stays unavailable this loops as fast as the exception is thrown,
-                // and on a long enough outage it can end in a stack overflow.
-                attemptSocketListen();
+                // Retries after a short pause with no attempt limit.
+                Thread.Sleep(1000);
             }
             catch (Exception e)
             {
@@ -626,7 +641,8 @@ namespace Eldalix.EverestAPI
                 Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Attempting to listen on socket.");
                 // Any exception, not only a socket exception, leads to another listen attempt. An
                 // error that repeats on every call will therefore never leave this method.
-                attemptSocketListen();
+                Thread.Sleep(1000);
+            }
             }
         }
 
