@@ -290,9 +290,11 @@ namespace Eldalix.EverestAPI
 			bool updateFw = (bool)fwpup[1];
 			bool updateFpga = (bool)fwpup[2];
 			Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Open FW stream.");
-			// FileMode.Open throws if the file is missing. Nothing here catches it, so the thread
-			// ends with currentdevicestate left as it was.
-			using (FileStream fs = new FileStream(fwFilePath, FileMode.Open))
+			// FileMode.Open throws if the file is missing. The exception is caught below, so the
+			// thread ends with currentdevicestate set to "Failed".
+			try
+			{
+			using (FileStream fs = new FileStream(fwFilePath, FileMode.Open, FileAccess.Read))
 			{
 				// The whole file is read into one array, which limits it to int-sized lengths. The
 				// same bytes are used for both the firmware and the FPGA update.
@@ -318,6 +320,12 @@ namespace Eldalix.EverestAPI
 						this.currentdevicestate = "Failed";
 						break;
 				}
+			}
+			}
+			catch (Exception ex)
+			{
+				Trace.WriteLine(BuildLogLineEntry((int)MessageType.ERROR, MethodBase.GetCurrentMethod().Name) + "An error occurred updating firmware.  Exception: " + ex.Message + ", Stack Trace: " + ex.StackTrace);
+				this.currentdevicestate = "Failed";
 			}
 		}
 

@@ -111,18 +111,7 @@ namespace Eldalix.EverestAPI
                     System.Collections.ArrayList fwparams = ParseXMLDataUpdateFirmware(body);
                     if (fwparams != null)
                     {
-                        // A file that cannot be read ends the update's thread, not the engine.
-                        new System.Threading.Thread(() =>
-                        {
-                            try
-                            {
-                                EverNextRef.UpdateFirmwareThread(fwparams);
-                            }
-                            catch (Exception e)
-                            {
-                                Trace.WriteLine(BuildLogLineEntry(20, "UpdateFirmwareThread") + "Firmware update failed.  Exception: " + e.Message);
-                            }
-                        }).Start();
+                        new System.Threading.Thread(EverNextRef.UpdateFirmwareThread).Start(fwparams);
                     }
                 }
                 else
