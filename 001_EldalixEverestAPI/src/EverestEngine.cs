@@ -568,9 +568,9 @@ namespace Eldalix.EverestAPI
                 }
                 else
                 {
-                    // Only an explicit false from the module stops the feed and sets the module
+                    // An explicit false from the module stops the feed and sets the module
                     // exception state. An exception thrown by the call goes to the catch below,
-                    // which only logs it, so feeding continues.
+                    // which does the same.
                     Trace.WriteLine(BuildLogLineEntry(10, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Exception occured cloud module.  Stopping feeding.");
                     // Feeding is stopped first, so no more documents enter while the exception
                     // state is being set.
@@ -599,6 +599,11 @@ namespace Eldalix.EverestAPI
             catch (Exception ex)
             {
                 Trace.WriteLine(BuildLogLineEntry(20, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Failed to send to send SOAP request.  Exception: " + ex.Message);
+                visionAPIDotNetControl1.VxApiStopFeeding(1);
+                moduleexceptioncode = 801;
+                moduleexception = "The SOAP request failed.";
+                hasmoduleexception = true;
+                this.CurrentDeviceState = "Exception";
             }
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Exiting method.");
 
