@@ -26,7 +26,7 @@ namespace Eldalix.EverestAPI
         public String http_method;
         public String http_url;
         public String http_protocol_versionstring;
-        public Hashtable httpHeaders = new Hashtable();
+        public Hashtable httpHeaders = new Hashtable(StringComparer.OrdinalIgnoreCase);
 
         private static int MAX_POST_SIZE = 104857600; // 100 MB
         private const int BUF_SIZE = 4096;
