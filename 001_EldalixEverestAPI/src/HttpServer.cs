@@ -252,7 +252,7 @@ namespace Eldalix.EverestAPI
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(20, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Socket port already in use.  Closing engine.");
                 // Any failure in Start or the first BeginAccept lands here, and it is always
                 // reported as a port conflict whatever the actual cause.
-                Process.GetCurrentProcess().Close();
+                Environment.Exit(functionfailed);
             }
             System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Exiting method.");
         }
@@ -339,7 +339,7 @@ namespace Eldalix.EverestAPI
             catch
             {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(20, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Socket port already in use.  Closing engine.");
-                Process.GetCurrentProcess().Close();
+                Environment.Exit(functionfailed);
             }
             System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Exiting method.");
         }
