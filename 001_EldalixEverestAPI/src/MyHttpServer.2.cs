@@ -226,6 +226,13 @@ namespace Eldalix.EverestAPI
 									// Write the device information XML to the stream.
 									p.outputStream.Write(EverNextRef.DeviceInformationXml);
 								}
+								else
+								{
+									// Write failure.
+									p.writeFailure(599, "Unknown error.");
+									p.outputStream.Write("Startup of device failed.");
+									p.outputStream.BaseStream.Flush();
+								}
 							} 
 							else 
 							{
@@ -423,6 +430,13 @@ namespace Eldalix.EverestAPI
 
 							// Write the device information XML to the stream.
 							p.outputStream.Write(EverNextRef.DeviceInformationXml);
+						}
+						else
+						{
+							// Write failure.
+							p.writeFailure(599, "Unknown error.");
+							p.outputStream.Write("Startup of device failed.");
+							p.outputStream.BaseStream.Flush();
 						}
 					} 
 					else 
@@ -1005,7 +1019,7 @@ namespace Eldalix.EverestAPI
 					// to be in an exception state and not feeding when the track runs out of paper or a subsystem drops.  In the /stop call these subsystem
 					// states are detected and manually overridden by the server (causes state = EXCEPTION).  Must do the same thing here to make sure the 
 					// state returned is valid.
-					if (EverNextRef.CurrentDeviceState == "FEEDING" || EverNextRef.CurrentDeviceState == "EXCEPTION")
+					if (EverNextRef.CurrentDeviceState.ToUpper() == "FEEDING" || EverNextRef.CurrentDeviceState.ToUpper() == "EXCEPTION")
 					{
 						// Tracing.
 						Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Current device state: " + EverNextRef.CurrentDeviceState + ".  Attempting to stop feeding before shutting down and releasing the scanner.");
@@ -1208,7 +1222,7 @@ namespace Eldalix.EverestAPI
 					// to be in an exception state and not feeding when the track runs out of paper or a subsystem drops.  In the /stop call these subsystem
 					// states are detected and manually overridden by the server (causes state = EXCEPTION).  Must do the same thing here to make sure the 
 					// state returned is valid.
-					if (EverNextRef.CurrentDeviceState == "FEEDING" || EverNextRef.CurrentDeviceState == "EXCEPTION")
+					if (EverNextRef.CurrentDeviceState.ToUpper() == "FEEDING" || EverNextRef.CurrentDeviceState.ToUpper() == "EXCEPTION")
 					{
 						// Tracing.
 						Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Current device state: " + EverNextRef.CurrentDeviceState + ".  Attempting to stop feeding before shutting down and releasing the scanner.");
@@ -1390,7 +1404,7 @@ namespace Eldalix.EverestAPI
 					// to be in an exception state and not feeding when the track runs out of paper or a subsystem drops.  In the /stop call these subsystem
 					// states are detected and manually overridden by the server (causes state = EXCEPTION).  Must do the same thing here to make sure the 
 					// state returned is valid.
-					if (EverNextRef.CurrentDeviceState == "FEEDING" || EverNextRef.CurrentDeviceState == "EXCEPTION")
+					if (EverNextRef.CurrentDeviceState.ToUpper() == "FEEDING" || EverNextRef.CurrentDeviceState.ToUpper() == "EXCEPTION")
 					{
 						// Tracing.
 						Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Current device state: " + EverNextRef.CurrentDeviceState + ".  Attempting to stop feeding before shutting down and releasing the scanner.");
@@ -2112,7 +2126,7 @@ namespace Eldalix.EverestAPI
 								// to be in an exception state and not feeding when the track runs out of paper or a subsystem drops.  In the /stop call these subsystem
 								// states are detected and manually overridden by the server (causes state = EXCEPTION).  Must do the same thing here to make sure the 
 								// state returned is valid.
-								if (EverNextRef.CurrentDeviceState == "FEEDING" || EverNextRef.CurrentDeviceState == "EXCEPTION")
+								if (EverNextRef.CurrentDeviceState.ToUpper() == "FEEDING" || EverNextRef.CurrentDeviceState.ToUpper() == "EXCEPTION")
 								{
 									// Tracing.
 									Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Current device state: " + EverNextRef.CurrentDeviceState + ".  Attempting to stop feeding before shutting down and releasing the scanner.");
