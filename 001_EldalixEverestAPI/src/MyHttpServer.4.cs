@@ -238,6 +238,7 @@ namespace Eldalix.EverestAPI
             tmpRetVal = xmlin;
             tmpRetVal = tmpRetVal.Replace("<?xml version=\"1.0\" encoding=\"UTF-8\"?><Documents>", "[");
             tmpRetVal = tmpRetVal.Replace("</Documents>", "]");
+            tmpRetVal = tmpRetVal.Replace("</Document><Document>", "},{");
             tmpRetVal = tmpRetVal.Replace("<Document>", "{");
             tmpRetVal = tmpRetVal.Replace("</Document>", "}");
 
@@ -273,8 +274,6 @@ namespace Eldalix.EverestAPI
             tmpRetVal = tmpRetVal.Replace(">", "\": \"");
             // Removes the comma left after the final field of each object.
             tmpRetVal = tmpRetVal.Replace(",}", "}");
-            // Objects of a list are separated by commas.
-            tmpRetVal = tmpRetVal.Replace("}{", "},{");
             tmpRetVal = tmpRetVal.Replace("<", "\"");
             // Entity decoding runs last, so a decoded "<" is not turned into a quote by the step
             // above. Other entities, and quotes inside values, pass through as they are.
