@@ -639,12 +639,9 @@ namespace Eldalix.EverestAPI
 								System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet10Enabled.  Value: " + boChecksItemEnabled.ToString());    
 								break;
 								case EverestXMLProperties.PRINTAREA1:
-								// The ReadString on the next line is skipped when the section is
-								// not CHECKS, so the text of this element is then met as a
-								// separate node. Text nodes have no attributes, so it is skipped.
 								if (parentindex != 0)
 								{break;}
-								string strPrintEnabled = xr.ReadString();
+								string strPrintEnabled = strChecksItemEnabled;
 								try
 								{
 									// Print area 1 is always turned off on an iDeal device,
@@ -679,7 +676,7 @@ namespace Eldalix.EverestAPI
 								case EverestXMLProperties.PRINTAREA2:
 								if (parentindex != 0)
 								{break;}
-								string strPrintEnabled2 = xr.ReadString();
+								string strPrintEnabled2 = strChecksItemEnabled;
 								try
 								{
 									if (EverNextRef.CurrentDeviceType == DeviceType.iDeal)
@@ -701,7 +698,7 @@ namespace Eldalix.EverestAPI
 								case EverestXMLProperties.PRINTAREA3:
 								if (parentindex != 0)
 								{break;}
-								string strPrintEnabled3 = xr.ReadString();
+								string strPrintEnabled3 = strChecksItemEnabled;
 								try
 								{
 									if (EverNextRef.CurrentDeviceType == DeviceType.iDeal)
@@ -723,7 +720,7 @@ namespace Eldalix.EverestAPI
 								case EverestXMLProperties.PRINTAREA4:
 								if (parentindex != 0)
 								{break;}
-								string strPrintEnabled4 = xr.ReadString();
+								string strPrintEnabled4 = strChecksItemEnabled;
 								try
 								{
 									if (EverNextRef.CurrentDeviceType == DeviceType.iDeal)
@@ -840,9 +837,11 @@ namespace Eldalix.EverestAPI
 							break;
 
 							// Unlike the other numeric fields, a non-integer value here is not
-							// replaced by a default.
+							// replaced by a default: no threshold is set.
 							case EverestXMLProperties.THRESHOLD:
-							int intThresholdLevel = int.Parse(xr.ReadString().ToUpper());
+							int intThresholdLevel;
+							if (!int.TryParse(xr.ReadString().ToUpper(), out intThresholdLevel))
+							{break;}
 							switch (parent)
 							{
 								case EverestXMLProperties.FRONTIMAGE1:

@@ -80,6 +80,7 @@ namespace Eldalix.EverestAPI
         private void SaveGuiState(string xmlconfiguration)
         {
             XmlTextReader xmltr = new XmlTextReader(new StringReader(xmlconfiguration));
+            xmltr.XmlResolver = null;
             int frontrearidx = 0;
             string frontformat = "";
             string rearformat = "";

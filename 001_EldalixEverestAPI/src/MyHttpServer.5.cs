@@ -28,6 +28,7 @@ namespace Eldalix.EverestAPI
             
             System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Entering method.");
             XmlTextReader myXMLTextReader = new XmlTextReader(new StringReader(xmldata));
+            myXMLTextReader.XmlResolver = null;
             string _morph_currentAreaString = "";
             int _morph_checkType = 0;
             string _morph_printArea1FontFamily = "";
@@ -537,7 +538,7 @@ namespace Eldalix.EverestAPI
                                 case "PRINTAREA1":
                                     if (_morph_checkType == (int)CheckType.Normal)
                                     {
-                                        string printEnableStr = myXMLTextReader.ReadString();
+                                        string printEnableStr = _morph_enableString;
                                         try
                                         {
                                             if (EverNextRef.CurrentDeviceType == DeviceType.X920)
@@ -566,7 +567,7 @@ namespace Eldalix.EverestAPI
                                 case "PRINTAREA2":
                                      if (_morph_checkType == (int)CheckType.Normal)
                                     {
-                                        string printEnableStr = myXMLTextReader.ReadString();
+                                        string printEnableStr = _morph_enableString;
                                         try
                                         {
                                             if (EverNextRef.CurrentDeviceType == DeviceType.X920)
@@ -590,7 +591,7 @@ namespace Eldalix.EverestAPI
                                 case "PRINTAREA3":
                                     if (_morph_checkType == (int)CheckType.Normal)
                                     {
-                                        string printEnableStr = myXMLTextReader.ReadString();
+                                        string printEnableStr = _morph_enableString;
                                         try
                                         {
                                             if (EverNextRef.CurrentDeviceType == DeviceType.X920)
@@ -615,7 +616,7 @@ namespace Eldalix.EverestAPI
                                 case "PRINTAREA4":
                                     if (_morph_checkType == (int)CheckType.Normal)
                                     {
-                                        string printEnableStr = myXMLTextReader.ReadString();
+                                        string printEnableStr = _morph_enableString;
                                         try
                                         {
                                             if (EverNextRef.CurrentDeviceType == DeviceType.X920)
@@ -710,7 +711,9 @@ namespace Eldalix.EverestAPI
                             System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + _morph_currentAreaString + "RESOLUTION.  Value: " + _morph_resolutionStr);
                             break;
                         case "THRESHOLD":
-                            int _morph_threshold = Int32.Parse(myXMLTextReader.ReadString().ToUpper());
+                            int _morph_threshold;
+                            if (!Int32.TryParse(myXMLTextReader.ReadString().ToUpper(), out _morph_threshold))
+                                break;
                             switch (_morph_currentAreaString)
                             {
                                 case "FRONTIMAGE1":

@@ -28,6 +28,7 @@ namespace Eldalix.EverestAPI
             // The text is read with a forward-only XmlTextReader. Malformed XML makes Read throw
             // part way through, after some settings have already been sent to the scanner.
             XmlTextReader reader = new XmlTextReader(new StringReader(xmldata));
+            reader.XmlResolver = null;
             // With no resolver, any DTD or external entity the text references is not fetched
             // while reading.
             reader.XmlResolver = null;

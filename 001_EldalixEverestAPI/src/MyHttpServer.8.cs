@@ -14,6 +14,7 @@ namespace Eldalix.EverestAPI
         {
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Entering method.");
             XmlTextReader xmlData = new XmlTextReader(new StringReader(xmldata));
+            xmlData.XmlResolver = null;
             // A null resolver stops external entities and DTD references from being fetched while
             // the string is parsed.
             xmlData.XmlResolver = null;
@@ -242,6 +243,7 @@ namespace Eldalix.EverestAPI
         {
             Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Entered method.");
             XmlTextReader xmlData = new XmlTextReader(new StringReader(xmldata));
+            xmlData.XmlResolver = null;
             xmlData.XmlResolver = null;
 
             string moduleToInvoke = "";
