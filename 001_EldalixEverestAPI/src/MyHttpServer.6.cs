@@ -694,9 +694,8 @@ namespace Eldalix.EverestAPI
                                 Trace.WriteLine(BuildLogLineEntry((int)LogType.DEBUG, MethodBase.GetCurrentMethod().Name) + "Retrieved " + currentNodeName + "RESOLUTION.  Value: " + ImageResolution);
                             }
                             break;
-                        // Unlike the other numeric settings, this parse has no fallback. Text that
-                        // is missing or not an integer throws out of the method, every later
-                        // element in the text is left unapplied, and the reader is not closed. The
+                        // Unlike the other numeric settings, this parse has no fallback value. Text
+                        // that is missing or not an integer is skipped and no threshold is sent. The
                         // value is cast unchecked to the parameter value type. The variable name
                         // says resolution, but it holds the threshold.
                         case ("THRESHOLD"):
@@ -704,7 +703,8 @@ namespace Eldalix.EverestAPI
                             {
                                 // The upper-casing has no effect on an integer, and the value is
                                 // not checked against a range before it is cast.
-                                int ImageResolutionValue = Int32.Parse(reader.ReadString().ToUpper());
+                                int ImageResolutionValue;
+                                if (!Int32.TryParse(reader.ReadString().ToUpper(), out ImageResolutionValue)) break;
                                 switch (currentNodeName)
                                 {
                                     case ("FRONTIMAGE1"):
