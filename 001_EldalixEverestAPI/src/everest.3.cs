@@ -461,7 +461,7 @@ namespace Eldalix.EverestAPI {
             if (CurrentDeviceParameters.SnippetProperties1.Enable == Eldalix.VisionAPI.SnippetEnable.ENABLE &&
                 (CheckSnippet2Engine != Eldalix.VisionAPI.OcrEnumEngine1Font.Disable)) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Invoke OCR for Snippet2.");
-                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet0, 0);
+                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet1, 0);
                 string ocrresult = visionAPIDotNetControl1.VxApiGetOCRCodeline(1, pinnedArray.ToInt32(), CheckSnippet2Engine, CheckSnippet2Threshold);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Setting OCR read value for document.");
                 current.S2OCRReadResult = ocrresult;
@@ -471,7 +471,7 @@ namespace Eldalix.EverestAPI {
             if (CurrentDeviceParameters.SnippetProperties2.Enable == Eldalix.VisionAPI.SnippetEnable.ENABLE &&
                 (CheckSnippet3Engine != Eldalix.VisionAPI.OcrEnumEngine1Font.Disable)) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Invoke OCR for Snippet3.");
-                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet0, 0);
+                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet2, 0);
                 string ocrresult = visionAPIDotNetControl1.VxApiGetOCRCodeline(1, pinnedArray.ToInt32(), CheckSnippet3Engine, CheckSnippet3Threshold);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Setting OCR read value for document.");
                 current.S3OCRReadResult = ocrresult;
@@ -481,7 +481,7 @@ namespace Eldalix.EverestAPI {
             if (CurrentDeviceParameters.SnippetProperties3.Enable == Eldalix.VisionAPI.SnippetEnable.ENABLE &&
                 (CheckSnippet4Engine != Eldalix.VisionAPI.OcrEnumEngine1Font.Disable)) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Invoke OCR for Snippet4.");
-                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet0, 0);
+                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet3, 0);
                 string ocrresult = visionAPIDotNetControl1.VxApiGetOCRCodeline(1, pinnedArray.ToInt32(), CheckSnippet4Engine, CheckSnippet4Threshold);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Setting OCR read value for document.");
                 current.S4OCRReadResult = ocrresult;
@@ -491,7 +491,7 @@ namespace Eldalix.EverestAPI {
             if (CurrentDeviceParameters.SnippetProperties4.Enable == Eldalix.VisionAPI.SnippetEnable.ENABLE &&
                 (CheckSnippet5Engine != Eldalix.VisionAPI.OcrEnumEngine1Font.Disable)) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Invoke OCR for Snippet5.");
-                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet0, 0);
+                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet4, 0);
                 string ocrresult = visionAPIDotNetControl1.VxApiGetOCRCodeline(1, pinnedArray.ToInt32(), CheckSnippet5Engine, CheckSnippet5Threshold);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Setting OCR read value for document.");
                 current.S5OCRReadResult = ocrresult;
@@ -501,7 +501,7 @@ namespace Eldalix.EverestAPI {
             if (CurrentDeviceParameters.SnippetProperties5.Enable == Eldalix.VisionAPI.SnippetEnable.ENABLE &&
                 (CheckSnippet6Engine != Eldalix.VisionAPI.OcrEnumEngine1Font.Disable)) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Invoke OCR for Snippet6.");
-                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet0, 0);
+                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet5, 0);
                 string ocrresult = visionAPIDotNetControl1.VxApiGetOCRCodeline(1, pinnedArray.ToInt32(), CheckSnippet6Engine, CheckSnippet6Threshold);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Setting OCR read value for document.");
                 current.S6OCRReadResult = ocrresult;
@@ -511,7 +511,7 @@ namespace Eldalix.EverestAPI {
             if (CurrentDeviceParameters.SnippetProperties6.Enable == Eldalix.VisionAPI.SnippetEnable.ENABLE &&
                 (CheckSnippet7Engine != Eldalix.VisionAPI.OcrEnumEngine1Font.Disable)) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Invoke OCR for Snippet7.");
-                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet0, 0);
+                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet6, 0);
                 string ocrresult = visionAPIDotNetControl1.VxApiGetOCRCodeline(1, pinnedArray.ToInt32(), CheckSnippet7Engine, CheckSnippet7Threshold);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Setting OCR read value for document.");
                 current.S7OCRReadResult = ocrresult;
@@ -521,7 +521,7 @@ namespace Eldalix.EverestAPI {
             if (CurrentDeviceParameters.SnippetProperties7.Enable == Eldalix.VisionAPI.SnippetEnable.ENABLE &&
                 (CheckSnippet8Engine != Eldalix.VisionAPI.OcrEnumEngine1Font.Disable)) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Invoke OCR for Snippet8.");
-                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet0, 0);
+                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet7, 0);
                 string ocrresult = visionAPIDotNetControl1.VxApiGetOCRCodeline(1, pinnedArray.ToInt32(), CheckSnippet8Engine, CheckSnippet8Threshold);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Setting OCR read value for document.");
                 current.S8OCRReadResult = ocrresult;
@@ -531,7 +531,7 @@ namespace Eldalix.EverestAPI {
             if (CurrentDeviceParameters.SnippetProperties8.Enable == Eldalix.VisionAPI.SnippetEnable.ENABLE &&
                 (CheckSnippet9Engine != Eldalix.VisionAPI.OcrEnumEngine1Font.Disable)) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Invoke OCR for Snippet9.");
-                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet0, 0);
+                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet8, 0);
                 string ocrresult = visionAPIDotNetControl1.VxApiGetOCRCodeline(1, pinnedArray.ToInt32(), CheckSnippet9Engine, CheckSnippet9Threshold);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Setting OCR read value for document.");
                 current.S9OCRReadResult = ocrresult;
@@ -541,7 +541,7 @@ namespace Eldalix.EverestAPI {
             if (CurrentDeviceParameters.SnippetProperties9.Enable == Eldalix.VisionAPI.SnippetEnable.ENABLE &&
                 (CheckSnippet10Engine != Eldalix.VisionAPI.OcrEnumEngine1Font.Disable)) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Invoke OCR for Snippet10.");
-                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet0, 0);
+                IntPtr pinnedArray = Marshal.UnsafeAddrOfPinnedArrayElement(args.Images.Snippet9, 0);
                 string ocrresult = visionAPIDotNetControl1.VxApiGetOCRCodeline(1, pinnedArray.ToInt32(), CheckSnippet10Engine, CheckSnippet10Threshold);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Setting OCR read value for document.");
                 current.S10OCRReadResult = ocrresult;
