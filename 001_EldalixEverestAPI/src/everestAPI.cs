@@ -44,13 +44,20 @@ namespace Eldalix.EverestAPI
                     // The text is turned into bytes with the system default code page, so reading
                     // it back needs the same encoding.
                     byte[] b = Encoding.Default.GetBytes(ocr);
-                    // The OCR text is encrypted as a single block, not in 50-byte chunks as the
-                    // images are.
-                    byte[] encryptedocrdata = Encrypt(this.PublicEncryptionKey, b);
-                    fs.Write(encryptedocrdata, 0, encryptedocrdata.Length);
+                    // The OCR text is encrypted in 50-byte chunks, as the images are.
+                    int i = 0;
+                    do
+                    {
+                        int encryptsize = Math.Min(50, b.Length - i);
+                        byte[] encchunk = new byte[encryptsize];
+                        Array.Copy(b, i, encchunk, 0, encryptsize);
+                        byte[] encryptedocrdata = Encrypt(this.PublicEncryptionKey, encchunk);
+                        fs.Write(encryptedocrdata, 0, encryptedocrdata.Length);
+                        i += encryptsize;
+                    } while (i < b.Length);
                 }
 
-                Items i = itemlist.Find(
+                Items item = itemlist.Find(
                           delegate (Items ci) { return ci.DocumentID == docid; }
                         );
             }
