@@ -48,8 +48,15 @@ namespace Eldalix.EverestGuardian
                 Trace.WriteLine("Engine process is not running.  Launching engine.");
                 // The executable is expected beside the guardian itself, since a service's working
                 // directory is not its own folder.
-                Process.Start(new ProcessStartInfo(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) +
-                                                   @"\EverestEngine.exe") {UseShellExecute = true});
+                try
+                {
+                    Process.Start(new ProcessStartInfo(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) +
+                                                       @"\EverestEngine.exe") {UseShellExecute = true});
+                }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine("Error launching engine.  Exception: " + ex.Message);
+                }
             }
             guardianTimer.Start();
         }
