@@ -211,7 +211,7 @@ namespace Eldalix.VisionAPI
         private delegate int GetDocumentTypeFunc(int DeviceID, int DocID, ref int DocType);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        private delegate int GetDoubleFeedingResultFunc(int DeviceID, int dwDocID, int pbDetected);
+        private delegate int GetDoubleFeedingResultFunc(int DeviceID, int dwDocID, ref int pbDetected);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int GetDriverReleaseFunc(IntPtr sVersion, int MaxLen);
@@ -235,7 +235,7 @@ namespace Eldalix.VisionAPI
         private delegate int GetFwVersionFunc(int DeviceID, IntPtr sVersion, int MaxLen);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        private delegate int GetHistoricalCounterFunc(int DeviceID, int CounterID, long pValue);
+        private delegate int GetHistoricalCounterFunc(int DeviceID, int CounterID, ref long pValue);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int GetIDCardDescriptionFunc(int DeviceID, ref IntPtr pDescription, ref int pLen, ref NativeDevices Devices);
@@ -310,7 +310,7 @@ namespace Eldalix.VisionAPI
         private delegate int ReadCryptedIDCardFunc(int DeviceID, IntPtr pIDCard, ref int pLen);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        private delegate int ReadPrinterDropsCounterFunc(int DeviceID, long pdwDropsCounter);
+        private delegate int ReadPrinterDropsCounterFunc(int DeviceID, ref long pdwDropsCounter);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         private delegate int RebootFunc(UInt32 DeviceID);
@@ -322,7 +322,7 @@ namespace Eldalix.VisionAPI
         private delegate int ResetPrinterDropsCounterFunc(int DeviceID);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        private delegate int Rs232GetLenFunc(int DeviceID, int pLen);
+        private delegate int Rs232GetLenFunc(int DeviceID, ref int pLen);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate int Rs232ReadFunc(int DeviceID, IntPtr pBuffer, int Len);
@@ -1479,7 +1479,7 @@ namespace Eldalix.VisionAPI
             return retVal;
         }
 
-        public int ReadPrinterDropsCounter(int DeviceID, long pdwDropsCounter)
+        public int ReadPrinterDropsCounter(int DeviceID, ref long pdwDropsCounter)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "Entered method.");
 
@@ -1494,7 +1494,7 @@ namespace Eldalix.VisionAPI
             ReadPrinterDropsCounterFunc fct = (ReadPrinterDropsCounterFunc)XXfct;
 
             int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pdwDropsCounter);
+            retVal = (int)fct.Invoke(DeviceID, ref pdwDropsCounter);
 
             return retVal;
         }
@@ -1832,7 +1832,7 @@ namespace Eldalix.VisionAPI
             return retVal;
         }
 
-        public int GetHistoricalCounter(int DeviceID, int CounterID, long pValue)
+        public int GetHistoricalCounter(int DeviceID, int CounterID, ref long pValue)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "Entered method.");
 
@@ -1847,7 +1847,7 @@ namespace Eldalix.VisionAPI
             GetHistoricalCounterFunc fct = (GetHistoricalCounterFunc)XXfct;
 
             int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, CounterID, pValue);
+            retVal = (int)fct.Invoke(DeviceID, CounterID, ref pValue);
 
             return retVal;
         }
@@ -1986,7 +1986,7 @@ namespace Eldalix.VisionAPI
             return retVal;
         }
 
-        public int GetDoubleFeedingResult(int DeviceID, int dwDocID, int pbDetected)
+        public int GetDoubleFeedingResult(int DeviceID, int dwDocID, ref int pbDetected)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "Entered method.");
 
@@ -2001,7 +2001,7 @@ namespace Eldalix.VisionAPI
             GetDoubleFeedingResultFunc fct = (GetDoubleFeedingResultFunc)XXfct;
 
             int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, dwDocID, pbDetected);
+            retVal = (int)fct.Invoke(DeviceID, dwDocID, ref pbDetected);
 
             return retVal;
         }
@@ -2236,7 +2236,7 @@ namespace Eldalix.VisionAPI
             return retVal;
         }
 
-        public int Rs232GetLen(int DeviceID, int pLen)
+        public int Rs232GetLen(int DeviceID, ref int pLen)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "Entered method.");
 
@@ -2251,7 +2251,7 @@ namespace Eldalix.VisionAPI
             Rs232GetLenFunc fct = (Rs232GetLenFunc)XXfct;
 
             int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pLen);
+            retVal = (int)fct.Invoke(DeviceID, ref pLen);
 
             return retVal;
         }

@@ -2606,10 +2606,8 @@ namespace Eldalix.VisionAPI
         /// <returns>Drops counter.</returns>
         public Int64 VxApiReadPrinterDropsCounter(int DeviceID)
         {
-            // drops is passed to native by value, so the returned number is the value set on this
-            // line.
             long drops = -1;
-            int result = nativeMethods.ReadPrinterDropsCounter(DeviceID, drops);
+            int result = nativeMethods.ReadPrinterDropsCounter(DeviceID, ref drops);
 
             return drops;
         }
@@ -2810,10 +2808,8 @@ namespace Eldalix.VisionAPI
         /// <returns>Counter value.</returns>
         public Int64 VxApiGetHistoricalCounter(int DeviceID, CounterType type)
         {
-            // result is passed to native by value, so the value returned here is the one assigned
-            // on this line.
             long result = -1;
-            int structresult = nativeMethods.GetHistoricalCounter(DeviceID, (int)type, result);
+            int structresult = nativeMethods.GetHistoricalCounter(DeviceID, (int)type, ref result);
 
             return result;
         }
@@ -2854,10 +2850,9 @@ namespace Eldalix.VisionAPI
         public Boolean VxApiGetDoubleFeedingResult(int DeviceID, int docid)
         {
             // The native result of 0, equal to functionsuccess, is read as "double feed happened".
-            // Any other value, or a failed call, returns false. The local is passed by value, so
-            // the comparison uses the value assigned on this line.
+            // Any other value, or a failed call, returns false.
             int result = -1;
-            int structresult = nativeMethods.GetDoubleFeedingResult(DeviceID, docid, result);
+            int structresult = nativeMethods.GetDoubleFeedingResult(DeviceID, docid, ref result);
             if (structresult == functionsuccess)
             {
                 if (result == functionsuccess)
