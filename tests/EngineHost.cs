@@ -117,7 +117,7 @@ namespace Eldalix.Everest.Tests
             return Send("GET", path, appinstid == null ? "" : "APPINSTID: " + appinstid + "\r\n", port);
         }
 
-        public static Response Send(string method, string path, string headers, int port = 8080, bool tls = false, string body = "")
+        public static Response Send(string method, string path, string headers, int port = 8080, bool tls = false, string body = "", string lengthHeader = "Content-Length")
         {
             using (TcpClient client = new TcpClient("127.0.0.1", port))
             {
@@ -129,7 +129,7 @@ namespace Eldalix.Everest.Tests
                     stream = ssl;
                 }
                 byte[] request = Encoding.ASCII.GetBytes(method + " " + path + " HTTP/1.1\r\nHost: 127.0.0.1\r\n" + headers +
-                    (body.Length > 0 ? "Content-Length: " + body.Length + "\r\n" : "") + "\r\n" + body);
+                    (body.Length > 0 ? lengthHeader + ": " + body.Length + "\r\n" : "") + "\r\n" + body);
                 stream.Write(request, 0, request.Length);
                 stream.ReadTimeout = 30000;
                 MemoryStream answer = new MemoryStream();

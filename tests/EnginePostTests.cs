@@ -25,7 +25,8 @@ namespace Eldalix.Everest.Tests
                 Assert.Equal(200, engine.Get("/connect").Status);
                 string other = Configuration.Replace("PNG_COLOR", "BMP_COLOR").Replace("Snippet1", "Snippet2");
                 Assert.Equal(510, Post("/scan", "app2", other).Status);
-                Assert.Equal("Feeding", Post("/scan", "app1", Configuration).Text);
+                // A client may write its header names in lower case.
+                Assert.Equal("Feeding", EngineHost.Send("POST", "/scan", "APPINSTID: app1\r\n", body: Configuration, lengthHeader: "content-length").Text);
                 foreach (Match item in engine.WaitForItems(3))
                 {
                     int id = int.Parse(Regex.Match(item.Value, "<ID>(\\d+)</ID>").Groups[1].Value);
@@ -71,6 +72,12 @@ namespace Eldalix.Everest.Tests
                     Assert.Equal("ONLINE", Post("/currentdevicestate", "app1", string.Format(request, "../Settings.xml")).Text);
                     Thread.Sleep(1000);
                     Assert.Equal("ONLINE", engine.Get("/currentdevicestate").Text);
+                    Post("/currentdevicestate", "app1", string.Format(request, "missing.bin"));
+                    for (int i = 0; i < 25 && engine.Get("/currentdevicestate").Text != "FAILED"; i++)
+                    {
+                        Thread.Sleep(200);
+                    }
+                    Assert.Equal("FAILED", engine.Get("/currentdevicestate").Text);
                     Post("/currentdevicestate", "app1", string.Format(request, "test-firmware.bin"));
                     for (int i = 0; i < 100 && engine.Get("/currentdevicestate").Text != "UPDATEDBOTH"; i++)
                     {

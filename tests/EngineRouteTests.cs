@@ -77,17 +77,24 @@ namespace Eldalix.Everest.Tests
         public void SnippetsAndTheirOcrComeBackThroughTheirUrls()
         {
             string snippet = "<Snippet1><Enabled>1</Enabled><IsFront>1</IsFront><Width>40</Width><Height>20</Height><Color>GRAY</Color><OCRReadEngine>E13BO</OCRReadEngine></Snippet1>";
-            using (EngineHost engine = new EngineHost(checks: snippet))
+            using (EngineHost engine = new EngineHost(checks: snippet + snippet.Replace("Snippet1>", "Snippet10>")))
             {
+                for (int i = 1; i <= 3; i++)
+                {
+                    File.WriteAllBytes(Path.Combine(engine.Feeder, "doc" + i.ToString("D3") + "_S10.bmp"), EngineHost.Image(i + 300, 16));
+                }
                 engine.WaitUntilListening();
                 foreach (Match item in ScanAll(engine, 3))
                 {
                     int id = int.Parse(Regex.Match(item.Value, "<ID>(\\d+)</ID>").Groups[1].Value);
                     Response image = engine.Get(Regex.Match(item.Value, "<Snippet1>(.*?)</Snippet1>").Groups[1].Value);
                     Assert.Equal(EngineHost.Image(id + 200, 16), image.Body);
-                    string ocr = Regex.Match(item.Value, "<Snippet1OCRRead>.*<OCRResultPath>(.*?)</OCRResultPath>").Groups[1].Value;
+                    string ocr = Regex.Match(item.Value, "<Snippet1OCRRead>.*?<OCRResultPath>(.*?)</OCRResultPath>").Groups[1].Value;
                     Assert.Equal("/OCR/app1/" + id + "/OCR_S1_R1.TXT", ocr);
                     Assert.Equal(engine.MicrLines[id - 1], engine.Get(ocr).Text);
+                    string ocr10 = Regex.Match(item.Value, "<Snippet10OCRRead>.*<OCRResultPath>(.*?)</OCRResultPath>").Groups[1].Value;
+                    Assert.Equal("/OCR/app1/" + id + "/OCR_S10_R1.TXT", ocr10);
+                    Assert.Equal(engine.MicrLines[id - 1], engine.Get(ocr10).Text);
                 }
                 Assert.Equal("ONLINE", engine.Get("/currentdevicestate").Text);
             }
