@@ -21,7 +21,7 @@ namespace Eldalix.EverestAPI
     /// </summary>
     public partial class MyHttpServer : HttpServer
     {
-        #region Parsers: Morphed
+        #region Parsers
 
         public void ParseXMLConfigurationInputChecks(string xmldata)
         {
@@ -29,24 +29,24 @@ namespace Eldalix.EverestAPI
             System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Entering method.");
             XmlTextReader myXMLTextReader = new XmlTextReader(new StringReader(xmldata));
             myXMLTextReader.XmlResolver = null;
-            string _morph_currentAreaString = "";
-            int _morph_checkType = 0;
-            string _morph_printArea1FontFamily = "";
-            int _morph_printArea1FontSize = 10;
-            FontStyle _morph_printArea1FontStyle = FontStyle.Regular;
-            string _morph_printArea2FontFamily = "";
-            int _morph_printArea2FontSize = 10;
-            FontStyle _morph_printArea2FontStyle = FontStyle.Regular;
-            string _morph_printArea3FontFamily = "";
-            int _morph_printArea3FontSize = 10;
-            FontStyle _morph_printArea3FontStyle = FontStyle.Regular;
-            string _morph_printArea4FontFamily = "";
-            int _morph_printArea4FontSize = 10;
-            FontStyle _morph_printArea4FontStyle = FontStyle.Regular;
-            bool _morph_isFrontImage1Enabled = false;
-            bool _morph_isFrontImage2Enabled = false;
-            bool _morph_isRearImage1Enabled = false;
-            bool _morph_isRearImage2Enabled = false;
+            string currentAreaString = "";
+            int checkType = 0;
+            string printArea1FontFamily = "";
+            int printArea1FontSize = 10;
+            FontStyle printArea1FontStyle = FontStyle.Regular;
+            string printArea2FontFamily = "";
+            int printArea2FontSize = 10;
+            FontStyle printArea2FontStyle = FontStyle.Regular;
+            string printArea3FontFamily = "";
+            int printArea3FontSize = 10;
+            FontStyle printArea3FontStyle = FontStyle.Regular;
+            string printArea4FontFamily = "";
+            int printArea4FontSize = 10;
+            FontStyle printArea4FontStyle = FontStyle.Regular;
+            bool isFrontImage1Enabled = false;
+            bool isFrontImage2Enabled = false;
+            bool isRearImage1Enabled = false;
+            bool isRearImage2Enabled = false;
 
             EverNextRef.PocketExceptions = new ArrayList();
 
@@ -54,26 +54,26 @@ namespace Eldalix.EverestAPI
             {
                 if (myXMLTextReader.NodeType != XmlNodeType.EndElement)
                 {
-                    string _morph_tagName = myXMLTextReader.Name.ToString().ToUpper();
+                    string tagName = myXMLTextReader.Name.ToString().ToUpper();
 
-                    switch (_morph_tagName)
+                    switch (tagName)
                     {
                         case "ONEDOCMODE":
-                            string _morph_oneDoc = myXMLTextReader.ReadString();
-                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved OneDocMode.  Value: " + _morph_oneDoc);
-                            if (_morph_oneDoc != "")
+                            string oneDoc = myXMLTextReader.ReadString();
+                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved OneDocMode.  Value: " + oneDoc);
+                            if (oneDoc != "")
                             {
-                                bool tempOneDocMode = bool.Parse(_morph_oneDoc);
+                                bool tempOneDocMode = bool.Parse(oneDoc);
                                 EverNextRef.CurrentDeviceParameters.OneDocMode = tempOneDocMode;
                             }
                             break;
 
                         case "FEEDINGMODE":
-                            string _morph_feedingMode = myXMLTextReader.ReadString();
-                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved FeedingMode.  Value: " + _morph_feedingMode);
-                            if (_morph_feedingMode != "")
+                            string feedingMode = myXMLTextReader.ReadString();
+                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved FeedingMode.  Value: " + feedingMode);
+                            if (feedingMode != "")
                             {
-                                if (_morph_feedingMode.ToUpper() == "HOPPER")
+                                if (feedingMode.ToUpper() == "HOPPER")
                                 {
 
                                     if (EverNextRef.CurrentDeviceType == DeviceType.X920)
@@ -94,13 +94,13 @@ namespace Eldalix.EverestAPI
                             }
                             break;
                         case "HANDDROPDELAY":
-                            string _morph_handDropDelayString = myXMLTextReader.ReadString();
-                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved HandDropDelay.  Value: " + _morph_handDropDelayString);
-                            if (_morph_handDropDelayString != "")
+                            string handDropDelayString = myXMLTextReader.ReadString();
+                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved HandDropDelay.  Value: " + handDropDelayString);
+                            if (handDropDelayString != "")
                             {
                                 try
                                 {
-                                    EverNextRef.HandDropDelay = Int32.Parse(_morph_handDropDelayString);
+                                    EverNextRef.HandDropDelay = Int32.Parse(handDropDelayString);
                                 }
                                 catch
                                 {
@@ -111,11 +111,11 @@ namespace Eldalix.EverestAPI
                                 EverNextRef.HandDropDelay = 100;
                             break;
                         case "USEADVANCEDOPTIONS":
-                            string _morph_useAdvancedOptionsStr = myXMLTextReader.ReadString();
-                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved AdvancedOptions.  Value: " + _morph_useAdvancedOptionsStr);
+                            string useAdvancedOptionsStr = myXMLTextReader.ReadString();
+                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved AdvancedOptions.  Value: " + useAdvancedOptionsStr);
                             try
                             {
-                                bool _morph_useAdvancedOptions = bool.Parse(_morph_useAdvancedOptionsStr);
+                                bool useAdvancedOptions = bool.Parse(useAdvancedOptionsStr);
                             }
                             catch
                             {
@@ -123,16 +123,16 @@ namespace Eldalix.EverestAPI
                             System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Advanced parameters: FALSE");
                             break;
                         case "MICR":
-                            _morph_currentAreaString = "MICR";
+                            currentAreaString = "MICR";
                             break;
                         case "FONT":
             
-                            if (_morph_currentAreaString == "MICR")
+                            if (currentAreaString == "MICR")
                             {
-                                string _morph_fontName = myXMLTextReader.ReadString();
-                                System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved MICRFont.  Value: " + _morph_fontName);
+                                string fontName = myXMLTextReader.ReadString();
+                                System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved MICRFont.  Value: " + fontName);
                                 
-                                switch(_morph_fontName)
+                                switch(fontName)
                                 {
                                     case "AUTO":
                                         EverNextRef.CurrentDeviceParameters.MicrFont = MicrFont.AnyMicrFontNonOCR;
@@ -163,12 +163,12 @@ namespace Eldalix.EverestAPI
 
                         case "SPACES":
                             
-                            if (_morph_currentAreaString == "MICR")
+                            if (currentAreaString == "MICR")
                             {
-                                string _morph_micrSpaces = myXMLTextReader.ReadString();
-                                System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved MICRSpaces.  Value: " + _morph_micrSpaces);
+                                string micrSpaces = myXMLTextReader.ReadString();
+                                System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved MICRSpaces.  Value: " + micrSpaces);
 
-                                switch (_morph_micrSpaces.ToUpper())
+                                switch (micrSpaces.ToUpper())
                                 {
                                     case "ALL":
                                         EverNextRef.CurrentDeviceParameters.MicrSpaces = MicrSpace.AcceptAllSpaces;
@@ -186,123 +186,123 @@ namespace Eldalix.EverestAPI
 
                         case "REJECTSYMBOL":
 
-                            string _morph_rejectSymbol = myXMLTextReader.ReadString();
-                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved MICR reject symol.  Value: " + _morph_rejectSymbol);
-                            if (_morph_rejectSymbol.Trim().Length > 0)
+                            string strRejectSymbol = myXMLTextReader.ReadString();
+                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved MICR reject symol.  Value: " + strRejectSymbol);
+                            if (strRejectSymbol.Trim().Length > 0)
                             {
-                                char[] rejectSymbol = _morph_rejectSymbol.Trim().Substring(0, 1).ToCharArray();
+                                char[] rejectSymbol = strRejectSymbol.Trim().Substring(0, 1).ToCharArray();
                                 EverNextRef.CurrentDeviceParameters.RejectSymol = rejectSymbol[0];
                             }
 
                             break;
 
                         case "CHECKS":
-                            _morph_checkType = (int)CheckType.Normal;
+                            checkType = (int)CheckType.Normal;
                             break;
                         case "RIGID":
-                            _morph_checkType = (int)CheckType.Rigid;
+                            checkType = (int)CheckType.Rigid;
                             break;
                         case "FULLPAGE":
-                            _morph_checkType = (int)CheckType.FullPage;
+                            checkType = (int)CheckType.FullPage;
                             break;
 
                         case "FRONTIMAGE1":
-                            _morph_currentAreaString = "FRONTIMAGE1";
+                            currentAreaString = "FRONTIMAGE1";
                             break;
                         case "FRONTIMAGE2":
-                            _morph_currentAreaString = "FRONTIMAGE2";
+                            currentAreaString = "FRONTIMAGE2";
                             break;
                         case "REARIMAGE1":
-                            _morph_currentAreaString = "REARIMAGE1";
+                            currentAreaString = "REARIMAGE1";
                             break;
                         case "REARIMAGE2":
-                            _morph_currentAreaString = "REARIMAGE2";
+                            currentAreaString = "REARIMAGE2";
                             break;
                         case "SNIPPET1":
-                            _morph_currentAreaString = "SNIPPET1";
+                            currentAreaString = "SNIPPET1";
                             break;
                         case "SNIPPET2":
-                            _morph_currentAreaString = "SNIPPET2";
+                            currentAreaString = "SNIPPET2";
                             break;
                         case "SNIPPET3":
-                            _morph_currentAreaString = "SNIPPET3";
+                            currentAreaString = "SNIPPET3";
                             break;
                         case "SNIPPET4":
-                            _morph_currentAreaString = "SNIPPET4";
+                            currentAreaString = "SNIPPET4";
                             break;
                         case "SNIPPET5":
-                            _morph_currentAreaString = "SNIPPET5";
+                            currentAreaString = "SNIPPET5";
                             break;
                         case "SNIPPET6":
-                            _morph_currentAreaString = "SNIPPET6";
+                            currentAreaString = "SNIPPET6";
                             break;
                         case "SNIPPET7":
-                            _morph_currentAreaString = "SNIPPET7";
+                            currentAreaString = "SNIPPET7";
                             break;
                         case "SNIPPET8":
-                            _morph_currentAreaString = "SNIPPET8";
+                            currentAreaString = "SNIPPET8";
                             break;
                         case "SNIPPET9":
-                            _morph_currentAreaString = "SNIPPET9";
+                            currentAreaString = "SNIPPET9";
                             break;
                         case "SNIPPET10":
-                            _morph_currentAreaString = "SNIPPET10";
+                            currentAreaString = "SNIPPET10";
                             break;
                         case "PRINTAREA1":
-                            _morph_currentAreaString = "PRINTAREA1";
+                            currentAreaString = "PRINTAREA1";
                             break;
                         case "PRINTAREA2":
-                            _morph_currentAreaString = "PRINTAREA2";
+                            currentAreaString = "PRINTAREA2";
                             break;
                         case "PRINTAREA3":
-                            _morph_currentAreaString = "PRINTAREA3";
+                            currentAreaString = "PRINTAREA3";
                             break;
                         case "PRINTAREA4":
-                            _morph_currentAreaString = "PRINTAREA4";
+                            currentAreaString = "PRINTAREA4";
                             break;
 
                         case "ENABLED":
-                            string _morph_enableString = myXMLTextReader.ReadString();
-                            bool _morph_enabled = false;
+                            string enableString = myXMLTextReader.ReadString();
+                            bool enabled = false;
                             if (EverNextRef.BackCompatEnabled)
                             {
                                 try
                                 {
-                                    _morph_enabled = bool.Parse(_morph_enableString);
+                                    enabled = bool.Parse(enableString);
                                 }
                                 catch
                                 {
-                                    _morph_enabled = false;
+                                    enabled = false;
                                 }
                             }
                             else
                             {
-                                Int32 _morph_enableValue = 0;
+                                Int32 enableValue = 0;
                                 try
                                 {
-                                    _morph_enableValue = Int32.Parse(_morph_enableString);
+                                    enableValue = Int32.Parse(enableString);
                                 }
                                 catch
                                 {
-                                    _morph_enableValue = 0;
+                                    enableValue = 0;
                                 }
-                                if (_morph_enableValue == 1)
-                                    _morph_enabled = true;
+                                if (enableValue == 1)
+                                    enabled = true;
                                 else
-                                    _morph_enabled = false;
+                                    enabled = false;
                             }
 
-                            switch (_morph_currentAreaString)
+                            switch (currentAreaString)
                             {
                                 case "MICR":
-                                    EverNextRef.CurrentDeviceParameters.EnableMicr = _morph_enabled;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved MICREnabled.  Value: " + _morph_enabled.ToString());
+                                    EverNextRef.CurrentDeviceParameters.EnableMicr = enabled;
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved MICREnabled.  Value: " + enabled.ToString());
                                     break;
 
                                 #region SAFE
 
                                 case "FRONTIMAGE1":
-                                    if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                    if (!enabled && checkType == (int)CheckType.Normal)
                                     {
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Format = ImageFormat.TIF;
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.ColorDepth = 256;
@@ -310,12 +310,12 @@ namespace Eldalix.EverestAPI
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Resolution = ImageResolution.AUTO;
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Threshold = 0;
                                     }
-                                    else if(_morph_enabled && _morph_checkType == (int)CheckType.Normal)
-                                        _morph_isFrontImage1Enabled = true;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved FrontImage1Enabled.  Value: " + _morph_enabled.ToString());
+                                    else if(enabled && checkType == (int)CheckType.Normal)
+                                        isFrontImage1Enabled = true;
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved FrontImage1Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "FRONTIMAGE2":
-                                    if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                    if (!enabled && checkType == (int)CheckType.Normal)
                                     {
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Format = ImageFormat.TIF;
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.ColorDepth = 256;
@@ -323,12 +323,12 @@ namespace Eldalix.EverestAPI
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Resolution = ImageResolution.AUTO;
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Threshold = 0;
                                     }
-                                    else if(_morph_enabled && _morph_checkType == (int)CheckType.Normal)
-                                        _morph_isFrontImage2Enabled = true;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved FrontImage2Enabled.  Value: " + _morph_enabled.ToString());
+                                    else if(enabled && checkType == (int)CheckType.Normal)
+                                        isFrontImage2Enabled = true;
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved FrontImage2Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "REARIMAGE1":
-                                    if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                    if (!enabled && checkType == (int)CheckType.Normal)
                                     {
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Format = ImageFormat.TIF;
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.ColorDepth = 256;
@@ -336,12 +336,12 @@ namespace Eldalix.EverestAPI
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Resolution = ImageResolution.AUTO;
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Threshold = 0;
                                     }
-                                    else if(_morph_enabled && _morph_checkType == (int)CheckType.Normal)
-                                        _morph_isRearImage1Enabled = true;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved RearImage1Enabled.  Value: " + _morph_enabled.ToString());
+                                    else if(enabled && checkType == (int)CheckType.Normal)
+                                        isRearImage1Enabled = true;
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved RearImage1Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "REARIMAGE2":
-                                    if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                    if (!enabled && checkType == (int)CheckType.Normal)
                                     {
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Format = ImageFormat.TIF;
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.ColorDepth = 256;
@@ -349,13 +349,13 @@ namespace Eldalix.EverestAPI
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Resolution = ImageResolution.AUTO;
                                         EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Threshold = 0;
                                     }
-                                    else if(_morph_enabled && _morph_checkType == (int)CheckType.Normal)
-                                        _morph_isRearImage2Enabled = true;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved RearImage2Enabled.  Value: " + _morph_enabled.ToString());
+                                    else if(enabled && checkType == (int)CheckType.Normal)
+                                        isRearImage2Enabled = true;
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved RearImage2Enabled.  Value: " + enabled.ToString());
                                     break;
 
                                 case "SNIPPET1":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties0.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties0.Front = false;
@@ -368,12 +368,12 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties0.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet1Enabled.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet1Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "SNIPPET2":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties1.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties1.Front = false;
@@ -386,12 +386,12 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties1.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet2.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet2.  Value: " + enabled.ToString());
                                     break;
                                 case "SNIPPET3":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties2.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties2.Front = false;
@@ -404,12 +404,12 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties2.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet3Enabled.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet3Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "SNIPPET4":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties3.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties3.Front = false;
@@ -422,12 +422,12 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties3.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet4Enabled.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet4Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "SNIPPET5":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties4.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties4.Front = false;
@@ -440,12 +440,12 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties4.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet5Enabled.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet5Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "SNIPPET6":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties5.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties5.Front = false;
@@ -458,12 +458,12 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties5.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet6Enabled.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet6Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "SNIPPET7":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties6.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties6.Front = false;
@@ -476,12 +476,12 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties6.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet7Enabled.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet7Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "SNIPPET8":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties7.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties7.Front = false;
@@ -494,12 +494,12 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties7.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet8Enabled.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet8Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "SNIPPET9":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties8.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties8.Front = false;
@@ -512,12 +512,12 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties8.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet9Enabled.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet9Enabled.  Value: " + enabled.ToString());
                                     break;
                                 case "SNIPPET10":
-                                        if (!_morph_enabled && _morph_checkType == (int)CheckType.Normal)
+                                        if (!enabled && checkType == (int)CheckType.Normal)
                                         {
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties9.Enable = SnippetEnable.No;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties9.Front = false;
@@ -530,15 +530,15 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Xposition = 0;
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Yposition = 0;
                                         }
-                                        else if (_morph_checkType == (int)CheckType.Normal)
+                                        else if (checkType == (int)CheckType.Normal)
                                             EverNextRef.CurrentDeviceParameters.SnippetProperties9.Enable = SnippetEnable.Yes;
-                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet10Enabled.  Value: " + _morph_enabled.ToString());
+                                    System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved Snippet10Enabled.  Value: " + enabled.ToString());
                                     break;
 
                                 case "PRINTAREA1":
-                                    if (_morph_checkType == (int)CheckType.Normal)
+                                    if (checkType == (int)CheckType.Normal)
                                     {
-                                        string printEnableStr = _morph_enableString;
+                                        string printEnableStr = enableString;
                                         try
                                         {
                                             if (EverNextRef.CurrentDeviceType == DeviceType.X920)
@@ -561,13 +561,13 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.EnablePrint = PrintType.None;
                                         }
 
-                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + _morph_currentAreaString + ".  Value: " + printEnableStr);
+                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + currentAreaString + ".  Value: " + printEnableStr);
                                     }
                                     break;
                                 case "PRINTAREA2":
-                                     if (_morph_checkType == (int)CheckType.Normal)
+                                     if (checkType == (int)CheckType.Normal)
                                     {
-                                        string printEnableStr = _morph_enableString;
+                                        string printEnableStr = enableString;
                                         try
                                         {
                                             if (EverNextRef.CurrentDeviceType == DeviceType.X920)
@@ -585,13 +585,13 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.PrintArea2Enabled = false;
                                         }
 
-                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + _morph_currentAreaString + ".  Value: " + printEnableStr);
+                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + currentAreaString + ".  Value: " + printEnableStr);
                                     }
                                     break;
                                 case "PRINTAREA3":
-                                    if (_morph_checkType == (int)CheckType.Normal)
+                                    if (checkType == (int)CheckType.Normal)
                                     {
-                                        string printEnableStr = _morph_enableString;
+                                        string printEnableStr = enableString;
                                         try
                                         {
                                             if (EverNextRef.CurrentDeviceType == DeviceType.X920)
@@ -610,13 +610,13 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.PrintArea3Enabled = false;
                                         }
 
-                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + _morph_currentAreaString + ".  Value: " + printEnableStr);
+                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + currentAreaString + ".  Value: " + printEnableStr);
                                     }
                                     break;
                                 case "PRINTAREA4":
-                                    if (_morph_checkType == (int)CheckType.Normal)
+                                    if (checkType == (int)CheckType.Normal)
                                     {
-                                        string printEnableStr = _morph_enableString;
+                                        string printEnableStr = enableString;
                                         try
                                         {
                                             if (EverNextRef.CurrentDeviceType == DeviceType.X920)
@@ -634,7 +634,7 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.PrintArea4Enabled = false;
                                         }
 
-                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + _morph_currentAreaString + ".  Value: " + printEnableStr);
+                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + currentAreaString + ".  Value: " + printEnableStr);
                                     }
                                     break;
                            
@@ -643,161 +643,161 @@ namespace Eldalix.EverestAPI
                             
                             break;
                         case "FORMAT":
-                            string _morph_formatStr = myXMLTextReader.ReadString().ToUpper();
+                            string formatStr = myXMLTextReader.ReadString().ToUpper();
 
-                            switch (_morph_currentAreaString)
+                            switch (currentAreaString)
                             {
                                 case "FRONTIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal && EverNextRef.BackCompatEnabled)
+                                    if (checkType == (int)CheckType.Normal && EverNextRef.BackCompatEnabled)
                                     {
-                                        if (_morph_isFrontImage1Enabled)
-                                            EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Format = StringToImageFormat(_morph_formatStr);
+                                        if (isFrontImage1Enabled)
+                                            EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Format = StringToImageFormat(formatStr);
                                     }
-                                    else if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Format = StringToImageFormat(_morph_formatStr);
+                                    else if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Format = StringToImageFormat(formatStr);
                                     break;
                                 case "FRONTIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal && EverNextRef.BackCompatEnabled)
+                                    if (checkType == (int)CheckType.Normal && EverNextRef.BackCompatEnabled)
                                     {
-                                        if (_morph_isFrontImage2Enabled)
-                                            EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Format = StringToImageFormat(_morph_formatStr);
+                                        if (isFrontImage2Enabled)
+                                            EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Format = StringToImageFormat(formatStr);
                                     }
-                                    else if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Format = StringToImageFormat(_morph_formatStr);
+                                    else if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Format = StringToImageFormat(formatStr);
                                     break;
                                 case "REARIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal && EverNextRef.BackCompatEnabled)
+                                    if (checkType == (int)CheckType.Normal && EverNextRef.BackCompatEnabled)
                                     {
-                                        if (_morph_isRearImage1Enabled)
-                                            EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Format = StringToImageFormat(_morph_formatStr);
+                                        if (isRearImage1Enabled)
+                                            EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Format = StringToImageFormat(formatStr);
                                     }
-                                    else if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Format = StringToImageFormat(_morph_formatStr);
+                                    else if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Format = StringToImageFormat(formatStr);
                                     break;
                                 case "REARIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal && EverNextRef.BackCompatEnabled)
+                                    if (checkType == (int)CheckType.Normal && EverNextRef.BackCompatEnabled)
                                     {
-                                        if (_morph_isRearImage2Enabled)
-                                            EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Format = StringToImageFormat(_morph_formatStr);
+                                        if (isRearImage2Enabled)
+                                            EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Format = StringToImageFormat(formatStr);
                                     }
-                                    else if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Format = StringToImageFormat(_morph_formatStr);
+                                    else if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Format = StringToImageFormat(formatStr);
                                     break;
                             }
-                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + _morph_currentAreaString + "FORMAT.  Value: " + _morph_formatStr);
+                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + currentAreaString + "FORMAT.  Value: " + formatStr);
                             break;
                         case "RESOLUTION":
-                            string _morph_resolutionStr = myXMLTextReader.ReadString().ToUpper();
+                            string resolutionStr = myXMLTextReader.ReadString().ToUpper();
 
-                            switch (_morph_currentAreaString)
+                            switch (currentAreaString)
                             {
                                 case "FRONTIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Resolution = StringToImageResolution(_morph_resolutionStr);
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Resolution = StringToImageResolution(resolutionStr);
                                     break;
                                 case "FRONTIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Resolution = StringToImageResolution(_morph_resolutionStr);
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Resolution = StringToImageResolution(resolutionStr);
                                     break;
                                 case "REARIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Resolution = StringToImageResolution(_morph_resolutionStr);
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Resolution = StringToImageResolution(resolutionStr);
                                     break;
                                 case "REARIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Resolution = StringToImageResolution(_morph_resolutionStr);
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Resolution = StringToImageResolution(resolutionStr);
                                     break;
                             }
-                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + _morph_currentAreaString + "RESOLUTION.  Value: " + _morph_resolutionStr);
+                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + currentAreaString + "RESOLUTION.  Value: " + resolutionStr);
                             break;
                         case "THRESHOLD":
-                            int _morph_threshold;
-                            if (!Int32.TryParse(myXMLTextReader.ReadString().ToUpper(), out _morph_threshold))
+                            int threshold;
+                            if (!Int32.TryParse(myXMLTextReader.ReadString().ToUpper(), out threshold))
                                 break;
-                            switch (_morph_currentAreaString)
+                            switch (currentAreaString)
                             {
                                 case "FRONTIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Threshold = _morph_threshold;
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Threshold = threshold;
                                     break;
                                 case "FRONTIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Threshold = _morph_threshold;
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Threshold = threshold;
                                     break;
                                 case "REARIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Threshold = _morph_threshold;
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Threshold = threshold;
                                     break;
                                 case "REARIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Threshold = _morph_threshold;
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Threshold = threshold;
                                     break;
                             }
                             break;
 
                         case "PAGING":
-                            string _morph_pagingStr = myXMLTextReader.ReadString().ToUpper();
-                            switch (_morph_currentAreaString)
+                            string pagingStr = myXMLTextReader.ReadString().ToUpper();
+                            switch (currentAreaString)
                             {
                                 case "FRONTIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal)
+                                    if (checkType == (int)CheckType.Normal)
                                     {
-                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "EE - " + DateTime.Now.ToString() + " >> ParseXMLConfigurationInputChecks >> Setting deviceparameters->ImagePropertiesFront1->Paging.  Value: " + _morph_pagingStr);
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Paging = StringToImagePaging(_morph_pagingStr);
+                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "EE - " + DateTime.Now.ToString() + " >> ParseXMLConfigurationInputChecks >> Setting deviceparameters->ImagePropertiesFront1->Paging.  Value: " + pagingStr);
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.Paging = StringToImagePaging(pagingStr);
                                     }
                                     break;
                                 case "FRONTIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Paging = StringToImagePaging(_morph_pagingStr);
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.Paging = StringToImagePaging(pagingStr);
                                     break;
                                 case "REARIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Paging = StringToImagePaging(_morph_pagingStr);
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.Paging = StringToImagePaging(pagingStr);
                                     break;
                                 case "REARIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Paging = StringToImagePaging(_morph_pagingStr);
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.Paging = StringToImagePaging(pagingStr);
                                     break;
                             }
-                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + _morph_currentAreaString + "PAGING.  Value: " + _morph_pagingStr);
+                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + currentAreaString + "PAGING.  Value: " + pagingStr);
                             break;
                   
                         case "COLORDEPTH":
-                            int _morph_colorDepth = 256;
+                            int colorDepth = 256;
                             try
                             {
-                                _morph_colorDepth = Int32.Parse(myXMLTextReader.ReadString().ToUpper());
+                                colorDepth = Int32.Parse(myXMLTextReader.ReadString().ToUpper());
                             }
                             catch
                             {
-                                _morph_colorDepth = 256;
+                                colorDepth = 256;
                             }
-                            switch (_morph_currentAreaString)
+                            switch (currentAreaString)
                             {
                                 case "FRONTIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.ColorDepth = _morph_colorDepth;
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront1.ColorDepth = colorDepth;
                                     break;
                                 case "FRONTIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.ColorDepth = _morph_colorDepth;
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesFront2.ColorDepth = colorDepth;
                                     break;
                                 case "REARIMAGE1":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.ColorDepth = _morph_colorDepth;
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear1.ColorDepth = colorDepth;
                                     break;
                                 case "REARIMAGE2":
-                                    if (_morph_checkType == (int)CheckType.Normal)
-                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.ColorDepth = _morph_colorDepth;
+                                    if (checkType == (int)CheckType.Normal)
+                                        EverNextRef.CurrentDeviceParameters.ImagePropertiesRear2.ColorDepth = colorDepth;
                                     break;
                             }
-                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + _morph_currentAreaString + "COLORDEPTH.  Value: " + _morph_colorDepth.ToString());
+                            System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + currentAreaString + "COLORDEPTH.  Value: " + colorDepth.ToString());
                             break;
 
                         case "PRINTINGENABLED":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
                                         string printEnable1String = myXMLTextReader.ReadString();
@@ -823,7 +823,7 @@ namespace Eldalix.EverestAPI
                                             EverNextRef.CurrentDeviceParameters.EnablePrint = PrintType.None;
                                         }
 
-                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + _morph_currentAreaString + ".  Value: " + printEnable1String);
+                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + currentAreaString + ".  Value: " + printEnable1String);
                                         break;
                                     case "PRINTAREA2":
                                         string printEnable2String = myXMLTextReader.ReadString();
@@ -843,7 +843,7 @@ namespace Eldalix.EverestAPI
                                         {
                                             EverNextRef.PrintArea2Enabled = false;
                                         }
-                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + _morph_currentAreaString + ".  Value: " + printEnable2String);
+                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + currentAreaString + ".  Value: " + printEnable2String);
                                         break;
                                     case "PRINTAREA3":
                                         string printEnable3String = myXMLTextReader.ReadString();
@@ -863,7 +863,7 @@ namespace Eldalix.EverestAPI
                                         {
                                             EverNextRef.PrintArea3Enabled = false;
                                         }
-                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + _morph_currentAreaString + ".  Value: " + printEnable3String);
+                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + currentAreaString + ".  Value: " + printEnable3String);
                                         break;
                                     case "PRINTAREA4":
                                         string printEnable4String = myXMLTextReader.ReadString();
@@ -883,16 +883,16 @@ namespace Eldalix.EverestAPI
                                         {
                                             EverNextRef.PrintArea4Enabled = false;
                                         }
-                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + _morph_currentAreaString + ".  Value: " + printEnable4String);
+                                        System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, System.Reflection.MethodBase.GetCurrentMethod().Name) + "Retrieved " + myXMLTextReader.Name.ToString().ToUpper() + currentAreaString + ".  Value: " + printEnable4String);
                                         break;
                                 }
                             }
                             break;
 
                         case "PRINTTYPE":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
                                         if (EverNextRef.PrintEnabled)
@@ -928,9 +928,9 @@ namespace Eldalix.EverestAPI
 
                         case "PRINTPOSITION":
                         case "PRINTTEXTPOSITION":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
                                         try
@@ -980,69 +980,69 @@ namespace Eldalix.EverestAPI
                             break;
 
                         case "FONTFAMILY":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
-                                        _morph_printArea1FontFamily = myXMLTextReader.ReadString();
+                                        printArea1FontFamily = myXMLTextReader.ReadString();
                                         break;
                                     case "PRINTAREA2":
-                                        _morph_printArea2FontFamily = myXMLTextReader.ReadString();
+                                        printArea2FontFamily = myXMLTextReader.ReadString();
                                         break;
                                     case "PRINTAREA3":
-                                        _morph_printArea3FontFamily = myXMLTextReader.ReadString();
+                                        printArea3FontFamily = myXMLTextReader.ReadString();
                                         break;
                                     case "PRINTAREA4":
-                                        _morph_printArea4FontFamily = myXMLTextReader.ReadString();
+                                        printArea4FontFamily = myXMLTextReader.ReadString();
                                         break;
                                 }
                             }
                             break;
 
                         case "FONTSIZE":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
                                         try
                                         {
-                                            _morph_printArea1FontSize = Int32.Parse(myXMLTextReader.ReadString());
+                                            printArea1FontSize = Int32.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_printArea1FontSize = 12;
+                                            printArea1FontSize = 12;
                                         }
                                         break;
                                     case "PRINTAREA2":
                                         try
                                         {
-                                            _morph_printArea2FontSize = Int32.Parse(myXMLTextReader.ReadString());
+                                            printArea2FontSize = Int32.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_printArea2FontSize = 12;
+                                            printArea2FontSize = 12;
                                         }
                                         break;
                                     case "PRINTAREA3":
                                         try
                                         {
-                                            _morph_printArea3FontSize = Int32.Parse(myXMLTextReader.ReadString());
+                                            printArea3FontSize = Int32.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_printArea3FontSize = 12;
+                                            printArea3FontSize = 12;
                                         }
                                         break;
                                     case "PRINTAREA4":
                                         try
                                         {
-                                            _morph_printArea4FontSize = Int32.Parse(myXMLTextReader.ReadString());
+                                            printArea4FontSize = Int32.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_printArea4FontSize = 12;
+                                            printArea4FontSize = 12;
                                         }
                                         break;
                                 }
@@ -1050,183 +1050,183 @@ namespace Eldalix.EverestAPI
                             break;
 
                         case "FONTBOLD":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
-                                        bool _morph_isPrintArea1Bold = false;
+                                        bool isPrintArea1Bold = false;
                                         try
                                         {
-                                            _morph_isPrintArea1Bold = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea1Bold = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea1Bold = false;
+                                            isPrintArea1Bold = false;
                                         }
-                                        if (_morph_isPrintArea1Bold)
-                                            _morph_printArea1FontStyle |= FontStyle.Bold;
+                                        if (isPrintArea1Bold)
+                                            printArea1FontStyle |= FontStyle.Bold;
                                         break;
                                     case "PRINTAREA2":
-                                        bool _morph_isPrintArea2Bold = false;
+                                        bool isPrintArea2Bold = false;
                                         try
                                         {
-                                            _morph_isPrintArea2Bold = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea2Bold = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea2Bold = false;
+                                            isPrintArea2Bold = false;
                                         }
-                                        if (_morph_isPrintArea2Bold)
-                                            _morph_printArea2FontStyle |= FontStyle.Bold;
+                                        if (isPrintArea2Bold)
+                                            printArea2FontStyle |= FontStyle.Bold;
                                         break;
                                     case "PRINTAREA3":
-                                        bool _morph_isPrintArea3Bold = false;
+                                        bool isPrintArea3Bold = false;
                                         try
                                         {
-                                            _morph_isPrintArea3Bold = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea3Bold = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea3Bold = false;
+                                            isPrintArea3Bold = false;
                                         }
-                                        if (_morph_isPrintArea3Bold)
-                                            _morph_printArea3FontStyle |= FontStyle.Bold;
+                                        if (isPrintArea3Bold)
+                                            printArea3FontStyle |= FontStyle.Bold;
                                         break;
                                     case "PRINTAREA4":
-                                        bool _morph_isPrintArea4Bold = false;
+                                        bool isPrintArea4Bold = false;
                                         try
                                         {
-                                            _morph_isPrintArea4Bold = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea4Bold = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea4Bold = false;
+                                            isPrintArea4Bold = false;
                                         }
-                                        if (_morph_isPrintArea4Bold)
-                                            _morph_printArea4FontStyle |= FontStyle.Bold;
+                                        if (isPrintArea4Bold)
+                                            printArea4FontStyle |= FontStyle.Bold;
                                         break;
                                 }
                             }
                             break;
 
                         case "FONTITALIC":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
-                                        bool _morph_isPrintArea1Italic = false;
+                                        bool isPrintArea1Italic = false;
                                         try
                                         {
-                                            _morph_isPrintArea1Italic = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea1Italic = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea1Italic = false;
+                                            isPrintArea1Italic = false;
                                         }
-                                        if (_morph_isPrintArea1Italic)
-                                            _morph_printArea1FontStyle |= FontStyle.Italic;
+                                        if (isPrintArea1Italic)
+                                            printArea1FontStyle |= FontStyle.Italic;
                                         break;
                                     case "PRINTAREA2":
-                                        bool _morph_isPrintArea2Italic = false;
+                                        bool isPrintArea2Italic = false;
                                         try
                                         {
-                                            _morph_isPrintArea2Italic = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea2Italic = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea2Italic = false;
+                                            isPrintArea2Italic = false;
                                         }
-                                        if (_morph_isPrintArea2Italic)
-                                            _morph_printArea2FontStyle |= FontStyle.Italic;
+                                        if (isPrintArea2Italic)
+                                            printArea2FontStyle |= FontStyle.Italic;
                                         break;
                                     case "PRINTAREA3":
-                                        bool _morph_isPrintArea3Italic = false;
+                                        bool isPrintArea3Italic = false;
                                         try
                                         {
-                                            _morph_isPrintArea3Italic = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea3Italic = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea3Italic = false;
+                                            isPrintArea3Italic = false;
                                         }
-                                        if (_morph_isPrintArea3Italic)
-                                            _morph_printArea3FontStyle |= FontStyle.Italic;
+                                        if (isPrintArea3Italic)
+                                            printArea3FontStyle |= FontStyle.Italic;
                                         break;
                                     case "PRINTAREA4":
-                                        bool _morph_isPrintArea4Italic = false;
+                                        bool isPrintArea4Italic = false;
                                         try
                                         {
-                                            _morph_isPrintArea4Italic = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea4Italic = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea4Italic = false;
+                                            isPrintArea4Italic = false;
                                         }
-                                        if (_morph_isPrintArea4Italic)
-                                            _morph_printArea4FontStyle |= FontStyle.Italic;
+                                        if (isPrintArea4Italic)
+                                            printArea4FontStyle |= FontStyle.Italic;
                                         break;
                                 }
                             }
                             break;
 
                         case "FONTUNDERLINE":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
-                                        bool _morph_isPrintArea1Underline = false;
+                                        bool isPrintArea1Underline = false;
                                         try
                                         {
-                                            _morph_isPrintArea1Underline = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea1Underline = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea1Underline = false;
+                                            isPrintArea1Underline = false;
                                         }
-                                        if (_morph_isPrintArea1Underline)
-                                            _morph_printArea1FontStyle |= FontStyle.Underline;
+                                        if (isPrintArea1Underline)
+                                            printArea1FontStyle |= FontStyle.Underline;
                                         break;
                                     case "PRINTAREA2":
-                                        bool _morph_isPrintArea2Underline = false;
+                                        bool isPrintArea2Underline = false;
                                         try
                                         {
-                                            _morph_isPrintArea2Underline = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea2Underline = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea2Underline = false;
+                                            isPrintArea2Underline = false;
                                         }
-                                        if (_morph_isPrintArea2Underline)
-                                            _morph_printArea2FontStyle |= FontStyle.Underline;
+                                        if (isPrintArea2Underline)
+                                            printArea2FontStyle |= FontStyle.Underline;
                                         break;
                                     case "PRINTAREA3":
-                                        bool _morph_isPrintArea3Underline = false;
+                                        bool isPrintArea3Underline = false;
                                         try
                                         {
-                                            _morph_isPrintArea3Underline = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea3Underline = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea3Underline = false;
+                                            isPrintArea3Underline = false;
                                         }
-                                        if (_morph_isPrintArea3Underline)
-                                            _morph_printArea3FontStyle |= FontStyle.Underline;
+                                        if (isPrintArea3Underline)
+                                            printArea3FontStyle |= FontStyle.Underline;
                                         break;
                                     case "PRINTAREA4":
-                                        bool _morph_isPrintArea4Underline = false;
+                                        bool isPrintArea4Underline = false;
                                         try
                                         {
-                                            _morph_isPrintArea4Underline = bool.Parse(myXMLTextReader.ReadString());
+                                            isPrintArea4Underline = bool.Parse(myXMLTextReader.ReadString());
                                         }
                                         catch
                                         {
-                                            _morph_isPrintArea4Underline = false;
+                                            isPrintArea4Underline = false;
                                         }
-                                        if (_morph_isPrintArea4Underline)
-                                            _morph_printArea4FontStyle |= FontStyle.Underline;
+                                        if (isPrintArea4Underline)
+                                            printArea4FontStyle |= FontStyle.Underline;
                                         break;
                                 }
                             }
@@ -1234,9 +1234,9 @@ namespace Eldalix.EverestAPI
 
                         case "PRINTSTRING":
                         case "PRINTTEXT":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
                                         EverNextRef.PrintString =  myXMLTextReader.ReadString();
@@ -1260,54 +1260,54 @@ namespace Eldalix.EverestAPI
                             break;
 
                         case "PRINTIMAGE":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
-                                        string _morph_printImageStr = myXMLTextReader.ReadString();
-                                        if (_morph_printImageStr.Trim() != String.Empty)
+                                        string printImageStr = myXMLTextReader.ReadString();
+                                        if (printImageStr.Trim() != String.Empty)
                                         {
                                             if(EverNextRef.IsPrintDriverMode)
-                                                EverNextRef.PrintImage = DecodeTextFileFromBinaryFile(_morph_printImageStr);
+                                                EverNextRef.PrintImage = DecodeTextFileFromBinaryFile(printImageStr);
                                             else
-                                                EverNextRef.PrintImage = _morph_printImageStr;
+                                                EverNextRef.PrintImage = printImageStr;
                                         }
                                         else
                                             EverNextRef.PrintImage = "";
                                         break;
                                     case "PRINTAREA2":
-                                        string _morph_printArea2ImageStr = myXMLTextReader.ReadString();
-                                        if (_morph_printArea2ImageStr.Trim() != String.Empty)
+                                        string printArea2ImageStr = myXMLTextReader.ReadString();
+                                        if (printArea2ImageStr.Trim() != String.Empty)
                                         {
                                             if(EverNextRef.IsPrintDriverMode)
-                                                EverNextRef.PrintArea2Image = DecodeTextFileFromBinaryFile(_morph_printArea2ImageStr);
+                                                EverNextRef.PrintArea2Image = DecodeTextFileFromBinaryFile(printArea2ImageStr);
                                             else
-                                                EverNextRef.PrintArea2Image = _morph_printArea2ImageStr;
+                                                EverNextRef.PrintArea2Image = printArea2ImageStr;
                                         }
                                         else
                                             EverNextRef.PrintArea2Image = "";
                                         break;
                                     case "PRINTAREA3":
-                                        string _morph_printArea3ImageStr = myXMLTextReader.ReadString();
-                                        if (_morph_printArea3ImageStr.Trim() != String.Empty)
+                                        string printArea3ImageStr = myXMLTextReader.ReadString();
+                                        if (printArea3ImageStr.Trim() != String.Empty)
                                         {
                                             if(EverNextRef.IsPrintDriverMode)
-                                                EverNextRef.PrintArea3Image = DecodeTextFileFromBinaryFile(_morph_printArea3ImageStr);
+                                                EverNextRef.PrintArea3Image = DecodeTextFileFromBinaryFile(printArea3ImageStr);
                                             else
-                                                EverNextRef.PrintArea3Image = _morph_printArea3ImageStr;
+                                                EverNextRef.PrintArea3Image = printArea3ImageStr;
                                         }
                                         else
                                             EverNextRef.PrintArea3Image = "";
                                         break;
                                     case "PRINTAREA4":
-                                        string _morph_printArea4ImageStr = myXMLTextReader.ReadString();
-                                        if (_morph_printArea4ImageStr.Trim() != String.Empty)
+                                        string printArea4ImageStr = myXMLTextReader.ReadString();
+                                        if (printArea4ImageStr.Trim() != String.Empty)
                                         {
                                             if(EverNextRef.IsPrintDriverMode)
-                                                EverNextRef.PrintArea4Image = DecodeTextFileFromBinaryFile(_morph_printArea4ImageStr);
+                                                EverNextRef.PrintArea4Image = DecodeTextFileFromBinaryFile(printArea4ImageStr);
                                             else
-                                                EverNextRef.PrintArea4Image = _morph_printArea4ImageStr;
+                                                EverNextRef.PrintArea4Image = printArea4ImageStr;
                                         }
                                         else
                                             EverNextRef.PrintArea4Image = "";
@@ -1318,8 +1318,8 @@ namespace Eldalix.EverestAPI
                             break;
                         
                         case "PRINTIMAGEPOSITION":
-                            if (_morph_checkType == (int)CheckType.Normal)
-                                switch (_morph_currentAreaString)
+                            if (checkType == (int)CheckType.Normal)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
                                         try
@@ -1365,8 +1365,8 @@ namespace Eldalix.EverestAPI
                             break;
                         
                         case "SEQUENCEBASE":
-                            if (_morph_checkType == (int)CheckType.Normal)
-                                switch (_morph_currentAreaString)
+                            if (checkType == (int)CheckType.Normal)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
                                         try
@@ -1412,8 +1412,8 @@ namespace Eldalix.EverestAPI
                             break;
                         
                         case "SEQUENCEINCREMENT":
-                            if (_morph_checkType == (int)CheckType.Normal)
-                                switch (_morph_currentAreaString)
+                            if (checkType == (int)CheckType.Normal)
+                                switch (currentAreaString)
                                 {
                                     case "PRINTAREA1":
                                         try
@@ -1457,7 +1457,7 @@ namespace Eldalix.EverestAPI
                         
                        
                         case "FRANKINGENABLED":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
                                 try
                                 {
@@ -1471,7 +1471,7 @@ namespace Eldalix.EverestAPI
                             break;
 
                         case "FRANKINGFRONTIMAGE1":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
                                 try
                                 {
@@ -1485,7 +1485,7 @@ namespace Eldalix.EverestAPI
                             break;
 
                         case "FRANKINGFRONTIMAGE2":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
                                 try
                                 {
@@ -1499,7 +1499,7 @@ namespace Eldalix.EverestAPI
                             break;
                        
                         case "FRANKINGTRAILINGEDGE":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
                                 try
                                 {
@@ -1516,7 +1516,7 @@ namespace Eldalix.EverestAPI
                             break;
 
                         case "FRANKINGSTARTPOSITION":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
                                 try
                                 {
@@ -1531,7 +1531,7 @@ namespace Eldalix.EverestAPI
                        
 
                         case "DEFAULTPOCKET":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
                                 try
                                 {
@@ -1547,7 +1547,7 @@ namespace Eldalix.EverestAPI
                             break;
                         
                         case "USEEXCEPTIONPOCKETING":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
                                 try
                                 {
@@ -1561,7 +1561,7 @@ namespace Eldalix.EverestAPI
                             break;
                         
                         case "EXCEPTIONPOCKET":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
                                 try
                                 {
@@ -1577,7 +1577,7 @@ namespace Eldalix.EverestAPI
                             break;
                         
                         case "EXCEPTION":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
                                 string oneException = myXMLTextReader.ReadString();
                                 EverNextRef.PocketExceptions.Add(oneException);
@@ -1586,61 +1586,61 @@ namespace Eldalix.EverestAPI
                        
 
                         case "ISFRONT":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                bool _morph_isFront = false;
+                                bool isFront = false;
                                 try 
                                 {
-                                    _morph_isFront =  bool.Parse(myXMLTextReader.ReadString());
+                                    isFront =  bool.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_isFront = false;
+                                    isFront = false;
                                 }
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.Front = isFront;
                                         break;
                                     case "SNIPPET2":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.Front = isFront;
                                         break;
                                     case "SNIPPET3":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.Front = isFront;
                                         break;
                                     case "SNIPPET4":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.Front = isFront;
                                         break;
                                     case "SNIPPET5":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.Front = isFront;
                                         break;
                                     case "SNIPPET6":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.Front = isFront;
                                         break;
                                     case "SNIPPET7":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.Front = isFront;
                                         break;
                                     case "SNIPPET8":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.Front = isFront;
                                         break;
                                     case "SNIPPET9":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.Front = isFront;
                                         break;
                                     case "SNIPPET10":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.Front = _morph_isFront;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.Front = isFront;
                                         break;
                                 }
                             }
                             break;
 
                         case "COLOR":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                string _morph_colorStr = myXMLTextReader.ReadString().ToUpper();
-                                switch (_morph_currentAreaString)
+                                string colorStr = myXMLTextReader.ReadString().ToUpper();
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1655,7 +1655,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET2":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1669,7 +1669,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET3":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1683,7 +1683,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET4":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1697,7 +1697,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET5":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1711,7 +1711,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET6":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1725,7 +1725,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET7":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1739,7 +1739,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET8":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1753,7 +1753,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET9":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1767,7 +1767,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET10":
-                                        switch (_morph_colorStr)
+                                        switch (colorStr)
                                         {
                                             case "GRAY":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Color = SnippetColor.GrayScale;
@@ -1785,111 +1785,111 @@ namespace Eldalix.EverestAPI
                             break;
 
                         case "COMPRESSION":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                uint _morph_compress = 0;
+                                uint compress = 0;
                                 try
                                 {
-                                    _morph_compress = UInt32.Parse(myXMLTextReader.ReadString());
-                                    if (_morph_compress > 0)
-                                        _morph_compress = EverNextRef.GetSnippetCompressionValue(1,_morph_compress);
+                                    compress = UInt32.Parse(myXMLTextReader.ReadString());
+                                    if (compress > 0)
+                                        compress = EverNextRef.GetSnippetCompressionValue(1,compress);
                                 }
                                 catch
                                 {
-                                    _morph_compress = 0;
+                                    compress = 0;
                                 }
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Compression = compress;
                                         break;
                                     case "SNIPPET2":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Compression = compress;
                                         break;
                                     case "SNIPPET3":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Compression = compress;
                                         break;
                                     case "SNIPPET4":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Compression = compress;
                                         break;
                                     case "SNIPPET5":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Compression = compress;
                                         break;
                                     case "SNIPPET6":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Compression = compress;
                                         break;
                                     case "SNIPPET7":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Compression = compress;
                                         break;
                                     case "SNIPPET8":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Compression = compress;
                                         break;
                                     case "SNIPPET9":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Compression = compress;
                                         break;
                                     case "SNIPPET10":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Compression = _morph_compress;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Compression = compress;
                                         break;
                                 }
                             }
                             break;
 
                         case "ISMILLIMETERS":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                bool _morph_isMillimeters = false;
+                                bool isMillimeters = false;
                                 try
                                 {
-                                    _morph_isMillimeters = bool.Parse(myXMLTextReader.ReadString());
+                                    isMillimeters = bool.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_isMillimeters = false;
+                                    isMillimeters = false;
                                 }
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                     case "SNIPPET2":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                     case "SNIPPET3":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                     case "SNIPPET4":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                     case "SNIPPET5":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                     case "SNIPPET6":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                     case "SNIPPET7":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                     case "SNIPPET8":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                     case "SNIPPET9":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                     case "SNIPPET10":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Millimeters = _morph_isMillimeters;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Millimeters = isMillimeters;
                                         break;
                                 }
                             }
                             break;
 
                         case "ORIENTATION":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                string _morph_orientationStr = myXMLTextReader.ReadString().ToUpper();
-                                switch (_morph_currentAreaString)
+                                string orientationStr = myXMLTextReader.ReadString().ToUpper();
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -1918,7 +1918,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET2":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -1947,7 +1947,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET3":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -1976,7 +1976,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET4":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -2005,7 +2005,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET5":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -2034,7 +2034,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET6":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -2063,7 +2063,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET7":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -2092,7 +2092,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET8":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -2121,7 +2121,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET9":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -2150,7 +2150,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET10":
-                                        switch (_morph_orientationStr)
+                                        switch (orientationStr)
                                         {
                                             case "CCW90R":
                                                 EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Orientation = SnippetOrientation.YPlusToRight;
@@ -2183,205 +2183,205 @@ namespace Eldalix.EverestAPI
                             break;
 
                         case "XPOSITION":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                int _morph_xPosition = 0;
+                                int xPosition = 0;
                                 try
                                 {
-                                    _morph_xPosition = Int32.Parse(myXMLTextReader.ReadString());
+                                    xPosition = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_xPosition = 0;
+                                    xPosition = 0;
                                 }
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                     case "SNIPPET2":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                     case "SNIPPET3":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                     case "SNIPPET4":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                     case "SNIPPET5":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                     case "SNIPPET6":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                     case "SNIPPET7":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                     case "SNIPPET8":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                     case "SNIPPET9":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                     case "SNIPPET10":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Xposition = _morph_xPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Xposition = xPosition;
                                         break;
                                 }
                             }
                             break;
 
                         case "YPOSITION":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                int _morph_yPosition = 0;
+                                int yPosition = 0;
                                 try
                                 {
-                                    _morph_yPosition = Int32.Parse(myXMLTextReader.ReadString());
+                                    yPosition = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_yPosition = 0;
+                                    yPosition = 0;
                                 }
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                     case "SNIPPET2":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                     case "SNIPPET3":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                     case "SNIPPET4":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                     case "SNIPPET5":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                     case "SNIPPET6":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                     case "SNIPPET7":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                     case "SNIPPET8":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                     case "SNIPPET9":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                     case "SNIPPET10":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Yposition = _morph_yPosition;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Yposition = yPosition;
                                         break;
                                 }
                             }
                             break;
 
                         case "WIDTH":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                int _morph_width = 0;
+                                int width = 0;
                                 try
                                 {
-                                    _morph_width = Int32.Parse(myXMLTextReader.ReadString());
+                                    width = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_width = 0;
+                                    width = 0;
                                 }
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Width = width;
                                         break;
                                     case "SNIPPET2":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Width = width;
                                         break;
                                     case "SNIPPET3":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Width = width;
                                         break;
                                     case "SNIPPET4":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Width = width;
                                         break;
                                     case "SNIPPET5":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Width = width;
                                         break;
                                     case "SNIPPET6":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Width = width;
                                         break;
                                     case "SNIPPET7":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Width = width;
                                         break;
                                     case "SNIPPET8":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Width = width;
                                         break;
                                     case "SNIPPET9":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Width = width;
                                         break;
                                     case "SNIPPET10":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Width = _morph_width;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Width = width;
                                         break;
                                 }
                             }
                             break;
 
                         case "HEIGHT":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                int _morph_height = 0;
+                                int height = 0;
                                 try
                                 {
-                                    _morph_height = Int32.Parse(myXMLTextReader.ReadString());
+                                    height = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_height = 0;
+                                    height = 0;
                                 }
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties0.SnippetPropertySettings.Height = height;
                                         break;
                                     case "SNIPPET2":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties1.SnippetPropertySettings.Height = height;
                                         break;
                                     case "SNIPPET3":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties2.SnippetPropertySettings.Height = height;
                                         break;
                                     case "SNIPPET4":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties3.SnippetPropertySettings.Height = height;
                                         break;
                                     case "SNIPPET5":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties4.SnippetPropertySettings.Height = height;
                                         break;
                                     case "SNIPPET6":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties5.SnippetPropertySettings.Height = height;
                                         break;
                                     case "SNIPPET7":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties6.SnippetPropertySettings.Height = height;
                                         break;
                                     case "SNIPPET8":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties7.SnippetPropertySettings.Height = height;
                                         break;
                                     case "SNIPPET9":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties8.SnippetPropertySettings.Height = height;
                                         break;
                                     case "SNIPPET10":
-                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Height = _morph_height;
+                                        EverNextRef.CurrentDeviceParameters.SnippetProperties9.SnippetPropertySettings.Height = height;
                                         break;
                                 }
                             }
                             break;
 
                         case "OCRREADENGINE":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                string _morph_ocrReadEngine = myXMLTextReader.ReadString();
-                                switch (_morph_currentAreaString)
+                                string ocrReadEngine = myXMLTextReader.ReadString();
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet1Engine = OcrEnumEngine1Font.OCRAFont; //1
@@ -2473,7 +2473,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET2":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet2Engine = OcrEnumEngine1Font.OCRAFont; //1;
@@ -2565,7 +2565,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET3":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet3Engine = OcrEnumEngine1Font.OCRAFont; //1;
@@ -2657,7 +2657,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET4":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet4Engine = OcrEnumEngine1Font.OCRAFont; //1;
@@ -2749,7 +2749,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET5":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet5Engine = OcrEnumEngine1Font.OCRAFont; //1;
@@ -2841,7 +2841,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET6":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet6Engine = OcrEnumEngine1Font.OCRAFont; //1;
@@ -2933,7 +2933,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET7":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet7Engine = OcrEnumEngine1Font.OCRAFont; //1;
@@ -3025,7 +3025,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET8":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet8Engine = OcrEnumEngine1Font.OCRAFont; //1;
@@ -3117,7 +3117,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET9":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet9Engine = OcrEnumEngine1Font.OCRAFont; //1;
@@ -3209,7 +3209,7 @@ namespace Eldalix.EverestAPI
                                         }
                                         break;
                                     case "SNIPPET10":
-                                        switch (_morph_ocrReadEngine)
+                                        switch (ocrReadEngine)
                                         {
                                             case "OCRA":
                                                 EverNextRef.CheckSnippet10Engine = OcrEnumEngine1Font.OCRAFont; //1;
@@ -3305,208 +3305,208 @@ namespace Eldalix.EverestAPI
                             break;
 
                         case "OCRREADTHRESHOLD":
-                            if (_morph_checkType == (int)CheckType.Normal)
+                            if (checkType == (int)CheckType.Normal)
                             {
-                                int _morph_ocrReadThreshold = 55;
+                                int ocrReadThreshold = 55;
                                 try
                                 {
-                                    _morph_ocrReadThreshold = Int32.Parse(myXMLTextReader.ReadString());
+                                    ocrReadThreshold = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_ocrReadThreshold = 55;
+                                    ocrReadThreshold = 55;
                                 }
-                                switch (_morph_currentAreaString)
+                                switch (currentAreaString)
                                 {
                                     case "SNIPPET1":
-                                        EverNextRef.CheckSnippet1Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet1Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                     case "SNIPPET2":
-                                        EverNextRef.CheckSnippet2Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet2Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                     case "SNIPPET3":
-                                        EverNextRef.CheckSnippet3Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet3Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                     case "SNIPPET4":
-                                        EverNextRef.CheckSnippet4Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet4Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                     case "SNIPPET5":
-                                        EverNextRef.CheckSnippet5Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet5Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                     case "SNIPPET6":
-                                        EverNextRef.CheckSnippet6Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet6Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                     case "SNIPPET7":
-                                        EverNextRef.CheckSnippet7Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet7Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                     case "SNIPPET8":
-                                        EverNextRef.CheckSnippet8Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet8Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                     case "SNIPPET9":
-                                        EverNextRef.CheckSnippet9Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet9Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                     case "SNIPPET10":
-                                        EverNextRef.CheckSnippet10Threshold = (OcrRejectThreshold)_morph_ocrReadThreshold;
+                                        EverNextRef.CheckSnippet10Threshold = (OcrRejectThreshold)ocrReadThreshold;
                                         break;
                                 }
                             }
                             break;
 
                         case "DOUBLEFEEDDETECTIONENABLED":
-                               bool _morph_dfdEnabled = false;
+                               bool dfdEnabled = false;
                                 try
                                 {
-                                    _morph_dfdEnabled = bool.Parse(myXMLTextReader.ReadString());
+                                    dfdEnabled = bool.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_dfdEnabled = false;
+                                    dfdEnabled = false;
                                 }
-                                if (_morph_dfdEnabled)
+                                if (dfdEnabled)
                                     EverNextRef.DoubleFeedDetectionEnabled = SorterParameterValue.SORTER_Enabled;
                                 else
                                     EverNextRef.DoubleFeedDetectionEnabled = SorterParameterValue.SORTER_Disabled;
                             break;
 
                         case "DFDENABLED":
-                                bool _morph_dfdEnabled2 = false;
+                                bool dfdEnabled2 = false;
                                 try
                                 {
-                                    _morph_dfdEnabled2 = bool.Parse(myXMLTextReader.ReadString());
+                                    dfdEnabled2 = bool.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_dfdEnabled2 = false;
+                                    dfdEnabled2 = false;
                                 }
-                                if (_morph_dfdEnabled2)
+                                if (dfdEnabled2)
                                     EverNextRef.DoubleFeedDetectionEnabled = SorterParameterValue.SORTER_Enabled;
                                 else
                                     EverNextRef.DoubleFeedDetectionEnabled = SorterParameterValue.SORTER_Disabled;
                             break;
 
                         case "DOUBLEFEEDPOWER":
-                                int _morph_dfPower = 5;
+                                int dfPower = 5;
                                 try
                                 {
-                                    _morph_dfPower = Int32.Parse(myXMLTextReader.ReadString());
+                                    dfPower = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_dfPower = 5;
+                                    dfPower = 5;
                                 }
-                                EverNextRef.DoubleFeedPower = _morph_dfPower;
+                                EverNextRef.DoubleFeedPower = dfPower;
                             
                             break;
 
                         case "DOUBLEFEEDDELAY":
-                            int _morph_dfDelay = 50;
+                            int dfDelay = 50;
                                 try
                                 {
-                                    _morph_dfDelay = Int32.Parse(myXMLTextReader.ReadString());
+                                    dfDelay = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_dfDelay = 50;
+                                    dfDelay = 50;
                                 }
-                                EverNextRef.DoubleFeedDelay = _morph_dfDelay;
+                                EverNextRef.DoubleFeedDelay = dfDelay;
 
                             break;
 
                         case "DOUBLEFEEDCONFIDENCE":
 
-                                int _morph_dfConfidence = 7;
+                                int dfConfidence = 7;
                                 try
                                 {
-                                    _morph_dfConfidence = Int32.Parse(myXMLTextReader.ReadString());
+                                    dfConfidence = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_dfConfidence = 7;
+                                    dfConfidence = 7;
                                 }
-                                EverNextRef.DoubleFeedConfidence = _morph_dfConfidence;
+                                EverNextRef.DoubleFeedConfidence = dfConfidence;
                             
                             break;
 
                         case "HOLEFILTERLENGTH":
-                                int _morph_hfLength = 5;
+                                int hfLength = 5;
                                 try
                                 {
-                                    _morph_hfLength = Int32.Parse(myXMLTextReader.ReadString());
+                                    hfLength = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_hfLength = 5;
+                                    hfLength = 5;
                                 }
-                                EverNextRef.HoleFilterLength = _morph_hfLength;
+                                EverNextRef.HoleFilterLength = hfLength;
                             
                             break;
 
                         case "DELAYSTART":
-                                int _morph_delayStart = 0;
+                                int delayStart = 0;
                                 try
                                 {
-                                    _morph_delayStart = Int32.Parse(myXMLTextReader.ReadString());
+                                    delayStart = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_delayStart = 0;
+                                    delayStart = 0;
                                 }
-                                EverNextRef.DelayStart = _morph_delayStart;
+                                EverNextRef.DelayStart = delayStart;
                            
                             break;
 
                         case "MAXSYMBOLS":
-                                int _morph_maxSymbols = 5;
+                                int maxSymbols = 5;
                                 try
                                 {
-                                    _morph_maxSymbols = Int32.Parse(myXMLTextReader.ReadString());
+                                    maxSymbols = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_maxSymbols = 5;
+                                    maxSymbols = 5;
                                 }
-                                EverNextRef.MaxSymbols = _morph_maxSymbols;
+                                EverNextRef.MaxSymbols = maxSymbols;
                             
                             break;
 
                         case "MINDOCLENGTH":
-                                int _morph_minDocLength = 80;
+                                int minDocLength = 80;
                                 try
                                 {
-                                    _morph_minDocLength = Int32.Parse(myXMLTextReader.ReadString());
+                                    minDocLength = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_minDocLength = 80;
+                                    minDocLength = 80;
                                 }
-                                EverNextRef.MinDocLength = _morph_minDocLength;
+                                EverNextRef.MinDocLength = minDocLength;
                             break;
 
                         case "MAXDOCLENGTH":
-                                int _morph_maxDocLength = 240;
+                                int maxDocLength = 240;
                                 try
                                 {
-                                    _morph_maxDocLength = Int32.Parse(myXMLTextReader.ReadString());
+                                    maxDocLength = Int32.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_maxDocLength = 240;
+                                    maxDocLength = 240;
                                 }
-                                EverNextRef.MaxDocLength = _morph_maxDocLength;
+                                EverNextRef.MaxDocLength = maxDocLength;
                             
                             break;
 
                         case "FULLPOCKETDETECTIONENABLED":
-                                bool _morph_fullPocketDetectionEnabled = false;
+                                bool fullPocketDetectionEnabled = false;
                                 try
                                 {
-                                    _morph_fullPocketDetectionEnabled = bool.Parse(myXMLTextReader.ReadString());
+                                    fullPocketDetectionEnabled = bool.Parse(myXMLTextReader.ReadString());
                                 }
                                 catch
                                 {
-                                    _morph_fullPocketDetectionEnabled = false;
+                                    fullPocketDetectionEnabled = false;
                                 }
-                                if (_morph_fullPocketDetectionEnabled)
+                                if (fullPocketDetectionEnabled)
                                     EverNextRef.FullPocketDetectionEnabled = SorterParameterValue.SORTER_Enabled;
                                 else
                                     EverNextRef.FullPocketDetectionEnabled = SorterParameterValue.SORTER_Disabled;
@@ -3536,21 +3536,21 @@ namespace Eldalix.EverestAPI
                             break;
                     }
                 }
-                else if (myXMLTextReader.Name.ToString().ToUpper() == "PRINTFONT" && _morph_checkType == (int)CheckType.Normal)
+                else if (myXMLTextReader.Name.ToString().ToUpper() == "PRINTFONT" && checkType == (int)CheckType.Normal)
                 {
-                    switch (_morph_currentAreaString)
+                    switch (currentAreaString)
                     {
                         case "PRINTAREA1":
-                            EverNextRef.PrintFont = new Font(_morph_printArea1FontFamily, (float)_morph_printArea1FontSize, _morph_printArea1FontStyle);
+                            EverNextRef.PrintFont = new Font(printArea1FontFamily, (float)printArea1FontSize, printArea1FontStyle);
                             break;
                         case "PRINTAREA2":
-                            EverNextRef.PrintArea2Font = new Font(_morph_printArea2FontFamily, (float)_morph_printArea2FontSize, _morph_printArea2FontStyle);
+                            EverNextRef.PrintArea2Font = new Font(printArea2FontFamily, (float)printArea2FontSize, printArea2FontStyle);
                             break;
                         case "PRINTAREA3":
-                            EverNextRef.PrintArea3Font = new Font(_morph_printArea3FontFamily, (float)_morph_printArea3FontSize, _morph_printArea3FontStyle);
+                            EverNextRef.PrintArea3Font = new Font(printArea3FontFamily, (float)printArea3FontSize, printArea3FontStyle);
                             break;
                         case "PRINTAREA4":
-                            EverNextRef.PrintArea4Font = new Font(_morph_printArea4FontFamily, (float)_morph_printArea4FontSize, _morph_printArea4FontStyle);
+                            EverNextRef.PrintArea4Font = new Font(printArea4FontFamily, (float)printArea4FontSize, printArea4FontStyle);
                             break;
                     }
                     continue;
