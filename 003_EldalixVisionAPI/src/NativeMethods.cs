@@ -550,14 +550,13 @@ namespace Eldalix.VisionAPI
             IntPtr address = dlsym(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?StartUp@@YGKPAUHWND__@@I@Z"));
 
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "Getting delegate");
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(StartUpFunc));
-            StartUpFunc fct = (StartUpFunc)XXfct;
+            StartUpFunc fct = (StartUpFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(StartUpFunc));
 
             int retVal = 0;
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "Invoking StartUp: serial: " + serialNumber);
             // The callback pointer must stay valid for as long as the library may call it. If it
             // came from a managed delegate, that delegate must be kept reachable by the caller.
-            retVal = (int)fct.Invoke(serialPtr, callback, ref deviceId);
+            retVal = fct.Invoke(serialPtr, callback, ref deviceId);
 
             return retVal;
         }
@@ -576,13 +575,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ShutDown@@YGHK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(ShutDownFunc));
-            ShutDownFunc fct = (ShutDownFunc)XXfct;
+            ShutDownFunc fct = (ShutDownFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(ShutDownFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(deviceid);
-
-            return retVal;
+            return fct.Invoke(deviceid);
         }
 
         /// <summary>
@@ -600,13 +595,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?UpgradeIDCard@@YGHKPAEK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(UpgradeIDCardFunc));
-            UpgradeIDCardFunc fct = (UpgradeIDCardFunc)XXfct;
+            UpgradeIDCardFunc fct = (UpgradeIDCardFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(UpgradeIDCardFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(deviceid, pIDCardUpgrade, Len);
-
-            return retVal;
+            return fct.Invoke(deviceid, pIDCardUpgrade, Len);
         }
 
         /// <summary>
@@ -624,13 +615,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceState@@YGHKPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceStateFunc));
-            GetDeviceStateFunc fct = (GetDeviceStateFunc)XXfct;
+            GetDeviceStateFunc fct = (GetDeviceStateFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceStateFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(deviceid, ref pdwDeviceState);
-
-            return retVal;
+            return fct.Invoke(deviceid, ref pdwDeviceState);
         }
 
         /// <summary>
@@ -648,13 +635,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetDeviceParameters@@YGHKU_DeviceParameters@@@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetDeviceParametersFunc));
-            SetDeviceParametersFunc fct = (SetDeviceParametersFunc)XXfct;
+            SetDeviceParametersFunc fct = (SetDeviceParametersFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetDeviceParametersFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, DeviceParam);
-
-            return retVal;
+            return fct.Invoke(DeviceID, DeviceParam);
         }
         /// <summary>
         /// The caller supplies an unmanaged buffer of at least MaxLen bytes for the version text.
@@ -672,13 +655,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetApiRelease@@YGHPADE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetApiReleaseFunc));
-            GetApiReleaseFunc fct = (GetApiReleaseFunc)XXfct;
+            GetApiReleaseFunc fct = (GetApiReleaseFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetApiReleaseFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(sVersion, MaxLen);
-
-            return retVal;
+            return fct.Invoke(sVersion, MaxLen);
         }
 
         public int GetEngineApiRelease(int devicetype, IntPtr sVersion, int MaxLen)
@@ -692,13 +671,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetEngineApiRelease@@YGHHPADE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetEngineApiReleaseFunc));
-            GetEngineApiReleaseFunc fct = (GetEngineApiReleaseFunc)XXfct;
+            GetEngineApiReleaseFunc fct = (GetEngineApiReleaseFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetEngineApiReleaseFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(devicetype, sVersion, MaxLen);
-
-            return retVal;
+            return fct.Invoke(devicetype, sVersion, MaxLen);
         }
 
         public int GetDriverRelease(IntPtr sVersion, int MaxLen)
@@ -712,13 +687,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDriverRelease@@YGHPADE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDriverReleaseFunc));
-            GetDriverReleaseFunc fct = (GetDriverReleaseFunc)XXfct;
+            GetDriverReleaseFunc fct = (GetDriverReleaseFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDriverReleaseFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(sVersion, MaxLen);
-
-            return retVal;
+            return fct.Invoke(sVersion, MaxLen);
         }
 
         public int GetFwVersion(int DeviceID, IntPtr sVersion, int MaxLen)
@@ -732,13 +703,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetFwVersion@@YGHKPADE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetFwVersionFunc));
-            GetFwVersionFunc fct = (GetFwVersionFunc)XXfct;
+            GetFwVersionFunc fct = (GetFwVersionFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetFwVersionFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, sVersion, MaxLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, sVersion, MaxLen);
         }
 
         /// <summary>
@@ -755,13 +722,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetApiError@@YGHPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetApiErrorFunc));
-            GetApiErrorFunc fct = (GetApiErrorFunc)XXfct;
+            GetApiErrorFunc fct = (GetApiErrorFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetApiErrorFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(ref pdwError);
-
-            return retVal;
+            return fct.Invoke(ref pdwError);
         }
 
         public int GetApiErrorString(IntPtr pcErrorString, int MaxLen)
@@ -775,13 +738,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetApiErrorString@@YGHPADH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetApiErrorStringFunc));
-            GetApiErrorStringFunc fct = (GetApiErrorStringFunc)XXfct;
+            GetApiErrorStringFunc fct = (GetApiErrorStringFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetApiErrorStringFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(pcErrorString, MaxLen);
-
-            return retVal;
+            return fct.Invoke(pcErrorString, MaxLen);
         }
 
         /// <summary>
@@ -799,13 +758,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetEngineApiError@@YGHHPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetEngineApiErrorFunc));
-            GetEngineApiErrorFunc fct = (GetEngineApiErrorFunc)XXfct;
+            GetEngineApiErrorFunc fct = (GetEngineApiErrorFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetEngineApiErrorFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(devicetype, ref pdwError);
-
-            return retVal;
+            return fct.Invoke(devicetype, ref pdwError);
         }
 
         public int GetEngineApiErrorString(int devicetype, IntPtr pcErrorString, int MaxLen)
@@ -819,13 +774,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetEngineApiErrorString@@YGHHPADH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetEngineApiErrorStringFunc));
-            GetEngineApiErrorStringFunc fct = (GetEngineApiErrorStringFunc)XXfct;
+            GetEngineApiErrorStringFunc fct = (GetEngineApiErrorStringFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetEngineApiErrorStringFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(devicetype, pcErrorString, MaxLen);
-
-            return retVal;
+            return fct.Invoke(devicetype, pcErrorString, MaxLen);
         }
 
         public int GetUsbError(int DeviceID, ref int pdwError)
@@ -839,13 +790,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetUsbError@@YGHKPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetUsbErrorFunc));
-            GetUsbErrorFunc fct = (GetUsbErrorFunc)XXfct;
+            GetUsbErrorFunc fct = (GetUsbErrorFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetUsbErrorFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref pdwError);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref pdwError);
         }
 
         public int GetUsbErrorString(int DeviceID, IntPtr pcErrorString, int MaxLen)
@@ -859,13 +806,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetUsbErrorString@@YGHKPADH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetUsbErrorStringFunc));
-            GetUsbErrorStringFunc fct = (GetUsbErrorStringFunc)XXfct;
+            GetUsbErrorStringFunc fct = (GetUsbErrorStringFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetUsbErrorStringFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pcErrorString, MaxLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pcErrorString, MaxLen);
         }
 
         public int GetDeviceError(int DeviceID, ref int pdwError)
@@ -879,13 +822,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceError@@YGHKPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceErrorFunc));
-            GetDeviceErrorFunc fct = (GetDeviceErrorFunc)XXfct;
+            GetDeviceErrorFunc fct = (GetDeviceErrorFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceErrorFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref pdwError);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref pdwError);
         }
 
         public int GetDeviceErrorString(int DeviceID, IntPtr pcErrorString, int MaxLen)
@@ -899,13 +838,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceErrorString@@YGHKPADH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceErrorStringFunc));
-            GetDeviceErrorStringFunc fct = (GetDeviceErrorStringFunc)XXfct;
+            GetDeviceErrorStringFunc fct = (GetDeviceErrorStringFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceErrorStringFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pcErrorString, MaxLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pcErrorString, MaxLen);
         }
 
         public int GetSorterError(int DeviceID, ref int pdwError)
@@ -919,13 +854,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetSorterError@@YGHKPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetSorterErrorFunc));
-            GetSorterErrorFunc fct = (GetSorterErrorFunc)XXfct;
+            GetSorterErrorFunc fct = (GetSorterErrorFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetSorterErrorFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref pdwError);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref pdwError);
         }
 
         public int GetSorterErrorString(int DeviceID, IntPtr pcErrorString, int MaxLen)
@@ -939,13 +870,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetSorterErrorString@@YGHKPADH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetSorterErrorStringFunc));
-            GetSorterErrorStringFunc fct = (GetSorterErrorStringFunc)XXfct;
+            GetSorterErrorStringFunc fct = (GetSorterErrorStringFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetSorterErrorStringFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pcErrorString, MaxLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pcErrorString, MaxLen);
         }
 
         /// <summary>
@@ -963,13 +890,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetMaxDPM@@YGHKH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetMaxDpmFunc));
-            SetMaxDpmFunc fct = (SetMaxDpmFunc)XXfct;
+            SetMaxDpmFunc fct = (SetMaxDpmFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetMaxDpmFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, Dpm);
-
-            return retVal;
+            return fct.Invoke(DeviceID, Dpm);
         }
 
         public int GetMaxDPM(int DeviceID, ref int Dpm)
@@ -983,13 +906,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetMaxDPM@@YGHKPAH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetMaxDpmFunc));
-            GetMaxDpmFunc fct = (GetMaxDpmFunc)XXfct;
+            GetMaxDpmFunc fct = (GetMaxDpmFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetMaxDpmFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref Dpm);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref Dpm);
         }
 
         public int GetSerialNumber(int DeviceID, IntPtr pSerialNumber, int MaxLen)
@@ -1003,13 +922,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetSerialNumber@@YGHKPADE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetSerialNumberFunc));
-            GetSerialNumberFunc fct = (GetSerialNumberFunc)XXfct;
+            GetSerialNumberFunc fct = (GetSerialNumberFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetSerialNumberFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pSerialNumber, MaxLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pSerialNumber, MaxLen);
         }
         /// <summary>
         /// pLen is passed by reference so the library can use it in both directions. The caller
@@ -1026,13 +941,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ReadCryptedIDCard@@YGHKPAE0@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(ReadCryptedIDCardFunc));
-            ReadCryptedIDCardFunc fct = (ReadCryptedIDCardFunc)XXfct;
+            ReadCryptedIDCardFunc fct = (ReadCryptedIDCardFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(ReadCryptedIDCardFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pIDCard, ref pLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pIDCard, ref pLen);
         }
         /// <summary>
         /// pDescription is passed by reference, so the library can set the pointer itself. The
@@ -1049,13 +960,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIDCardDescription@@YGHKPAPADPAHPAU_tagDevices@@@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetIDCardDescriptionFunc));
-            GetIDCardDescriptionFunc fct = (GetIDCardDescriptionFunc)XXfct;
+            GetIDCardDescriptionFunc fct = (GetIDCardDescriptionFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetIDCardDescriptionFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref pDescription, ref pLen, ref Devices);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref pDescription, ref pLen, ref Devices);
         }
 
         public int GetDeviceStateString(int DeviceID, IntPtr pcDeviceStateString, int MaxLen)
@@ -1069,13 +976,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceStateString@@YGHKPADH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceStateStringFunc));
-            GetDeviceStateStringFunc fct = (GetDeviceStateStringFunc)XXfct;
+            GetDeviceStateStringFunc fct = (GetDeviceStateStringFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceStateStringFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pcDeviceStateString, MaxLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pcDeviceStateString, MaxLen);
         }
         public int OnLine(int DeviceID)
         {
@@ -1088,13 +991,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?OnLine@@YGHK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(OnLineFunc));
-            OnLineFunc fct = (OnLineFunc)XXfct;
+            OnLineFunc fct = (OnLineFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(OnLineFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID);
-
-            return retVal;
+            return fct.Invoke(DeviceID);
         }
 
         public int ChangeParameters(int DeviceID)
@@ -1108,13 +1007,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ChangeParameters@@YGHK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(ChangeParametersFunc));
-            ChangeParametersFunc fct = (ChangeParametersFunc)XXfct;
+            ChangeParametersFunc fct = (ChangeParametersFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(ChangeParametersFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID);
-
-            return retVal;
+            return fct.Invoke(DeviceID);
         }
 
         public int SetSorterParameter(int DeviceID, int unParamId, int unParamValue)
@@ -1128,13 +1023,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetSorterParameter@@YGHKGG@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetSorterParameterFunc));
-            SetSorterParameterFunc fct = (SetSorterParameterFunc)XXfct;
+            SetSorterParameterFunc fct = (SetSorterParameterFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetSorterParameterFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, unParamId, unParamValue);
-
-            return retVal;
+            return fct.Invoke(DeviceID, unParamId, unParamValue);
         }
 
         public int GetSorterParameter(int DeviceID, int unParamId, IntPtr pParamStruct)
@@ -1148,13 +1039,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetSorterParameter@@YGHKGPAU_AParameter@@@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetSorterParameterFunc));
-            GetSorterParameterFunc fct = (GetSorterParameterFunc)XXfct;
+            GetSorterParameterFunc fct = (GetSorterParameterFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetSorterParameterFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, unParamId, pParamStruct);
-
-            return retVal;
+            return fct.Invoke(DeviceID, unParamId, pParamStruct);
         }
 
         public int GetDeviceParameters(int DeviceID, IntPtr DeviceParam)
@@ -1168,13 +1055,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceParameters@@YGHKPAU_DeviceParameters@@@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceParametersFunc));
-            GetDeviceParametersFunc fct = (GetDeviceParametersFunc)XXfct;
+            GetDeviceParametersFunc fct = (GetDeviceParametersFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceParametersFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, DeviceParam);
-
-            return retVal;
+            return fct.Invoke(DeviceID, DeviceParam);
         }
 
         public int StartFeeding(int DeviceID)
@@ -1188,13 +1071,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?StartFeeding@@YGHK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(StartFeedingFunc));
-            StartFeedingFunc fct = (StartFeedingFunc)XXfct;
+            StartFeedingFunc fct = (StartFeedingFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(StartFeedingFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID);
-
-            return retVal;
+            return fct.Invoke(DeviceID);
         }
 
         public int StopFeeding(int DeviceID)
@@ -1208,13 +1087,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?StopFeeding@@YGHK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(StopFeedingFunc));
-            StopFeedingFunc fct = (StopFeedingFunc)XXfct;
+            StopFeedingFunc fct = (StopFeedingFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(StopFeedingFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID);
-
-            return retVal;
+            return fct.Invoke(DeviceID);
         }
 
         /// <summary>
@@ -1231,13 +1106,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?FreeTrack@@YGHKE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(FreeTrackFunc));
-            FreeTrackFunc fct = (FreeTrackFunc)XXfct;
+            FreeTrackFunc fct = (FreeTrackFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(FreeTrackFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ucPocket);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ucPocket);
         }
 
         public int SetPocket(int DeviceID, int dwDocId, int ucPocket)
@@ -1251,13 +1122,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetPocket@@YGHKKE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetPocketFunc));
-            SetPocketFunc fct = (SetPocketFunc)XXfct;
+            SetPocketFunc fct = (SetPocketFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetPocketFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, dwDocId, ucPocket);
-
-            return retVal;
+            return fct.Invoke(DeviceID, dwDocId, ucPocket);
         }
 
         public int GetDocumentLength(int DeviceID, int dwDocId, ref int pdwDocLength)
@@ -1271,13 +1138,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDocumentLength@@YGHKKPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDocumentLengthFunc));
-            GetDocumentLengthFunc fct = (GetDocumentLengthFunc)XXfct;
+            GetDocumentLengthFunc fct = (GetDocumentLengthFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDocumentLengthFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, dwDocId, ref pdwDocLength);
-
-            return retVal;
+            return fct.Invoke(DeviceID, dwDocId, ref pdwDocLength);
         }
 
         /// <summary>
@@ -1295,13 +1158,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetMicrCodeline@@YGHKPADK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetMicrCodelineFunc));
-            GetMicrCodelineFunc fct = (GetMicrCodelineFunc)XXfct;
+            GetMicrCodelineFunc fct = (GetMicrCodelineFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetMicrCodelineFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pcDestination, dwMaxLength);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pcDestination, dwMaxLength);
         }
 
         /// <summary>
@@ -1319,13 +1178,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetMicrCodelineEx@@YGHKPADKPAH11@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetMicrCodelineExFunc));
-            GetMicrCodelineExFunc fct = (GetMicrCodelineExFunc)XXfct;
+            GetMicrCodelineExFunc fct = (GetMicrCodelineExFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetMicrCodelineExFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pcDestination, dwMaxLength, ref RejectCount, ref OcrFixed, ref WaveLevel);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pcDestination, dwMaxLength, ref RejectCount, ref OcrFixed, ref WaveLevel);
         }
 
         /// <summary>
@@ -1343,13 +1198,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetOCRCodeline@@YGHKPAEPADKHH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetOCRCodelineFunc));
-            GetOCRCodelineFunc fct = (GetOCRCodelineFunc)XXfct;
+            GetOCRCodelineFunc fct = (GetOCRCodelineFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetOCRCodelineFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pBmp, pDestString, StringLen, Font, Threshold);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pBmp, pDestString, StringLen, Font, Threshold);
         }
 
         /// <summary>
@@ -1367,13 +1218,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?FreeImagesBuffer@@YGHPAU_ImagesStruct@@@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(FreeImagesBufferFunc));
-            FreeImagesBufferFunc fct = (FreeImagesBufferFunc)XXfct;
+            FreeImagesBufferFunc fct = (FreeImagesBufferFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(FreeImagesBufferFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(ImageStruct);
-
-            return retVal;
+            return fct.Invoke(ImageStruct);
         }
 
         /// <summary>
@@ -1390,13 +1237,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?FreeSnippetBuffer@@YGHPAU_ImagesStruct@@@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(FreeSnippetBufferFunc));
-            FreeSnippetBufferFunc fct = (FreeSnippetBufferFunc)XXfct;
+            FreeSnippetBufferFunc fct = (FreeSnippetBufferFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(FreeSnippetBufferFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(ImageStruct);
-
-            return retVal;
+            return fct.Invoke(ImageStruct);
         }
 
         public int SetImageAdjustment(int DeviceID, int Contrast, int Brightness, int Front)
@@ -1410,13 +1253,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetImageAdjustment@@YGHKHHH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetImageAdjustmentFunc));
-            SetImageAdjustmentFunc fct = (SetImageAdjustmentFunc)XXfct;
+            SetImageAdjustmentFunc fct = (SetImageAdjustmentFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetImageAdjustmentFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, Contrast, Brightness, Front);
-
-            return retVal;
+            return fct.Invoke(DeviceID, Contrast, Brightness, Front);
         }
 
         public int SetAGPLines(int DeviceID, int Lines)
@@ -1430,13 +1269,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetAGPLines@@YGHKE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetAGPLinesFunc));
-            SetAGPLinesFunc fct = (SetAGPLinesFunc)XXfct;
+            SetAGPLinesFunc fct = (SetAGPLinesFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetAGPLinesFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, Lines);
-
-            return retVal;
+            return fct.Invoke(DeviceID, Lines);
         }
 
         public int SetFeederLimit(int DeviceID, int Limit)
@@ -1450,13 +1285,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetFeederLimit@@YGHKE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetFeederLimitFunc));
-            SetFeederLimitFunc fct = (SetFeederLimitFunc)XXfct;
+            SetFeederLimitFunc fct = (SetFeederLimitFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetFeederLimitFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, Limit);
-
-            return retVal;
+            return fct.Invoke(DeviceID, Limit);
         }
 
         public int SetHandDropDly(int DeviceID, int Dly)
@@ -1470,13 +1301,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetHandDropDly@@YGHKK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetHandDropDlyFunc));
-            SetHandDropDlyFunc fct = (SetHandDropDlyFunc)XXfct;
+            SetHandDropDlyFunc fct = (SetHandDropDlyFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetHandDropDlyFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, Dly);
-
-            return retVal;
+            return fct.Invoke(DeviceID, Dly);
         }
 
         public int ReadPrinterDropsCounter(int DeviceID, ref long pdwDropsCounter)
@@ -1490,13 +1317,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ReadPrinterDropsCounter@@YGHKPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(ReadPrinterDropsCounterFunc));
-            ReadPrinterDropsCounterFunc fct = (ReadPrinterDropsCounterFunc)XXfct;
+            ReadPrinterDropsCounterFunc fct = (ReadPrinterDropsCounterFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(ReadPrinterDropsCounterFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref pdwDropsCounter);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref pdwDropsCounter);
         }
 
         public int ResetPrinterDropsCounter(int DeviceID)
@@ -1510,13 +1333,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ResetPrinterDropsCounter@@YGHK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(ResetPrinterDropsCounterFunc));
-            ResetPrinterDropsCounterFunc fct = (ResetPrinterDropsCounterFunc)XXfct;
+            ResetPrinterDropsCounterFunc fct = (ResetPrinterDropsCounterFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(ResetPrinterDropsCounterFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID);
-
-            return retVal;
+            return fct.Invoke(DeviceID);
         }
 
         public int GetAvailablePockets(int DeviceID, ref int pucPockets)
@@ -1530,13 +1349,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetAvailablePockets@@YGHKPAE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetAvailablePocketsFunc));
-            GetAvailablePocketsFunc fct = (GetAvailablePocketsFunc)XXfct;
+            GetAvailablePocketsFunc fct = (GetAvailablePocketsFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetAvailablePocketsFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref pucPockets);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref pucPockets);
         }
 
         public int SetMaxPocket(int DeviceID, int Pocket)
@@ -1550,13 +1365,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetMaxPocket@@YGHKE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetMaxPocketFunc));
-            SetMaxPocketFunc fct = (SetMaxPocketFunc)XXfct;
+            SetMaxPocketFunc fct = (SetMaxPocketFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetMaxPocketFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, Pocket);
-
-            return retVal;
+            return fct.Invoke(DeviceID, Pocket);
         }
 
         /// <summary>
@@ -1575,13 +1386,12 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?IsFeederEmpty@@YGHKPAH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(IsFeederEmptyFunc));
-            IsFeederEmptyFunc fct = (IsFeederEmptyFunc)XXfct;
+            IsFeederEmptyFunc fct = (IsFeederEmptyFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(IsFeederEmptyFunc));
 
 
             int retVal = 0;
             int pFlag = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref pFlag);
+            retVal = fct.Invoke(DeviceID, ref pFlag);
             if (pFlag == 1)
             {
                 return true;
@@ -1607,8 +1417,7 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?IsTrackFree@@YGHKPAH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(IsTrackFreeFunc));
-            IsTrackFreeFunc fct = (IsTrackFreeFunc)XXfct;
+            IsTrackFreeFunc fct = (IsTrackFreeFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(IsTrackFreeFunc));
 
 
             int retVal = 0;
@@ -1619,7 +1428,7 @@ namespace Eldalix.VisionAPI
             try
             {
                 Marshal.WriteInt32(ptr, pFlag);
-                retVal = (int)fct.Invoke(DeviceID, ptr);
+                retVal = fct.Invoke(DeviceID, ptr);
                 if (retVal == 0)
                 {
                     return false;
@@ -1648,13 +1457,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiGetVersion@@YGKPADK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetVersionFunc));
-            VApiGetVersionFunc fct = (VApiGetVersionFunc)XXfct;
+            VApiGetVersionFunc fct = (VApiGetVersionFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetVersionFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(sVersion, MaxLen);
-
-            return retVal;
+            return fct.Invoke(sVersion, MaxLen);
         }
 
         public int VApiSetDeviceEngine(int EngineSelector)
@@ -1668,13 +1473,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiSetDeviceEngine@@YGKK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(VApiSetDeviceEngineFunc));
-            VApiSetDeviceEngineFunc fct = (VApiSetDeviceEngineFunc)XXfct;
+            VApiSetDeviceEngineFunc fct = (VApiSetDeviceEngineFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(VApiSetDeviceEngineFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(EngineSelector);
-
-            return retVal;
+            return fct.Invoke(EngineSelector);
         }
 
         /// <summary>
@@ -1691,13 +1492,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiGetError@@YGKXZ"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetErrorFunc));
-            VApiGetErrorFunc fct = (VApiGetErrorFunc)XXfct;
+            VApiGetErrorFunc fct = (VApiGetErrorFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetErrorFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke();
-
-            return retVal;
+            return fct.Invoke();
         }
 
         public int VApiGetErrorString(int ErrorCode, IntPtr sErrorString, int MaxLen)
@@ -1711,13 +1508,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiGetErrorString@@YGKKPADH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetErrorStringFunc));
-            VApiGetErrorStringFunc fct = (VApiGetErrorStringFunc)XXfct;
+            VApiGetErrorStringFunc fct = (VApiGetErrorStringFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetErrorStringFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(ErrorCode, sErrorString, MaxLen);
-
-            return retVal;
+            return fct.Invoke(ErrorCode, sErrorString, MaxLen);
         }
         
         /// <summary>
@@ -1735,13 +1528,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiUnload@@YGHXZ"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(VApiUnloadFunc));
-            VApiUnloadFunc fct = (VApiUnloadFunc)XXfct;
+            VApiUnloadFunc fct = (VApiUnloadFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(VApiUnloadFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke();
-
-            return retVal;
+            return fct.Invoke();
         }
 
         public int VApiGetErrorStringFromCode(int ErrorCode, IntPtr sErrorString, int MaxLen)
@@ -1757,13 +1546,9 @@ namespace Eldalix.VisionAPI
             // The library must export it under exactly this name.
             IntPtr address = GetAddressOfFunction(hmod, "VApiGetErrorStringFromCode");
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetErrorStringFromCodeFunc));
-            VApiGetErrorStringFromCodeFunc fct = (VApiGetErrorStringFromCodeFunc)XXfct;
+            VApiGetErrorStringFromCodeFunc fct = (VApiGetErrorStringFromCodeFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetErrorStringFromCodeFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(ErrorCode, sErrorString, MaxLen);
-
-            return retVal;
+            return fct.Invoke(ErrorCode, sErrorString, MaxLen);
         }
 
         public int GetDocumentType(int DeviceID, int DocID, ref int DocType)
@@ -1777,13 +1562,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDocumentType@@YGHKKPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDocumentTypeFunc));
-            GetDocumentTypeFunc fct = (GetDocumentTypeFunc)XXfct;
+            GetDocumentTypeFunc fct = (GetDocumentTypeFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDocumentTypeFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, DocID, ref DocType);
-
-            return retVal;
+            return fct.Invoke(DeviceID, DocID, ref DocType);
         }
 
         public int GetMagCardResult(int DeviceID, IntPtr sResult, int BufferLen)
@@ -1797,13 +1578,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address =  GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetMagCardResult@@YGHKPADK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetMagCardResultFunc));
-            GetMagCardResultFunc fct = (GetMagCardResultFunc)XXfct;
+            GetMagCardResultFunc fct = (GetMagCardResultFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetMagCardResultFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, sResult, BufferLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, sResult, BufferLen);
         }
 
         /// <summary>
@@ -1820,12 +1597,11 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?EnableFranking@@YGHKKK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(EnabledFrankingFunc));
-            EnabledFrankingFunc fct = (EnabledFrankingFunc)XXfct;
+            EnabledFrankingFunc fct = (EnabledFrankingFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(EnabledFrankingFunc));
 
             int retVal = 0;
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "Calling enablefranking delegate. TrailEdgeAlignment: " + TrailingEdgeAlignment + ", StartPosition: " + StartPosition);
-            retVal = (int)fct.Invoke(DeviceID, TrailingEdgeAlignment, StartPosition);
+            retVal = fct.Invoke(DeviceID, TrailingEdgeAlignment, StartPosition);
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "enablefranking call complete. Result: " + retVal + ".");
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "Exiting method.");
 
@@ -1843,13 +1619,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetHistoricalCounter@@YGHKKPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetHistoricalCounterFunc));
-            GetHistoricalCounterFunc fct = (GetHistoricalCounterFunc)XXfct;
+            GetHistoricalCounterFunc fct = (GetHistoricalCounterFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetHistoricalCounterFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, CounterID, ref pValue);
-
-            return retVal;
+            return fct.Invoke(DeviceID, CounterID, ref pValue);
         }
 
         public int ResetHistoricalCounter(int DeviceID, int CounterID)
@@ -1863,13 +1635,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ResetHistoricalCounter@@YGHKK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(ResetHistoricalCounterFunc));
-            ResetHistoricalCounterFunc fct = (ResetHistoricalCounterFunc)XXfct;
+            ResetHistoricalCounterFunc fct = (ResetHistoricalCounterFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(ResetHistoricalCounterFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, CounterID);
-
-            return retVal;
+            return fct.Invoke(DeviceID, CounterID);
         }
 
         /// <summary>
@@ -1887,13 +1655,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetPrinterCartridgeInfo@@YGHKPAHPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetPrinterCartridgeInfoFunc));
-            GetPrinterCartridgeInfoFunc fct = (GetPrinterCartridgeInfoFunc)XXfct;
+            GetPrinterCartridgeInfoFunc fct = (GetPrinterCartridgeInfoFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetPrinterCartridgeInfoFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref pInserted, ref pCartridgeID);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref pInserted, ref pCartridgeID);
         }
 
         /// <summary>
@@ -1910,13 +1674,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceFeature@@YGHKKPAXK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceFeatureFunc));
-            GetDeviceFeatureFunc fct = (GetDeviceFeatureFunc)XXfct;
+            GetDeviceFeatureFunc fct = (GetDeviceFeatureFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceFeatureFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, FeatureID, lpReturnedBuffer, BufferSize);
-
-            return retVal;
+            return fct.Invoke(DeviceID, FeatureID, lpReturnedBuffer, BufferSize);
         }
 
         /// <summary>
@@ -1935,13 +1695,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDeviceFeature@@YGHKKPAXK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceFeatureIntFunc));
-            GetDeviceFeatureIntFunc fct = (GetDeviceFeatureIntFunc)XXfct;
+            GetDeviceFeatureIntFunc fct = (GetDeviceFeatureIntFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDeviceFeatureIntFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, FeatureID, ref lpReturnedBuffer, BufferSize);
-
-            return retVal;
+            return fct.Invoke(DeviceID, FeatureID, ref lpReturnedBuffer, BufferSize);
         }
 
         public int DisableDownstreamImage(int DeviceID, int DocID)
@@ -1957,13 +1713,9 @@ namespace Eldalix.VisionAPI
             // symbol lookup depends on that exact spelling.
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?DisableDownStreamImage@@YGHKK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(DisableDownstreamImageFunc));
-            DisableDownstreamImageFunc fct = (DisableDownstreamImageFunc)XXfct;
+            DisableDownstreamImageFunc fct = (DisableDownstreamImageFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(DisableDownstreamImageFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, DocID);
-
-            return retVal;
+            return fct.Invoke(DeviceID, DocID);
         }
 
         public int GetFullPocketStatus(int DeviceID, IntPtr pStatus, int bWarning)
@@ -1977,13 +1729,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetFullPocketStatus@@YGHKPAKH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetFullPocketStatusFunc));
-            GetFullPocketStatusFunc fct = (GetFullPocketStatusFunc)XXfct;
+            GetFullPocketStatusFunc fct = (GetFullPocketStatusFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetFullPocketStatusFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pStatus, bWarning);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pStatus, bWarning);
         }
 
         public int GetDoubleFeedingResult(int DeviceID, int dwDocID, ref int pbDetected)
@@ -1997,13 +1745,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetDoubleFeedingResult@@YGHKKPAH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetDoubleFeedingResultFunc));
-            GetDoubleFeedingResultFunc fct = (GetDoubleFeedingResultFunc)XXfct;
+            GetDoubleFeedingResultFunc fct = (GetDoubleFeedingResultFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetDoubleFeedingResultFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, dwDocID, ref pbDetected);
-
-            return retVal;
+            return fct.Invoke(DeviceID, dwDocID, ref pbDetected);
         }
 
         public int SetFeedingMode(int DeviceID, int Mode)
@@ -2017,13 +1761,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetFeedingMode@@YGHKE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetFeedingModeFunc));
-            SetFeedingModeFunc fct = (SetFeedingModeFunc)XXfct;
+            SetFeedingModeFunc fct = (SetFeedingModeFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetFeedingModeFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, Mode);
-
-            return retVal;
+            return fct.Invoke(DeviceID, Mode);
         }
 
         public int GetVirtualEndorsementAreaProperty(int DeviceID, int AreaID, int PropID, IntPtr pData)
@@ -2037,13 +1777,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetVirtualEndorsementAreaProperty@@YGHKKKPAX@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetVirtualEndorsementAreaPropertyFunc));
-            GetVirtualEndorsementAreaPropertyFunc fct = (GetVirtualEndorsementAreaPropertyFunc)XXfct;
+            GetVirtualEndorsementAreaPropertyFunc fct = (GetVirtualEndorsementAreaPropertyFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetVirtualEndorsementAreaPropertyFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, AreaID, PropID, pData);
-
-            return retVal;
+            return fct.Invoke(DeviceID, AreaID, PropID, pData);
         }
 
         /// <summary>
@@ -2061,13 +1797,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetVirtualEndorsementAreaProperty@@YGHKKKPAX@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetVirtualEndorsementAreaPropertyFunc));
-            SetVirtualEndorsementAreaPropertyFunc fct = (SetVirtualEndorsementAreaPropertyFunc)XXfct;
+            SetVirtualEndorsementAreaPropertyFunc fct = (SetVirtualEndorsementAreaPropertyFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetVirtualEndorsementAreaPropertyFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, AreaID, PropID, ref pData);
-
-            return retVal;
+            return fct.Invoke(DeviceID, AreaID, PropID, ref pData);
         }
 
         public int SetVirtualEndorsement(int DeviceID, int AreaID, IntPtr sText, IntPtr sBmpPath, int BmpSrcType)
@@ -2081,13 +1813,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetVirtualEndorsement@@YGHKKPAD0K@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetVirtualEndorsementFunc));
-            SetVirtualEndorsementFunc fct = (SetVirtualEndorsementFunc)XXfct;
+            SetVirtualEndorsementFunc fct = (SetVirtualEndorsementFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetVirtualEndorsementFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, AreaID, sText, sBmpPath, BmpSrcType);
-
-            return retVal;
+            return fct.Invoke(DeviceID, AreaID, sText, sBmpPath, BmpSrcType);
         }
 
         /// <summary>
@@ -2104,13 +1832,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiGetDeviceList@@YGKPAU_DeviceListStruct@@KPAK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetDeviceListFunc));
-            VApiGetDeviceListFunc fct = (VApiGetDeviceListFunc)XXfct;
+            VApiGetDeviceListFunc fct = (VApiGetDeviceListFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(VApiGetDeviceListFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(pDevList, Length, ref DetectedDevices);
-
-            return retVal;
+            return fct.Invoke(pDevList, Length, ref DetectedDevices);
         }
 
         public int VApiSelectDevice(IntPtr SerialNumber, int DeviceType)
@@ -2124,13 +1848,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?VApiSelectDevice@@YGKPADK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(VApiSelectDeviceFunc));
-            VApiSelectDeviceFunc fct = (VApiSelectDeviceFunc)XXfct;
+            VApiSelectDeviceFunc fct = (VApiSelectDeviceFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(VApiSelectDeviceFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(SerialNumber, DeviceType);
-
-            return retVal;
+            return fct.Invoke(SerialNumber, DeviceType);
         }
         public int SetDocProcessingParam(int DeviceID, int DocType, int Parameter, ref int pValue, int Length)
         {
@@ -2143,13 +1863,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetDocProcessingParam@@YGHKKKPAXK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetDocProcessingParamFunc));
-            SetDocProcessingParamFunc fct = (SetDocProcessingParamFunc)XXfct;
+            SetDocProcessingParamFunc fct = (SetDocProcessingParamFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetDocProcessingParamFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, DocType, Parameter, ref pValue, Length);
-
-            return retVal;
+            return fct.Invoke(DeviceID, DocType, Parameter, ref pValue, Length);
         }
 
         /// <summary>
@@ -2167,13 +1883,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetExtendedParameter@@YGHKIPAXI@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetExtendedParameterFunc));
-            SetExtendedParameterFunc fct = (SetExtendedParameterFunc)XXfct;
+            SetExtendedParameterFunc fct = (SetExtendedParameterFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetExtendedParameterFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ParamID, ref pData, Length);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ParamID, ref pData, Length);
         }
 
         public int GetExtendedParameter(int DeviceID, int ParamID, ref int ParamType, ref int DataValue, ref int DataLength)
@@ -2187,13 +1899,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetExtendedParameter@@YGHKIPAIPAX0@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetExtendedParameterFunc));
-            GetExtendedParameterFunc fct = (GetExtendedParameterFunc)XXfct;
+            GetExtendedParameterFunc fct = (GetExtendedParameterFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetExtendedParameterFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ParamID, ref ParamType, ref DataValue, ref DataLength);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ParamID, ref ParamType, ref DataValue, ref DataLength);
         }
 
         public int Rs232SetBaud(int DeviceID, int Baudrate)
@@ -2207,13 +1915,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?Rs232SetBaud@@YGHKI@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(Rs232SetBaudFunc));
-            Rs232SetBaudFunc fct = (Rs232SetBaudFunc)XXfct;
+            Rs232SetBaudFunc fct = (Rs232SetBaudFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(Rs232SetBaudFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, Baudrate);
-
-            return retVal;
+            return fct.Invoke(DeviceID, Baudrate);
         }
 
         public int Rs232Write(int DeviceID, int pBuffer, int Len)
@@ -2227,13 +1931,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?Rs232Write@@YGHKPAEE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(Rs232WriteFunc));
-            Rs232WriteFunc fct = (Rs232WriteFunc)XXfct;
+            Rs232WriteFunc fct = (Rs232WriteFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(Rs232WriteFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pBuffer, Len);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pBuffer, Len);
         }
 
         public int Rs232GetLen(int DeviceID, ref int pLen)
@@ -2247,13 +1947,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?Rs232GetLen@@YGHKPAE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(Rs232GetLenFunc));
-            Rs232GetLenFunc fct = (Rs232GetLenFunc)XXfct;
+            Rs232GetLenFunc fct = (Rs232GetLenFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(Rs232GetLenFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref pLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref pLen);
         }
 
         public int Rs232Read(int DeviceID, IntPtr pBuffer, int Len)
@@ -2267,13 +1963,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?Rs232Read@@YGHKPAEE@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(Rs232ReadFunc));
-            Rs232ReadFunc fct = (Rs232ReadFunc)XXfct;
+            Rs232ReadFunc fct = (Rs232ReadFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(Rs232ReadFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pBuffer, Len);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pBuffer, Len);
         }
 
         public int SetIQAParameter(int DeviceID, UInt32 ImageNumber, int Test, int Parameter, int Value)
@@ -2287,13 +1979,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetIQAParameter@@YGHKIKKH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetIQAParameterFunc));
-            SetIQAParameterFunc fct = (SetIQAParameterFunc)XXfct;
+            SetIQAParameterFunc fct = (SetIQAParameterFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetIQAParameterFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ImageNumber, Test, Parameter, Value);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ImageNumber, Test, Parameter, Value);
         }
 
         public int GetIQAResults(int DeviceID, int DocID, UInt32 ImageNumber, int Test, ref int Value)
@@ -2307,13 +1995,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIQAResults@@YGHKKIKPAH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetIQAResultsFunc));
-            GetIQAResultsFunc fct = (GetIQAResultsFunc)XXfct;
+            GetIQAResultsFunc fct = (GetIQAResultsFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetIQAResultsFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, DocID, ImageNumber, Test, ref Value);
-
-            return retVal;
+            return fct.Invoke(DeviceID, DocID, ImageNumber, Test, ref Value);
         }
 
         public int GetIQAValues(int DeviceID, int DocID, int ImageNumber, int Parameter, IntPtr Value)
@@ -2327,13 +2011,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIQAValues@@YGHKKIKPAH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetIQAValuesFunc));
-            GetIQAValuesFunc fct = (GetIQAValuesFunc)XXfct;
+            GetIQAValuesFunc fct = (GetIQAValuesFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetIQAValuesFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, DocID, ImageNumber, Parameter, Value);
-
-            return retVal;
+            return fct.Invoke(DeviceID, DocID, ImageNumber, Parameter, Value);
         }
 
         public int GetIQALastError(int DeviceID, ref int Error)
@@ -2347,13 +2027,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIQALastError@@YGHKPAH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetIQALastErrorFunc));
-            GetIQALastErrorFunc fct = (GetIQALastErrorFunc)XXfct;
+            GetIQALastErrorFunc fct = (GetIQALastErrorFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetIQALastErrorFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ref Error);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ref Error);
         }
 
         public int GetIQALastErrorString(int DeviceID, IntPtr ErrorString, int MaxErrorStringLen)
@@ -2367,13 +2043,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?GetIQALastErrorString@@YGHKPADK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(GetIQALastErrorStringFunc));
-            GetIQALastErrorStringFunc fct = (GetIQALastErrorStringFunc)XXfct;
+            GetIQALastErrorStringFunc fct = (GetIQALastErrorStringFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(GetIQALastErrorStringFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, ErrorString, MaxErrorStringLen);
-
-            return retVal;
+            return fct.Invoke(DeviceID, ErrorString, MaxErrorStringLen);
         }
 
         public int ProcessPage(int DeviceID, IntPtr pBmp, IntPtr PDFFileName)
@@ -2387,13 +2059,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?ProcessPage@@YGHKPAEPAD@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(ProcessPageFunc));
-            ProcessPageFunc fct = (ProcessPageFunc)XXfct;
+            ProcessPageFunc fct = (ProcessPageFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(ProcessPageFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, pBmp, PDFFileName);
-
-            return retVal;
+            return fct.Invoke(DeviceID, pBmp, PDFFileName);
         }
 
         public int SetFrankingMode(int DeviceID, int Enable, int SmartFranking)
@@ -2407,13 +2075,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetFrankingMode@@YGHKHH@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetFrankingModeFunc));
-            SetFrankingModeFunc fct = (SetFrankingModeFunc)XXfct;
+            SetFrankingModeFunc fct = (SetFrankingModeFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetFrankingModeFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke(DeviceID, Enable, SmartFranking);
-
-            return retVal;
+            return fct.Invoke(DeviceID, Enable, SmartFranking);
         }
 
         /// <summary>
@@ -2431,13 +2095,9 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SetPrinterParam@@YGHKKKPAXK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetPrinterParamFunc));
-            SetPrinterParamFunc fct = (SetPrinterParamFunc)XXfct;
+            SetPrinterParamFunc fct = (SetPrinterParamFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetPrinterParamFunc));
 
-            int retVal = 0;
-            retVal = (int)fct.Invoke((UInt32)DeviceID, (UInt32)GroupID, (UInt32)ParamID, ParamData, (UInt32)DataLength);
-
-            return retVal;
+            return fct.Invoke((UInt32)DeviceID, (UInt32)GroupID, (UInt32)ParamID, ParamData, (UInt32)DataLength);
         }
 
         /// <summary>
@@ -2453,8 +2113,7 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?SendPrinterData@@YGHKKUtagLOGFONTA@@PADK1KK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SendPrinterDataMemImageFunc));
-            SendPrinterDataMemImageFunc fct = (SendPrinterDataMemImageFunc)XXfct;
+            SendPrinterDataMemImageFunc fct = (SendPrinterDataMemImageFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SendPrinterDataMemImageFunc));
 
             int retVal = 0;
 
@@ -2501,13 +2160,13 @@ namespace Eldalix.VisionAPI
             if (imagePath.Trim() == "")
             {
                 // The head argument sent is always 0, whatever value Head holds.
-                retVal = (int)fct.Invoke((UInt32)DeviceID, (UInt32)0, ptrfont, printString, (UInt32)TextPosition, IntPtr.Zero, (UInt32)0, (UInt32)0);
+                retVal = fct.Invoke((UInt32)DeviceID, (UInt32)0, ptrfont, printString, (UInt32)TextPosition, IntPtr.Zero, (UInt32)0, (UInt32)0);
             }
             else
             {
                 IntPtr imagePtr = Marshal.StringToHGlobalAnsi(imagePath);
 
-                retVal = (int)fct.Invoke((UInt32)DeviceID, (UInt32)0, ptrfont, printString, (UInt32)TextPosition, imagePtr, (UInt32)imagePosition, (UInt32)0);
+                retVal = fct.Invoke((UInt32)DeviceID, (UInt32)0, ptrfont, printString, (UInt32)TextPosition, imagePtr, (UInt32)imagePosition, (UInt32)0);
             }
 
 
@@ -2531,8 +2190,7 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?f2@@YGHKPAEK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(SetTimeLedsFunc));
-            SetTimeLedsFunc fct = (SetTimeLedsFunc)XXfct;
+            SetTimeLedsFunc fct = (SetTimeLedsFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(SetTimeLedsFunc));
 
             // For a byte array this is 1 × Length bytes. An empty array throws
             // IndexOutOfRangeException at data[0] before anything is allocated.
@@ -2574,8 +2232,7 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?f50@@YGHK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(ImageCalibrationFunc));
-            ImageCalibrationFunc fct = (ImageCalibrationFunc)XXfct;
+            ImageCalibrationFunc fct = (ImageCalibrationFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(ImageCalibrationFunc));
 
             try
             {
@@ -2604,8 +2261,7 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?f8001@@YGHKPAEK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(WriteFwFunc));
-            WriteFwFunc fct = (WriteFwFunc)XXfct;
+            WriteFwFunc fct = (WriteFwFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(WriteFwFunc));
 
 
             IntPtr pnt = Marshal.AllocHGlobal(Firmware.Length);
@@ -2646,8 +2302,7 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?f8002@@YGHKPAEK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(WriteFpgaFunc));
-            WriteFpgaFunc fct = (WriteFpgaFunc)XXfct;
+            WriteFpgaFunc fct = (WriteFpgaFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(WriteFpgaFunc));
 
             IntPtr pnt = Marshal.AllocHGlobal(Firmware.Length);
 
@@ -2686,8 +2341,7 @@ namespace Eldalix.VisionAPI
 
             IntPtr address = GetAddressOfFunction(hmod, NativeFunctionStrings.ResolveEntryPointForArchitecture("?f104@@YGHK@Z"));
 
-            Delegate XXfct = Marshal.GetDelegateForFunctionPointer(address, typeof(RebootFunc));
-            RebootFunc fct = (RebootFunc)XXfct;
+            RebootFunc fct = (RebootFunc)Marshal.GetDelegateForFunctionPointer(address, typeof(RebootFunc));
 
             int retVal = fct.Invoke((UInt32)DeviceID);
 
