@@ -177,14 +177,14 @@ namespace Eldalix.EverestAPI
                         else if (prntoptions[i].Contains("PADRIGHT("))
                         {
                             needstopaddright = true;
-                            int startpositionpadleft = currentvarlength.IndexOf("PADRIGHT(");
-                            int endpositionpadleft = currentvarlength.IndexOf(")", startpositionpadleft);
-                            string padleftsubstring = currentvarlength.Substring(startpositionpadleft, endpositionpadleft - startpositionpadleft + 1);
-                            string[] padleftOptions = padleftsubstring.Replace("PADRIGHT(", "").Replace(")", "").Split(new string[] { "," }, StringSplitOptions.None);
-                            if (padleftOptions.Length == 2)
+                            int startpositionpadright = currentvarlength.IndexOf("PADRIGHT(");
+                            int endpositionpadright = currentvarlength.IndexOf(")", startpositionpadright);
+                            string padrightsubstring = currentvarlength.Substring(startpositionpadright, endpositionpadright - startpositionpadright + 1);
+                            string[] padrightOptions = padrightsubstring.Replace("PADRIGHT(", "").Replace(")", "").Split(new string[] { "," }, StringSplitOptions.None);
+                            if (padrightOptions.Length == 2)
                             {
-                                padrightamt = int.Parse(padleftOptions[0]);
-                                padrightchar = padleftOptions[1];
+                                padrightamt = int.Parse(padrightOptions[0]);
+                                padrightchar = padrightOptions[1];
                             }
                         }
                     }

@@ -3092,13 +3092,13 @@ namespace Eldalix.EverestAPI
 								strImage = xr.ReadString();
 								// A blank or whitespace-only value clears the print image. In
 								// print-driver mode the value is passed through
-								// DecodeTextFileFromBinaryFile, and otherwise the text is stored
+								// DecodeBase64ToBinaryFile, and otherwise the text is stored
 								// as given.
 								if (strImage.Trim() != "")
 								{
 									if (EverNextRef.IsPrintDriverMode)
 									{
-										EverNextRef.PrintImage = DecodeTextFileFromBinaryFile(strImage);
+										EverNextRef.PrintImage = DecodeBase64ToBinaryFile(strImage);
 									}
 									else
 									{
@@ -3116,7 +3116,7 @@ namespace Eldalix.EverestAPI
 								{
 									if (EverNextRef.IsPrintDriverMode)
 									{
-										EverNextRef.PrintArea2Image = DecodeTextFileFromBinaryFile(strImage);
+										EverNextRef.PrintArea2Image = DecodeBase64ToBinaryFile(strImage);
 									}
 									else
 									{
@@ -3134,7 +3134,7 @@ namespace Eldalix.EverestAPI
 								{
 									if (EverNextRef.IsPrintDriverMode)
 									{
-										EverNextRef.PrintArea3Image = DecodeTextFileFromBinaryFile(strImage);
+										EverNextRef.PrintArea3Image = DecodeBase64ToBinaryFile(strImage);
 									}
 									else
 									{
@@ -3152,7 +3152,7 @@ namespace Eldalix.EverestAPI
 								{
 									if (EverNextRef.IsPrintDriverMode)
 									{
-										EverNextRef.PrintArea4Image = DecodeTextFileFromBinaryFile(strImage);
+										EverNextRef.PrintArea4Image = DecodeBase64ToBinaryFile(strImage);
 									}
 									else
 									{

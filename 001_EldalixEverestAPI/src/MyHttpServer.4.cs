@@ -1105,11 +1105,11 @@ namespace Eldalix.EverestAPI
         }
 
         /// <summary>
-        /// Despite its name, this writes the decoded bytes as they are to a new GUID-named file
+        /// Writes the decoded bytes as they are to a new GUID-named file
         /// under PrintData. It returns that path, or an empty string when the input is null, is not
         /// valid Base64, or cannot be written.
         /// </summary>
-        public string DecodeTextFileFromBinaryFile(string base64String)
+        public string DecodeBase64ToBinaryFile(string base64String)
         {
             byte[] byteStringAsBytes;
             try

@@ -1269,7 +1269,7 @@ namespace Eldalix.EverestAPI
                                         if (printImageStr.Trim() != String.Empty)
                                         {
                                             if(EverNextRef.IsPrintDriverMode)
-                                                EverNextRef.PrintImage = DecodeTextFileFromBinaryFile(printImageStr);
+                                                EverNextRef.PrintImage = DecodeBase64ToBinaryFile(printImageStr);
                                             else
                                                 EverNextRef.PrintImage = printImageStr;
                                         }
@@ -1281,7 +1281,7 @@ namespace Eldalix.EverestAPI
                                         if (printArea2ImageStr.Trim() != String.Empty)
                                         {
                                             if(EverNextRef.IsPrintDriverMode)
-                                                EverNextRef.PrintArea2Image = DecodeTextFileFromBinaryFile(printArea2ImageStr);
+                                                EverNextRef.PrintArea2Image = DecodeBase64ToBinaryFile(printArea2ImageStr);
                                             else
                                                 EverNextRef.PrintArea2Image = printArea2ImageStr;
                                         }
@@ -1293,7 +1293,7 @@ namespace Eldalix.EverestAPI
                                         if (printArea3ImageStr.Trim() != String.Empty)
                                         {
                                             if(EverNextRef.IsPrintDriverMode)
-                                                EverNextRef.PrintArea3Image = DecodeTextFileFromBinaryFile(printArea3ImageStr);
+                                                EverNextRef.PrintArea3Image = DecodeBase64ToBinaryFile(printArea3ImageStr);
                                             else
                                                 EverNextRef.PrintArea3Image = printArea3ImageStr;
                                         }
@@ -1305,7 +1305,7 @@ namespace Eldalix.EverestAPI
                                         if (printArea4ImageStr.Trim() != String.Empty)
                                         {
                                             if(EverNextRef.IsPrintDriverMode)
-                                                EverNextRef.PrintArea4Image = DecodeTextFileFromBinaryFile(printArea4ImageStr);
+                                                EverNextRef.PrintArea4Image = DecodeBase64ToBinaryFile(printArea4ImageStr);
                                             else
                                                 EverNextRef.PrintArea4Image = printArea4ImageStr;
                                         }

@@ -696,35 +696,34 @@ namespace Eldalix.EverestAPI
                             break;
                         // Unlike the other numeric settings, this parse has no fallback value. Text
                         // that is missing or not an integer is skipped and no threshold is sent. The
-                        // value is cast unchecked to the parameter value type. The variable name
-                        // says resolution, but it holds the threshold.
+                        // value is cast unchecked to the parameter value type.
                         case ("THRESHOLD"):
                             if (currentDocument == (int)DocumentTypes.NONCHECK)
                             {
                                 // The upper-casing has no effect on an integer, and the value is
                                 // not checked against a range before it is cast.
-                                int ImageResolutionValue;
-                                if (!Int32.TryParse(reader.ReadString().ToUpper(), out ImageResolutionValue)) break;
+                                int ImageThresholdValue;
+                                if (!Int32.TryParse(reader.ReadString().ToUpper(), out ImageThresholdValue)) break;
                                 switch (currentNodeName)
                                 {
                                     case ("FRONTIMAGE1"):
                                         if (currentDocument == (int)DocumentTypes.NONCHECK)
-                                            VisionAPIClass.VxApiSetDocProcessingParam((int)DocumentTypes.NONCHECK, DocumentType.VXDT_GRAY200_IR500, DocumentProcessingParameter.CsOutputImageFrontThreshold, (DocumentProcessingParameterValue)ImageResolutionValue);
+                                            VisionAPIClass.VxApiSetDocProcessingParam((int)DocumentTypes.NONCHECK, DocumentType.VXDT_GRAY200_IR500, DocumentProcessingParameter.CsOutputImageFrontThreshold, (DocumentProcessingParameterValue)ImageThresholdValue);
                                         break;
                                     case ("FRONTIMAGE2"):
                                         if (currentDocument == (int)DocumentTypes.NONCHECK)
-                                            VisionAPIClass.VxApiSetDocProcessingParam((int)DocumentTypes.NONCHECK, DocumentType.VXDT_GRAY200_IR500, DocumentProcessingParameter.CsOutputImageRearThreshold, (DocumentProcessingParameterValue)ImageResolutionValue);
+                                            VisionAPIClass.VxApiSetDocProcessingParam((int)DocumentTypes.NONCHECK, DocumentType.VXDT_GRAY200_IR500, DocumentProcessingParameter.CsOutputImageRearThreshold, (DocumentProcessingParameterValue)ImageThresholdValue);
                                         break;
                                     case ("REARIMAGE1"):
                                         if (currentDocument == (int)DocumentTypes.NONCHECK)
-                                            VisionAPIClass.VxApiSetDocProcessingParam((int)DocumentTypes.NONCHECK, DocumentType.VXDT_GRAY200_IR500, DocumentProcessingParameter.CsOutputImageFrontMicrThreshold, (DocumentProcessingParameterValue)ImageResolutionValue);
+                                            VisionAPIClass.VxApiSetDocProcessingParam((int)DocumentTypes.NONCHECK, DocumentType.VXDT_GRAY200_IR500, DocumentProcessingParameter.CsOutputImageFrontMicrThreshold, (DocumentProcessingParameterValue)ImageThresholdValue);
                                         break;
                                     case ("REARIMAGE2"):
                                         if (currentDocument == (int)DocumentTypes.NONCHECK)
-                                            VisionAPIClass.VxApiSetDocProcessingParam((int)DocumentTypes.NONCHECK, DocumentType.VXDT_GRAY200_IR500, DocumentProcessingParameter.CsOutputImageRearMicrThreshold, (DocumentProcessingParameterValue)ImageResolutionValue);
+                                            VisionAPIClass.VxApiSetDocProcessingParam((int)DocumentTypes.NONCHECK, DocumentType.VXDT_GRAY200_IR500, DocumentProcessingParameter.CsOutputImageRearMicrThreshold, (DocumentProcessingParameterValue)ImageThresholdValue);
                                         break;
                                 }
-                                Trace.WriteLine(BuildLogLineEntry((int)LogType.DEBUG, MethodBase.GetCurrentMethod().Name) + "Retrieved " + currentNodeName + "THRESHOLD.  Value: " + ImageResolutionValue);
+                                Trace.WriteLine(BuildLogLineEntry((int)LogType.DEBUG, MethodBase.GetCurrentMethod().Name) + "Retrieved " + currentNodeName + "THRESHOLD.  Value: " + ImageThresholdValue);
                             }
                             break;
                         // StringToImagePaging maps the upper-cased text to a paging value, which

@@ -405,9 +405,9 @@ namespace Eldalix.EverestAPI {
                     // complete starts the thread that adds it to the list.
                     if (current.IsComplete == true) {
                         System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Item complete.  Creating add item to list thread for doc id: " + currdocnum.ToString());
-                        Thread encodingThread = new Thread(new ParameterizedThreadStart(AddItemToList));
+                        Thread addItemThread = new Thread(new ParameterizedThreadStart(AddItemToList));
                         System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Starting add item thread for doc ID: " + currdocnum.ToString() + " Starting.");
-                        encodingThread.Start(currdocnum);
+                        addItemThread.Start(currdocnum);
                         System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Starting add item thread for doc ID: " + currdocnum.ToString() + " Started.");
                     }
                 }
@@ -423,9 +423,9 @@ namespace Eldalix.EverestAPI {
                     System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Check if document is complete for doc id: " + currdocnum.ToString());
                     if (current.IsComplete == true) {
                         System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Item complete.  Creating add item to list thread for doc id: " + currdocnum.ToString());
-                        Thread encodingThread = new Thread(new ParameterizedThreadStart(AddItemToList));
+                        Thread addItemThread = new Thread(new ParameterizedThreadStart(AddItemToList));
                         System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Starting add item thread for doc ID: " + currdocnum.ToString() + " Starting.");
-                        encodingThread.Start(currdocnum);
+                        addItemThread.Start(currdocnum);
                         System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Starting add item thread for doc ID: " + currdocnum.ToString() + " Started.");
                     }
                 }
@@ -555,9 +555,9 @@ namespace Eldalix.EverestAPI {
             System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Checking if document is complete for doc id: " + args.Images.DocNumber.ToString());
             if (current.IsComplete == true) {
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Item complete.  Creating add item to list thread for doc id: " + args.Images.DocNumber.ToString());
-                Thread encodingThread = new Thread(new ParameterizedThreadStart(AddItemToList));
+                Thread addItemThread = new Thread(new ParameterizedThreadStart(AddItemToList));
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Starting add item thread for doc ID: " + args.Images.DocNumber.ToString() + " Starting.");
-                encodingThread.Start(args.Images.DocNumber);
+                addItemThread.Start(args.Images.DocNumber);
                 System.Diagnostics.Trace.WriteLine(BuildLogLineEntry(0, MethodBase.GetCurrentMethod().Name) + "Starting add item thread for doc ID: " + args.Images.DocNumber.ToString() + " Started.");
             }
 
