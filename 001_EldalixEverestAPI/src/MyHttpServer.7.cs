@@ -921,10 +921,11 @@ namespace Eldalix.EverestAPI
                                     if (currDocType == (int)DocumentType.Rigid)
                                     {
                                         // Unlike the other numeric leaves, this parse has no
-                                        // try/catch. Empty or non-numeric text throws out of the
-                                        // method, so every override after it is never applied and
-                                        // the reader is not closed.
-                                        int tempThreshold = int.Parse(xmlReader.ReadString().ToUpper());
+                                        // fallback value: empty or non-numeric text sets no
+                                        // threshold.
+                                        int tempThreshold;
+                                        if (!int.TryParse(xmlReader.ReadString().ToUpper(), out tempThreshold))
+                                            break;
 
                                         switch (currentParentNode)
                                         {
