@@ -5,7 +5,7 @@ namespace Eldalix.Everest.Tests
 {
     public class MicrParseTests
     {
-        // The key that the engine passes in everest.3.cs; the licence check refuses it.
+        // The key that the engine passes in Everest.DeviceCallbacks.cs; the licence check refuses it.
         private const string EngineKey = "4P4N1N1U$30N!Y";
 
         [Fact]
