@@ -12,12 +12,12 @@ dotnet build -c Release -v quiet -nologo Everest.slnx >/dev/null
 make -s -C stubs
 mkdir -p "$dest/Certificates"
 shopt -s nullglob
-for out in 001_EldalixEverestAPI/bin/Release/net48 002_EldalixEverestGuardian/bin/Release/net48 web/bin/Release/net48; do
+for out in Eldalix.EverestAPI/bin/Release/net48 Eldalix.EverestGuardian/bin/Release/net48 web/bin/Release/net48; do
   cp "$out"/*.exe "$out"/*.dll "$out"/*.config "$dest"/
 done
 cp stubs/build/Interface.dylib "$dest"/
 for f in Settings.xml DefaultParameters.xml; do
-  [ -e "$dest/$f" ] || cp 001_EldalixEverestAPI/config/$f "$dest"/
+  [ -e "$dest/$f" ] || cp Eldalix.EverestAPI/config/$f "$dest"/
 done
 if [ ! -e "$dest/Certificates/everestengine2.pfx" ]; then
   tmp=$(mktemp -d)
