@@ -63,8 +63,8 @@ namespace Eldalix.EverestAPI
 			// later EXCEPTION in the same call is appended to that new list.
 			bool allowOverride = true;
 
-			// Set when an overridden PRINTFONT element opens under CHECKS, so that its end tag
-			// builds the print font.
+			// Set when an overridden PRINTFONT element opens under CHECKS, so that the end tags
+			// inside it reach the branch below, which builds the print font at PRINTFONT's own.
 			bool printfontoverride = false;
 
 			while (xr.Read())
@@ -89,7 +89,7 @@ namespace Eldalix.EverestAPI
 					OverrideIDE = false;
 				}
 
-				if (OverrideIDE || (printfontoverride && xr.NodeType == XmlNodeType.EndElement && xr.Name.ToString().ToUpper() == EverestXMLProperties.PRINTFONT))
+				if (OverrideIDE || (printfontoverride && xr.NodeType == XmlNodeType.EndElement))
 				{
 					// End tags are not handled by the main switch. Each case reads its own text
 					// with ReadString, which moves the reader forward to the element's end tag.
