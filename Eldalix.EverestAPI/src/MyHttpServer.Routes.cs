@@ -1360,7 +1360,7 @@ namespace Eldalix.EverestAPI
 				{				
 					// Send the request to the module.
 					object oReturn = EverNextRef.SendSmartCardRequestToModule("");
-					bool bCardPresent = (bool)oReturn;
+					bool bCardPresent = Convert.ToBoolean(oReturn);
 
 					// Write success header.
 					p.writeSuccess();
