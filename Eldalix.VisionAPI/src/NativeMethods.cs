@@ -331,7 +331,7 @@ namespace Eldalix.VisionAPI
         private delegate int Rs232SetBaudFunc(int DeviceID, int Baudrate);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        private delegate int Rs232WriteFunc(int DeviceID, int pBuffer, int Len);
+        private delegate int Rs232WriteFunc(int DeviceID, IntPtr pBuffer, int Len);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall, CharSet = CharSet.Ansi)]
         private delegate int SendPrinterDataMemImageFunc(UInt32 DeviceID, UInt32 Head, IntPtr lfFont, IntPtr Text, UInt32 TextPosition, IntPtr ImgPath, UInt32 ImagePosition, UInt32 SrcType);
@@ -1920,7 +1920,7 @@ namespace Eldalix.VisionAPI
             return fct.Invoke(DeviceID, Baudrate);
         }
 
-        public int Rs232Write(int DeviceID, int pBuffer, int Len)
+        public int Rs232Write(int DeviceID, IntPtr pBuffer, int Len)
         {
             Trace.WriteLine(BuildLogLineEntry((int)LogDLL.LogEntryType.Info, MethodBase.GetCurrentMethod().Name) + "Entered method.");
 

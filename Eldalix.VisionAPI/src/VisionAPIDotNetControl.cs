@@ -3392,7 +3392,7 @@ namespace Eldalix.VisionAPI
         /// <param name="pBuffer">Address of the data to write.</param>
         /// <param name="Len">Amount of data to write.</param>
         /// <returns>Result code of the native call.</returns>
-        public int VxApiRs232Write(int DeviceID, int pBuffer, int Len)
+        public int VxApiRs232Write(int DeviceID, IntPtr pBuffer, int Len)
         {
             // The write goes through activehandle from the most recent VxApiStartup; the DeviceID
             // argument is not used. pBuffer is an address in the caller's process.
