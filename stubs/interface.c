@@ -418,7 +418,7 @@ int IsTrackFree(uint32_t id, int32_t *flag)
 {
     (void)id;
     *flag = !feeding;
-    return 0;
+    return 1;
 }
 
 int GetMicrCodeline(uint32_t id, char *buffer, uint32_t maxlength) EXPORT("?GetMicrCodeline##YAHKPEADK#Z");

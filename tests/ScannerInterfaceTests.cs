@@ -29,7 +29,8 @@ namespace Eldalix.Everest.Tests
             ManualResetEvent ended = new ManualResetEvent(false);
             control.DeviceConnectedEvent += (s, e) => connected.Set();
             control.DeviceNewDocumentEvent += (s, e) => { };
-            control.DeviceMicrAvailableEvent += (s, e) => micr.Add(control.VxApiGetMicrCodeline(1));
+            List<bool> trackFreeWhileFeeding = new List<bool>();
+            control.DeviceMicrAvailableEvent += (s, e) => { micr.Add(control.VxApiGetMicrCodeline(1)); trackFreeWhileFeeding.Add(control.VxApiIsTrackFree(1)); };
             control.DeviceSetItemOutputEvent += (s, e) => control.VxApiSetPocket(1, e.DocNumber, 1);
             control.DeviceImagesReadyEvent += (s, e) => { lock (images) { images.Add(e.Images); } };
             control.DeviceSorterExceptionEvent += (s, e) => ended.Set();
@@ -54,6 +55,8 @@ namespace Eldalix.Everest.Tests
             Assert.Empty(images[0].FrontImage2);
             Assert.Equal(new byte[] { 6 }, images[1].FrontImage2);
             Assert.True(control.VxApiIsFeederEmpty(1));
+            Assert.Equal(new[] { false, false }, trackFreeWhileFeeding);
+            Assert.True(control.VxApiIsTrackFree(1));
             control.VxApiShutDown(1);
             Directory.Delete(feeder, true);
         }

@@ -1403,8 +1403,8 @@ namespace Eldalix.VisionAPI
         }
 
         /// <summary>
-        /// The bool reports whether the native call returned nonzero. A zero return gives false
-        /// whatever the flag would have held.
+        /// The bool is the flag the library writes, nonzero when the track is free. A zero return
+        /// from the call gives false whatever the flag would have held.
         /// </summary>
         public bool IsTrackFree(int DeviceID)
         {
@@ -1436,7 +1436,7 @@ namespace Eldalix.VisionAPI
                 else
                 {
                     pFlag = Marshal.ReadInt32(ptr);
-                    return true;
+                    return pFlag != 0;
                 }
             }
             finally
